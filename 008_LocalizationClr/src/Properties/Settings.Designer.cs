@@ -1,0 +1,11 @@
+using System.CodeDom.Compiler;
+using System.Configuration;
+
+namespace LocalizationClr.Properties {
+	[GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.12.0.0")]
+	internal sealed partial class Settings : ApplicationSettingsBase {
+		private static Settings defaultInstance = (Settings)Synchronized((new Settings()));
+
+		public static Settings Default => defaultInstance;
+	}
+}

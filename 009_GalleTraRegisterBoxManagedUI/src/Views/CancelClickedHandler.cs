@@ -1,0 +1,7 @@
+namespace GalleTraRegisterBoxManagedUI.Views
+{
+    /// <summary>
+    /// Raised when a dialog's cancel action is chosen.
+    /// </summary>
+    public delegate void CancelClickedHandler();
+}

@@ -1,0 +1,7 @@
+public interface IDocumentReferenceWrapper
+{
+	string Description { get; }
+	string Guid { get; }
+	bool IsExternal { get; }
+	string Reference { get; }
+}

@@ -1,0 +1,9 @@
+namespace weldavik.format.external.bcf.protocol.rest.dto
+{
+	public enum ProjectActionDTO
+	{
+		update,
+		createTopic,
+		createDocument
+	}
+}

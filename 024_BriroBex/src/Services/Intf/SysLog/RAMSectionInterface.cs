@@ -1,0 +1,10 @@
+namespace BriroBex.Services.Intf.SysLog
+{
+    /// <summary>
+    /// Supplies memory details for the report.
+    /// </summary>
+    public interface RAMSectionInterface
+    {
+        RamInformation GetRamInformation();
+    } 
+}

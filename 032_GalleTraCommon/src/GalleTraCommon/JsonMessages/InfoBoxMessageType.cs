@@ -1,0 +1,18 @@
+namespace GalleTraCommon.JsonMessages
+{
+    /// <summary>
+    /// Values are exchanged as numbers in JSON messages, so keep existing numbers stable.
+    /// </summary>
+    public enum InfoBoxMessageType
+    {
+        ObjectSelection= 0, // menu
+        Close = 1,
+        LookAtCrossSection = 2,
+        LookAtLongSection = 3,
+        RunQuickSection = 4,
+        DeleteObject = 5,
+        UpdateLocation = 6,
+        StartContinuousUpdate = 7,
+        StopContinuousUpdate = 8,
+    }
+}
