@@ -296,7 +296,8 @@ public static class Telemetry
 
     private static object _telemetryMutex = new object();
     private static TelemetryClient _telemetry = null;
-    private const string ConnectionString = "InstrumentationKey=<instrumentation-key>;" +
+    // The setting TELEMETRY_CONNECTION_STRING (environment) replaces the built-in endpoint.
+    private static readonly string ConnectionString = Environment.GetEnvironmentVariable("TELEMETRY_CONNECTION_STRING") ?? "InstrumentationKey=<instrumentation-key>;" +
         "IngestionEndpoint=https://westeurope-0.in.applicationinsights.azure.com/;" +
         "LiveEndpoint=https://westeurope.livediagnostics.monitor.azure.com/";
 

@@ -90,6 +90,13 @@ namespace Splashscreen
 			return -1;
 		}
 
+		// The embedded fonts are not shipped; without them the texts use the default sans serif.
+		FontFamily GetFontFamily(string fontName)
+		{
+			int index = GetFontIndex(fontName);
+			return index < 0 ? FontFamily.GenericSansSerif : m_EmbeddedFonts.Families[index];
+		}
+
 		static bool AllParametersEmpty(string[] args)
 		{
 			// Index 0 is the image path and is not counted, so a lone path counts as all empty.
@@ -110,7 +117,7 @@ namespace Splashscreen
 				using (var graphics = Graphics.FromImage(BackgroundImage))
 				{
 					// Draw text in the top right corner
-					using (var font = new Font(m_EmbeddedFonts.Families[GetFontIndex("Proxima Nova Semibold")], 16, GraphicsUnit.Pixel))
+					using (var font = new Font(GetFontFamily("Proxima Nova Semibold"), 16, GraphicsUnit.Pixel))
 					{
 						SizeF stringSize = new SizeF();
 						stringSize = graphics.MeasureString(args[1], font);
@@ -125,7 +132,7 @@ namespace Splashscreen
 					// Draw first text to the left of the image
 					if (args.Length > 2)
 					{
-						using (var font = new Font(m_EmbeddedFonts.Families[GetFontIndex("Proxima Nova")], 45, GraphicsUnit.Pixel))
+						using (var font = new Font(GetFontFamily("Proxima Nova"), 45, GraphicsUnit.Pixel))
 						{
 							graphics.DrawString(args[2], font, Brushes.White, 213, y);
 						}
@@ -134,7 +141,7 @@ namespace Splashscreen
 					// Draw second text to the left of the image directly below the first text
 					if (args.Length > 3)
 					{
-						using (var font = new Font(m_EmbeddedFonts.Families[GetFontIndex("Proxima Nova")], 45, GraphicsUnit.Pixel))
+						using (var font = new Font(GetFontFamily("Proxima Nova"), 45, GraphicsUnit.Pixel))
 						{
 							graphics.DrawString(args[3], font, Brushes.White, 213, y + 40);
 						}
