@@ -125,8 +125,8 @@ namespace MellaVia
                 File.Delete(dumpPath);
             }
 
-            // Write a Microsoft Minidump
-            MiniDumper.Write(dumpPath);
+            // Write a Microsoft Minidump; without dbghelp/kernel32 (not Windows) the report goes on without one
+            try { MiniDumper.Write(dumpPath); } catch (TypeLoadException) { return; }
 
             // Attach the dump path BugSplat minidump
             CrashReporter.AdditionalFiles.Add(dumpPath);
