@@ -1,8 +1,8 @@
 using RestSharp;
 using System.Collections.Generic;
-using FenmerenProAdmModule.Exceptions;
-using FenmerenProAdmModule.Logger;
-using FenmerenProAdmModule.Utils;
+using TerProAdmModule.Exceptions;
+using TerProAdmModule.Logger;
+using TerProAdmModule.Utils;
 using ValroLor;
 using SylaRo.ApiModels;
 

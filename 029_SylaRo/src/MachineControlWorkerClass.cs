@@ -1,10 +1,10 @@
 using RestSharp;
 using System;
 using System.Collections.Generic;
-using FenmerenProAdmModule.Exceptions;
-using FenmerenProAdmModule.Logger;
+using TerProAdmModule.Exceptions;
+using TerProAdmModule.Logger;
 using ValroLor;
-using FenmerenProAdmModule.Utils;
+using TerProAdmModule.Utils;
 using System.Net;
 using SylaRo.ApiModels;
 

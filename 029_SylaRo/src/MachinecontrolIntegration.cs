@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using ValroLor;
 using SylaRo.ApiModels;
-using FenmerenProAdmModule.Utils;
+using TerProAdmModule.Utils;
 
 namespace SylaRo
 {
@@ -17,11 +17,11 @@ namespace SylaRo
 
         /// <summary>
         /// Runs once, on first use of the class. The base URL is read from
-        /// FenmerenSettings.DataApiUrl at that moment and never re-read.
+        /// TerSettings.DataApiUrl at that moment and never re-read.
         /// </summary>
         static MachineControlIntegration()
         {
-            _worker = new MachineControlWorkerClass(FenmerenSettings.DataApiUrl);
+            _worker = new MachineControlWorkerClass(TerSettings.DataApiUrl);
             // Logs the assembly version so log lines can be matched to the build that wrote them.
             Logger.Info($"Initialized MachineControlIntegration version {Assembly.GetExecutingAssembly().GetName().Version}");
         }
@@ -92,7 +92,7 @@ namespace SylaRo
             return _worker.GetExportFormats(UnitTypes, ruletype,out responsecode);
         }
 
-        public static List<string> GetDomains(int responsecode)
+        public static List<string> GetDomains(out int responsecode)
         {
             return _worker.GetDomains(out responsecode);
         }
