@@ -21,7 +21,7 @@ namespace ClrLib {
 					    if(index == args.Length)
 						    m_map.Add(sArg.Substring(1), "true");
 					    if( sKey != String.Empty )
-						    m_map.Add( sKey, sArg);
+						    m_map.Add( sKey, "true");
 						    sKey = sArg.Substring(1);
 				    } else
 				    if (sKey != String.Empty) {//value

@@ -81,10 +81,7 @@ namespace ClrLib.CSV.Impl
 
         public void AddFieldToRow(int rowNr, string value)
         {
-            foreach (var row in CsvRows)
-            {
-                row.Add(value);
-            }
+            CsvRows[rowNr].Add(value);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace ClrLib.GIT.Impl
 
         public static IGitCommit TranslateSingleLogToRevision(string singleLog)
         {
-            var splitByLine = singleLog.Trim().Split(new [] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var splitByLine = singleLog.Trim().Split(new [] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             
             // 7 is the length of "commit ", which is still present when the text comes straight
             // from git log rather than through TranslateLog.

@@ -1,0 +1,7 @@
+namespace ClrLib.ContentMapper
+{
+    public enum CommandType
+    {
+        notSupported
+    }
+}

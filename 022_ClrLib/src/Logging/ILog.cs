@@ -1,0 +1,7 @@
+namespace ClrLib.Logging
+{
+    public interface ILog
+    {
+        void vWriteLine(string message);
+    }
+}
