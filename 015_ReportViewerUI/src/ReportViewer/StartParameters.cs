@@ -13,8 +13,8 @@ namespace ReportViewer
             Purpose           = args[1];
             Profession        = args[2];
             ProjectFolder     = args[3];
-            // Semicolon-separated list; "a;;b" yields three entries including an empty one.
-            UserFolders       = args[4].Split(';');
+            // Semicolon-separated list; empty entries ("a;;b", "a;") are dropped.
+            UserFolders       = args[4].Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
             ConfigurationFolder = args[5];
             ResourcesFolder   = args[6];
             LocalizeFolder    = args[7];

@@ -370,6 +370,8 @@ namespace ReportViewer.Controllers
             }
 
             SelectedReport = clickedReport;
+            // Kept in Reports so that Dispose closes it.
+            Reports.Add(clickedReport);
             // load report
             SelectedReport.Load();
         }
