@@ -120,7 +120,7 @@ namespace Updater
                     //if ini directory is not found, we quit the updater.
                     if(iniDirectoryPath != null) {
                         FileSystem fileSystem = new FileSystem();
-                        WeldavikFileLocations weldavikFileLocations = new WeldavikFileLocations(fileSystem, iniDirectoryPath);
+                        WeldavikFileLocations weldavikFileLocations = new WeldavikFileLocations(fileSystem, Path.Combine(iniDirectoryPath, "WeldavikMain.ini"));
                         IniFile weldavikMainIni = new IniFile(fileSystem, weldavikFileLocations.sIniPath + "\\" + "WeldavikMain.ini");
                         string platformExePath = weldavikFileLocations.ExePath;
                         string installerPath;
@@ -434,6 +434,7 @@ namespace Updater
                 closeMessageId = int.Parse(_cmdArgs.sGetValue("closeMessageId"));
             }
             NotificationDialog notificationDialog = new NotificationDialog(closeMessageId);
+            notificationDialog.ToolTipMessages = GetCommitMessages(setupProductVersion);
 
 
             double offset = 20;

@@ -30,7 +30,7 @@ namespace Updater
             try
             {
                 var rulesWebNoSlash = RuleService.getNameFromRuleServiceNoReplaceDefaultEnvironment(RuleServiceName.RuleServiceUpdaterWeb);
-                string updateQueryUri = rulesWebNoSlash + updateQueryInfo.ProductNameHtml;
+                string updateQueryUri = rulesWebNoSlash + "/" + updateQueryInfo.ProductNameHtml;
                 updateQueryUri += $"?version={updateQueryInfo.Version}";
                 updateQueryUri += $"&lang={updateQueryInfo.Language}";
                 if (!string.IsNullOrEmpty(updateQueryInfo.Install))
