@@ -135,7 +135,7 @@ namespace PenTableAdmin
             // grid.
             PenTablePanel panel = TopLevelControl as PenTablePanel;
 
-            if( panel != null)
+            if( panel != null && m_dataGridView != null)
             {
                 panel.Controls.Add( this);
                 m_dataGridView.Controls.Remove( this);

@@ -136,7 +136,7 @@ namespace PenTableAdmin
             // brought to front; OnLeave takes it off again.
             PenTablePanel panel = TopLevelControl as PenTablePanel;
 
-            if( panel != null)
+            if( panel != null && m_dataGridView != null)
             {
                 panel.Controls.Add( this);
                 m_dataGridView.Controls.Remove( this);

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using weldavik.bridge.attr;
+using Pen = System.Drawing.Pen;
 
 namespace PenTableAdmin
 {

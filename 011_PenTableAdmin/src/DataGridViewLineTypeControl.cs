@@ -133,7 +133,7 @@ namespace PenTableAdmin
             // its controls; OnLeave removes it again.
             PenTablePanel panel = TopLevelControl as PenTablePanel;
 
-             if( panel != null)
+             if( panel != null && m_dataGridView != null)
             { 
                 panel.Controls.Add( this);
                 m_dataGridView.Controls.Remove( this);

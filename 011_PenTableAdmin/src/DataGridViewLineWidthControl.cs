@@ -132,7 +132,7 @@ namespace PenTableAdmin
             // OnLeave takes it off again.
             PenTablePanel panel = TopLevelControl as PenTablePanel;
 
-            if( panel != null)
+            if( panel != null && m_dataGridView != null)
             {
                 panel.Controls.Add( this);
                 m_dataGridView.Controls.Remove( this);

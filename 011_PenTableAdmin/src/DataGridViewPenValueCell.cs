@@ -69,6 +69,8 @@ namespace PenTableAdmin
             {
                 m_control.m_item = null;
                 m_control.SelectedItems.Clear();
+                // The control hands its Tag back as the formatted value when the grid commits.
+                m_control.Tag = initialFormattedValue;
 
                 try
                 {
@@ -122,8 +124,9 @@ namespace PenTableAdmin
             // control to the full list rather than the cell.
             base.PositionEditingControl(setLocation, setSize, bounds, bounds, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
 
-            // Slightly adjust control location inside DataGridView.
-            if (m_control != null)
+            // Slightly adjust control location inside DataGridView (under Mono the control stays
+            // in the grid, where the base position is already right).
+            if (m_control != null && m_control.Parent != DataGridView)
             {
                 // The location is relative to the grid, so the offsets of the grid and its
                 // grandparent are added because the control is hosted on the top level form.
@@ -175,6 +178,9 @@ namespace PenTableAdmin
                 throw new InvalidOperationException("Cell is detached or its grid has no editing control.");
             }
             base.DetachEditingControl();
+            // Mono's grid leaves the editing control shown after the edit; it shows it again on the next.
+            if (m_control != null && m_control.Parent == dataGridView)
+                m_control.Visible = false;
         }
 
         /* -------------------------------------------------------------------- */
@@ -191,11 +197,12 @@ namespace PenTableAdmin
         /** Method for painting the cell */
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates elementState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            // The formatted value is cleared so the base paint draws no text; the cell content
+            // The formatted value is cleared and the content foreground left out so the base paint
+            // draws no text (Mono's would read the cell's unset Style there); the cell content
             // comes only from vPaint.
             formattedValue = null;
 
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
+            base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
 
             /* Paint background */
             if ((paintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background)

@@ -176,9 +176,7 @@ namespace PenTableAdmin
                 colourCell.m_valueTable = m_admin.colourTable;
                 colourCell.Value = pen.colId();
             }
-            // The alpha column's cells are handled as colour cells, since alpha entries are
-            // ColourValue items.
-            DataGridViewColourCell alphaCell = row.Cells[2] as DataGridViewColourCell;
+            DataGridViewAlphaCell alphaCell = row.Cells[2] as DataGridViewAlphaCell;
             if (alphaCell != null)
             {
                 alphaCell.m_valueTable = m_admin.alphaTable;
