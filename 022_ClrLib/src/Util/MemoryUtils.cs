@@ -15,16 +15,14 @@ namespace ClrLib.Util
             GBytes
         }
 
-        private static readonly string[] s_unitNames = { "B", "KB", "MB", "GB" };
-
         /// <summary>
-        /// Bytes as a number of the unit with two decimals and the unit's name, e.g. 1572864 in
-        /// MBytes gives "1.50 MB" (decimal separator of the current culture).
+        /// Bytes as a number of the unit with two decimals, e.g. 1572864 in MBytes gives "1.50"
+        /// (separators of the current culture); callers write the unit after it.
         /// </summary>
         public static string Convert(long bytes, Unit unit)
         {
             double value = bytes / Math.Pow(1024, (int)unit);
-            return value.ToString("N2") + " " + s_unitNames[(int)unit];
+            return value.ToString("N2");
         }
     }
 }

@@ -3,6 +3,7 @@ using weldavik.bridge;
 using BriroBex.Services.Intf;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace BriroBex.Services.Impl
 {
@@ -22,9 +23,8 @@ namespace BriroBex.Services.Impl
             var weldavikUtilFile = Path.Combine(directories.iniDirectories()[0], "WeldavikUtil.ini");
             var iniFile = new IniFile(new FileSystem(), weldavikUtilFile);
             
-            // 17 is the virtual-key code for Ctrl; a negative result means it is held down, which
-            // clears the stored printer so the dialog shows again.
-            if (ChoosePdfPrinterService.GetKeyState(17) < 0)
+            // Ctrl held down clears the stored printer so the dialog shows again.
+            if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
             {
                iniFile.vWriteEntry("Printer", "UserDefined", string.Empty);
                iniFile.vSave();
