@@ -23,7 +23,7 @@ namespace Archiver.Modules {
 	/// <summary>
 	/// This is the general plugin entry point of the project.
 	/// </summary>
-	public class BackupPlugin : IDisposable {
+	public class BackupPlugin : IDisposable, weldavik.module.archiver.ArchiverModuleInterface {
 
 		/// <summary>
 		/// Holds the static backup object
@@ -236,6 +236,19 @@ namespace Archiver.Modules {
 			ResetInstance();
 		}
 
+		/// <summary> The host's entry: it hands in where git is. </summary>
+		public BackupPlugin(IGitLocation gitLocation) : this() {
+			m_gitLocation = gitLocation;
+		}
+
+		private readonly IGitLocation m_gitLocation;
+
+		void weldavik.module.archiver.ArchiverModuleInterface.AutomaticBackupsUI(ArchiverNetInterface archiverBridge) => vAutomaticBackupsUI(archiverBridge);
+		void weldavik.module.archiver.ArchiverModuleInterface.StartAutomaticBackups(IDirectories directories, ILocalization localization) => vStartAutomaticBackups(directories, localization, m_gitLocation);
+		void weldavik.module.archiver.ArchiverModuleInterface.AutoBackup(bool forceBackup) => vAutoBackup(forceBackup);
+		void weldavik.module.archiver.ArchiverModuleInterface.DoBackup(string revisionName, string description) => vDoBackup(revisionName, description);
+		void weldavik.module.archiver.ArchiverModuleInterface.CopyFilesIntoProjectDirectory() => vCopyFilesIntoPrj();
+
 		#region Startup / First use / First steps
 		/// <summary>
 		/// This function is called on startup from C++/WELDAVIK.
@@ -404,7 +417,11 @@ namespace Archiver.Modules {
 				}
 				#endregion
 			} catch (Exception ex) {
-				this.LogInstance.Error("Error during opening of settings dialog: " + ex.ToString());
+				try {
+					this.LogInstance.Error("Error during opening of settings dialog: " + ex.ToString());
+				} catch (Exception) {
+					//nothing to do: no log before a successful start.
+				}
 				return;
 			} finally {
 				// The bridge is valid only for this call, so it is cleared on every exit path.
@@ -552,7 +569,7 @@ namespace Archiver.Modules {
 		/// user name excludes that user's own folder. If USERNAME is unset, the entry is just
 		/// "bsp".
 		/// </summary>
-		private static IEnumerable<String> sSubDirsToSkip = new List<String>() { ".git", "backup", "offline", "archiv", "tmpsup", $"bsp{System.Environment.GetEnvironmentVariable("USERNAME")}" };
+		internal static IEnumerable<String> sSubDirsToSkip = new List<String>() { ".git", "backup", "offline", "archiv", "tmpsup", $"bsp{System.Environment.GetEnvironmentVariable("USERNAME")}" };
 
 		/// <summary>
 		/// Gets the files from the passed dir and all subdirs.
@@ -675,6 +692,9 @@ namespace Archiver.Modules {
 
 		#region IDisposable interface implementation
 		public void Dispose() {
+			// Waits for a running automatic backup to finish before the plugin goes away: it needs m_Backup.
+			if (this.m_thread != null)
+				this.m_thread.Join();
 			// Saves settings first, while m_Backup still holds the current auto-backup setting.
 			saveSettings();
 			if (m_Backup != null) {
@@ -687,9 +707,6 @@ namespace Archiver.Modules {
 				m_AutomaticBackupsUIInitialized = false;
 				m_Lock_AutomaticBackupsUI = null;
 			}
-			// Waits for a running automatic backup to finish before the plugin goes away.
-			if (this.m_thread != null)
-				this.m_thread.Join();
 		}
 		#endregion
 	}
