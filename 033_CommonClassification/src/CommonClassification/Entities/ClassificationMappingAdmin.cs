@@ -40,8 +40,7 @@ namespace CommonClassification.Entities
         }
 
         /// <summary>
-        /// Creates a new in-memory mapping without loading a file. The two multiple flags are not
-        /// stored, so both stay at their default.
+        /// Creates a new in-memory mapping without loading a file.
         /// </summary>
         public ClassificationMappingAdmin(string sName, string sPath, string sSourceDefinitionId, string sClassDefinitionId, bool boMultipleSource, bool boMultipleClassification)
         {
@@ -51,6 +50,8 @@ namespace CommonClassification.Entities
             m_mapping = new ClassificationMapping();
             m_mapping.SourceId = sSourceDefinitionId;
             m_mapping.ClassificationId = sClassDefinitionId;
+            m_mapping.MultipleSource = boMultipleSource;
+            m_mapping.MultipleClassification = boMultipleClassification;
         }
 
         /// <summary>
@@ -274,8 +275,8 @@ namespace CommonClassification.Entities
         }
 
         /// <summary>
-        /// Unlinks the source from each of its classifications. Their lists may be left empty with
-        /// their keys kept.
+        /// Unlinks the source from each of its classifications; a classification left without a
+        /// source is dropped, so an absent key means unmapped.
         /// </summary>
         public void vRemoveFromSource(string sSourceItemId)
         {
@@ -284,13 +285,15 @@ namespace CommonClassification.Entities
                 foreach (string sClassificationItemId in m_mapSourceToClassification[sSourceItemId])
                 {
                     m_mapClassificationToSource[sClassificationItemId].Remove(sSourceItemId);
+                    if (m_mapClassificationToSource[sClassificationItemId].Count == 0)
+                        m_mapClassificationToSource.Remove(sClassificationItemId);
                 }
                 m_mapSourceToClassification.Remove(sSourceItemId);
             }
         }
 
         /// <summary>
-        /// Mirror of vRemoveFromSource; emptied source lists stay as keys.
+        /// Mirror of vRemoveFromSource.
         /// </summary>
         public void vRemoveFromClassified(string sClassificationItemId)
         {
@@ -299,6 +302,8 @@ namespace CommonClassification.Entities
                 foreach (string sSourceItemId in m_mapClassificationToSource[sClassificationItemId])
                 {
                     m_mapSourceToClassification[sSourceItemId].Remove(sClassificationItemId);
+                    if (m_mapSourceToClassification[sSourceItemId].Count == 0)
+                        m_mapSourceToClassification.Remove(sSourceItemId);
                 }
                 m_mapClassificationToSource.Remove(sClassificationItemId);
             }
@@ -335,8 +340,7 @@ namespace CommonClassification.Entities
         }
 
         /// <summary>
-        /// Lists keys of the reverse index, which can include classifications whose source list was
-        /// emptied.
+        /// Lists keys of the reverse index.
         /// </summary>
         public List<string> GetClassifiedIds()
         {

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+namespace Definition.Entities
+{
+    /// <summary>
+    /// The files of one kind in the sub folder of the system, user and project folders.
+    /// </summary>
+    public interface IDispatcherBase
+    {
+        /// <summary>
+        /// The folder of a level; BASE has none.
+        /// </summary>
+        string sPathGet(Level level);
+        /// <summary>
+        /// Reads the id's file from each level folder that holds one.
+        /// </summary>
+        void vLoad(string sId);
+        bool boHas(string sId);
+        /// <summary>
+        /// The ids held in memory and those of the files in the level folders.
+        /// </summary>
+        List<string> GetIds();
+        /// <summary>
+        /// Forgets the id at the level and deletes its file there.
+        /// </summary>
+        void vRemove(string sId, Level level);
+        /// <summary>
+        /// Writes what was set with vSet into its level folder.
+        /// </summary>
+        void vSave();
+    }
+}
