@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 namespace Definition.Entities
 {
@@ -70,32 +69,6 @@ namespace Definition.Entities
         {
             vPut(admin.sId, admin, level);
             m_set[admin] = level;
-        }
-
-        public bool boHas(string sId)
-        {
-            return GetIds().Contains(sId);
-        }
-
-        public List<string> GetIds()
-        {
-            IEnumerable<string> files = new[] { Level.Product, Level.Installation, Level.Complete }
-                .Select(sPathGet).Where(Directory.Exists)
-                .SelectMany(sPath => Directory.GetFiles(sPath, "*.xml")).Select(Path.GetFileNameWithoutExtension);
-            return m_admins.Keys.Concat(files).Distinct().ToList();
-        }
-
-        public void vRemove(string sId, Level level)
-        {
-            Dictionary<Level, T> levels;
-            if (m_admins.TryGetValue(sId, out levels) && levels.ContainsKey(level))
-            {
-                m_set.Remove(levels[level]);
-                levels.Remove(level);
-            }
-            string sPath = sPathGet(level);
-            if (sPath != null)
-                File.Delete(Path.Combine(sPath, sId + ".xml"));
         }
 
         public void vSave()

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Definition.Entities
 {
     /// <summary>
@@ -15,15 +13,6 @@ namespace Definition.Entities
         /// Reads the id's file from each level folder that holds one.
         /// </summary>
         void vLoad(string sId);
-        bool boHas(string sId);
-        /// <summary>
-        /// The ids held in memory and those of the files in the level folders.
-        /// </summary>
-        List<string> GetIds();
-        /// <summary>
-        /// Forgets the id at the level and deletes its file there.
-        /// </summary>
-        void vRemove(string sId, Level level);
         /// <summary>
         /// Writes what was set with vSet into its level folder.
         /// </summary>

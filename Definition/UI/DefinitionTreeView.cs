@@ -12,6 +12,7 @@ namespace Definition.UI
     /// A checkable tree over one definition: the definition is the root node (its Tag the
     /// ClassificationDefinition), its entries the nodes below (their Tag the EntriesTypeEntry).
     /// Entries can be added, renamed and deleted; the definition's name can be changed, which changes its id.
+    /// Entry nodes start with the tree's background colour.
     /// </summary>
     public class DefinitionTreeView : TreeView
     {
@@ -52,7 +53,7 @@ namespace Definition.UI
                 TreeNode root = new TreeNode(definition.m_definition.Name ?? definition.m_definition.Id) { Tag = definition.m_definition };
                 vAddEntries(root.Nodes, definition.m_definition.Entries);
                 Nodes.Add(root);
-                root.Expand();
+                root.ExpandAll();
             }
             EndUpdate();
         }
@@ -61,7 +62,7 @@ namespace Definition.UI
         {
             foreach (EntriesTypeEntry entry in entries ?? new EntriesTypeEntry[0])
             {
-                TreeNode node = new TreeNode(entry.Name) { Tag = entry };
+                TreeNode node = new TreeNode(entry.Name) { Tag = entry, BackColor = BackColor };
                 vAddEntries(node.Nodes, entry.Entries);
                 if (m_sFilter == null || node.Nodes.Count > 0 || Regex.IsMatch(entry.Id ?? "", m_sFilter))
                 {
@@ -147,7 +148,7 @@ namespace Definition.UI
                 definition.Entries = (definition.Entries ?? new EntriesTypeEntry[0]).Concat(new[] { entry }).ToArray();
             else if (parent != null)
                 parent.Entries = (parent.Entries ?? new EntriesTypeEntry[0]).Concat(new[] { entry }).ToArray();
-            SelectedNode.Nodes.Add(new TreeNode(sName) { Tag = entry });
+            SelectedNode.Nodes.Add(new TreeNode(sName) { Tag = entry, BackColor = BackColor });
             SelectedNode.Expand();
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Definition.Entities;
-using weldavik.bridge.cmc;
+using weldavik.bridge.definition;
 
 namespace Definition.Util
 {
@@ -11,16 +11,16 @@ namespace Definition.Util
     {
         /// <summary>
         /// A definition of the host's nodes: the node given is the definition, the nodes below it its
-        /// entries, each with the node's id and name.
+        /// entries, each with the id and name of the node's item.
         /// </summary>
         public static DefinitionAdmin ConvertToDefinition(Node node)
         {
-            return new DefinitionAdmin(new ClassificationDefinition { Id = node.id(), Name = node.name(), Entries = ConvertToEntries(node) });
+            return new DefinitionAdmin(new ClassificationDefinition { Id = node.item().Id, Name = node.item().Name, Entries = ConvertToEntries(node) });
         }
 
         private static EntriesTypeEntry[] ConvertToEntries(Node node)
         {
-            return node.children().Select(child => new EntriesTypeEntry { Id = child.id(), Name = child.name(), Entries = ConvertToEntries(child) }).ToArray();
+            return node.children().Select(child => new EntriesTypeEntry { Id = child.item().Id, Name = child.item().Name, Entries = ConvertToEntries(child) }).ToArray();
         }
 
         /// <summary>

@@ -30,6 +30,23 @@ namespace weldavik.bridge.classification
 			m_admin.mappingsGet(m_sClassification, level).RemoveAll(m => m.Classified == sClassifiedId);
 		}
 
+		/// <summary>Maps the source id onto the classified id at that level; false while another write access holds it.</summary>
+		public bool boAddMapping(string sSourceId, string sClassifiedId, Level level)
+		{
+			if (!boLock(level))
+				return false;
+			var mappings = m_admin.ownMappingsWrite(m_sClassification, level);
+			if (!mappings.Contains((sSourceId, sClassifiedId)))
+				mappings.Add((sSourceId, sClassifiedId));
+			return true;
+		}
+
+		public void vMappingRemove(string sSourceId, string sClassifiedId, Level level)
+		{
+			if (boLock(level))
+				m_admin.ownMappingsWrite(m_sClassification, level).Remove((sSourceId, sClassifiedId));
+		}
+
 		public void Dispose() => m_admin.m_locks.vReleaseAll(this);
 	}
 }

@@ -19,6 +19,8 @@ namespace weldavik.bridge.definition
 
 		public Item item() => m_item;
 
+		public IEnumerable<Node> children() => m_children;
+
 		public Node nodeAdd(string sId, string sName, string sDescription)
 		{
 			var node = new Node(new Item(sId, sName, sDescription));

@@ -162,7 +162,7 @@ namespace CommonClassification.Entities
             // The copy has no path, so sPath must be set before it is saved.
             ClassificationMappingAdmin copy = new ClassificationMappingAdmin { m_sClassificationName = m_sClassificationName };
             ClassificationMapping mapping = new ClassificationMapping();
-            mapping.ClassificationId = m_mapping.ClassificationId;
+            mapping.Id = m_mapping.Id;
             mapping.SourceId = m_mapping.SourceId;
             mapping.ClassificationId = m_mapping.ClassificationId;
             mapping.SourceRoot = m_mapping.SourceRoot;
@@ -170,6 +170,7 @@ namespace CommonClassification.Entities
             mapping.MultipleSource = m_mapping.MultipleSource;
             mapping.MultipleClassification = m_mapping.MultipleClassification;
             mapping.LayoutType = m_mapping.LayoutType;
+            mapping.ClassificationFilter = m_mapping.ClassificationFilter;
             copy.vSetMapping(mapping);
 
             return copy;

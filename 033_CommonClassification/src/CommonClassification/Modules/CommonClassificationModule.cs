@@ -82,6 +82,12 @@ namespace CommonClassification.Modules
         {
             try
             {
+                // A modeless dialog is disposed when it closes, so the next call makes a new one.
+                if (ClassifierUI is Form closedForm && closedForm.IsDisposed)
+                {
+                    ClassifierUI = new ClassifierUi(m_localization, m_classificationAdmin, ClassificationDispatcher.GetDefinition());
+                }
+
                 // A null id throws here and ends up in the catch message box.
                 if (sClassificationMappingId.Length == 0)
                 {
@@ -100,11 +106,12 @@ namespace CommonClassification.Modules
                     ClassifierUI.vSetClassificationMapper(sClassificationMappingId, sClassificationFilterMappingId, getLevel(iLevel), getOutputLevel(iOutputLevel), sDefinitionToUpdate);
                 }
 
-                // With a callback the dialog opens modeless, owned by the process main window;
-                // without one it blocks until closed.
+                // With a callback the dialog opens modeless, owned by the process main window when
+                // there is one; without one it blocks until closed.
                 if (uiCallback != null)
                 {
-                    ClassifierUI.Show(new WindowsWrapper(System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle));
+                    IntPtr mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+                    ClassifierUI.Show(mainWindow == IntPtr.Zero ? null : new WindowsWrapper(mainWindow));
                 }
                 else
                 {

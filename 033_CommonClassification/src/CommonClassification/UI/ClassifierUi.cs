@@ -71,6 +71,7 @@ namespace CommonClassification.UI
             m_tvClassification.AfterCheck += new TreeViewEventHandler(m_tvClassification_AfterCheck);
             m_tvSource.AfterSelect += new TreeViewEventHandler(m_tvSource_AfterSelect);
             m_tvClassification.AfterSelect += new TreeViewEventHandler(m_tvClassification_AfterSelect);
+            m_tvSource.AllowDrop = true;
             m_tvSource.DragDrop += new DragEventHandler(m_tvSource_DragDrop);
             m_tvSource.DragOver += new DragEventHandler(m_tvSource_DragOver);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ClassifierUi_FormClosing);
@@ -563,7 +564,9 @@ namespace CommonClassification.UI
                         radioButton.Text = entry.Name;
 
                         radioButton.AutoSize = false;
-                        radioButton.Size = new Size(m_splitContainer2.Panel1.Width, radioButton.Size.Height);
+                        // The panel spans the container's width; Mono sizes a panel just uncollapsed only at
+                        // the next layout.
+                        radioButton.Size = new Size(m_splitContainer2.Width, radioButton.Size.Height);
                         radioButton.Location = new Point(0, 10 + 20 * index);
                         radioButton.Tag = entry;
                         radioButton.CheckedChanged += new System.EventHandler(this.radio_CheckedChanged);
@@ -691,8 +694,9 @@ namespace CommonClassification.UI
         {
             if (node.Tag is EntriesTypeEntry)
             {
-                // A null id collection from classifiedIdsGet marks the source entry as unmapped.
-                if (m_classificationAdmin.classifiedIdsGet(m_sClassificationMappingName, ((EntriesTypeEntry)node.Tag).Id) == null)
+                // An empty (or null) id collection from classifiedIdsGet marks the source entry as unmapped.
+                IEnumerable enIds = m_classificationAdmin.classifiedIdsGet(m_sClassificationMappingName, ((EntriesTypeEntry)node.Tag).Id);
+                if (enIds == null || !enIds.GetEnumerator().MoveNext())
                 {
                     // Only nodes still at the default background are tinted. This keeps the
                     // LightBlue selection highlight and avoids re-tinting nodes already marked.
