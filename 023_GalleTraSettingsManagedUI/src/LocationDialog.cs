@@ -68,11 +68,11 @@ public partial class LocationDialog : UserControl, ILocationDialogView, GalleTra
         {
             // Any source text other than COM_PORT maps to the sensor type, so the device type
             // depends on the displayed localized strings matching exactly.
-            LocationDeviceTypes deviceType = (locationSourceComboBox.SelectedItem.ToString() == COM_PORT ? LocationDeviceTypes.ComPort : LocationDeviceTypes.TrimbleCu);
+            LocationDeviceTypes deviceType = (locationSourceComboBox.SelectedItem.ToString() == COM_PORT ? LocationDeviceTypes.ComGPSBased : LocationDeviceTypes.SensorBased);
 
             // Port and baud rate are only required for the serial source. The caller gets null
             // instead of a model and must treat that as "stay open".
-            if (deviceType == LocationDeviceTypes.ComPort && (null == comPortComboBox.SelectedItem || null == baudrateComboBox.SelectedItem ))
+            if (deviceType == LocationDeviceTypes.ComGPSBased && (null == comPortComboBox.SelectedItem || null == baudrateComboBox.SelectedItem ))
             {
                 MessageBox.Show(Form.ActiveForm, resources.GetString(DRC_STR.LOCATION_DLG_COMP_PORT_REQUIRED), "Terrain", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
@@ -122,8 +122,8 @@ public partial class LocationDialog : UserControl, ILocationDialogView, GalleTra
             return new LocationSettingsViewModel
             {
                 LocationDeviceType = deviceType,
-                ComPort = (deviceType == LocationDeviceTypes.ComPort ? comPortComboBox.SelectedItem.ToString() : null),
-                BaudRate = (deviceType == LocationDeviceTypes.ComPort ? baudrateComboBox.SelectedItem.ToString() : null),
+                ComPort = (deviceType == LocationDeviceTypes.ComGPSBased ? comPortComboBox.SelectedItem.ToString() : null),
+                BaudRate = (deviceType == LocationDeviceTypes.ComGPSBased ? baudrateComboBox.SelectedItem.ToString() : null),
                 AdjustPoleHeight = poleheightCheckBox.Checked,
                 PoleHeight = ph,
                 RubberbandMaxDist = rubberbandDist,
@@ -354,7 +354,7 @@ public partial class LocationDialog : UserControl, ILocationDialogView, GalleTra
         // The enum value is used as the combo index, so the geoid mode list must already be
         // filled, which SetLabels does.
         geoidComboBox.SelectedIndex = (int)viewModel.GeoidAdjustmentMode;
-        if (viewModel.LocationDeviceType != LocationDeviceTypes.ComPort)
+        if (viewModel.LocationDeviceType != LocationDeviceTypes.ComGPSBased)
         {
             // Setting SelectedItem raises SelectedIndexChanged, which also shows or hides the GPS
             // controls.

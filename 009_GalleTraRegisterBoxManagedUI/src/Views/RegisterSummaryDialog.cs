@@ -119,7 +119,7 @@ namespace GalleTraRegisterBoxManagedUI.Views
                 // null.
                 return new JsonStoreGeometry()
                 {
-                    contractPostId = contractPostComboBox.SelectedItem != null ? (contractPostComboBox.SelectedItem as ValueLabelPair<string>).Value : "",
+                    contractPostId = contractPostComboBox.SelectedItem != null ? (contractPostComboBox.SelectedItem as ValueLabelPair<string>)?.Value ?? "" : "",
                     typeOfRegistration = typeRegistrationComboBox.SelectedItem != null ? (typeRegistrationComboBox.SelectedItem as ValueLabelPair<string>).Value : "",
                     comment = this.commentTextBox.Text
                 };

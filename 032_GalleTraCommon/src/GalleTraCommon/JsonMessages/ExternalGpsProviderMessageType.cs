@@ -10,9 +10,9 @@ namespace GalleTraCommon.JsonMessages
         /// The numeric values are part of the message contract with external providers, so
         /// renumbering or reordering breaks existing providers.
         /// </summary>
-        Configure = 0, // Setup the connection URLs
-        GetLocation = 1, // External provider need to reponse with LocationData message
-        Close = 2, // Drop current state, close all underlaying connections
-        LocationData = 3, // Response with position along with DOP values and other provider specific details
+        configureGps = 0, // Setup the connection URLs
+        getLocation = 1, // External provider need to reponse with LocationData message
+        closeGps = 2, // Drop current state, close all underlaying connections
+        locationData = 3, // Response with position along with DOP values and other provider specific details
     }
 }

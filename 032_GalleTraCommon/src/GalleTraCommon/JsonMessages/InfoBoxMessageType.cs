@@ -6,9 +6,9 @@ namespace GalleTraCommon.JsonMessages
     public enum InfoBoxMessageType
     {
         ObjectSelection= 0, // menu
-        Close = 1,
-        LookAtCrossSection = 2,
-        LookAtLongSection = 3,
+        ViewClosed = 1,
+        LookAtCrossSections = 2,
+        LookAtLongSections = 3,
         RunQuickSection = 4,
         DeleteObject = 5,
         UpdateLocation = 6,

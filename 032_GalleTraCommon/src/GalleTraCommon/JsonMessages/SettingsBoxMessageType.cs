@@ -6,9 +6,9 @@ namespace GalleTraCommon.JsonMessages
         /// <summary>
         /// Message numbers are shared with the other side, so keep existing values fixed.
         /// </summary>
-        Close = 0,
-        StoreSettings = 1,
-        RestoreDefaultMenus = 2,
-        GetGeoidFilename = 3
+        Cancel = 0,
+        OK = 1,
+        RestoreDefaultSettings = 2,
+        GeoidFilename = 3
     }
 }

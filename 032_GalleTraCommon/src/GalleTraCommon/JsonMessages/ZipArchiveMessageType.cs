@@ -5,6 +5,6 @@ namespace GalleTraCommon.JsonMessages
     /// </summary>
     public enum ZipArchiveMessageType
     {
-        EntriesList = 0
+        ZipArchiveEntriesData = 0
     }
 }

@@ -47,7 +47,22 @@ namespace GalleTraCommon.TerObjects
             DxfGeoObject,
             IfcInsert,
             IfcProduct,
-            Unknown
+            Unknown,
+            // The kinds the info box tells apart; DxfGeo and IFC are other names of DxfGeoObject
+            // and IfcInsert.
+            ToTerData,
+            ToTerPave,
+            ForestDitch,
+            AdministrativeArea,
+            Tunnel,
+            ProjectLine,
+            PostLine,
+            Photolocation,
+            Note,
+            ControlNode,
+            ReferenceLine,
+            DxfGeo = DxfGeoObject,
+            IFC = IfcInsert
         }
 
         public ObjectTypeEnum ObjectType { get; set; }

@@ -57,6 +57,14 @@ namespace GalleTraCommon.TerObjects
                 case ObjectTypeEnum.TriangleNet:
                 case ObjectTypeEnum.Text:
                 case ObjectTypeEnum.PointCloud:
+                case ObjectTypeEnum.ToTerData:
+                case ObjectTypeEnum.ToTerPave:
+                case ObjectTypeEnum.ProjectLine:
+                case ObjectTypeEnum.PostLine:
+                case ObjectTypeEnum.Photolocation:
+                case ObjectTypeEnum.Note:
+                case ObjectTypeEnum.ControlNode:
+                case ObjectTypeEnum.ReferenceLine:
                     // objectType is passed rather than terObject.ObjectType. The two agree here
                     // because this branch is only reached after a successful parse.
                     return GetApplayerObject(jsonTerObject, objectType, projectId);
@@ -78,6 +86,12 @@ namespace GalleTraCommon.TerObjects
                     return GetIfcInsert(jsonTerObject);
                 case ObjectTypeEnum.IfcProduct:
                     return GetIfcProduct(jsonTerObject, projectId);
+                case ObjectTypeEnum.ForestDitch:
+                case ObjectTypeEnum.AdministrativeArea:
+                case ObjectTypeEnum.Tunnel:
+                    var described = GetUnknown(jsonTerObject);
+                    described.ObjectType = objectType;
+                    return described;
                 case ObjectTypeEnum.Unknown:
                 default:
                     return GetUnknown(jsonTerObject);
@@ -269,9 +283,9 @@ namespace GalleTraCommon.TerObjects
         }
 
         /// <summary>
-        /// Handles point, line, polygon, triangle net, text and point cloud. Text has no label
-        /// table, so every Text geometry entry is dropped. Null "geometry" or "attributes" arrays
-        /// throw.
+        /// Handles point, line, polygon, triangle net, text and point cloud, and the info box's data,
+        /// pave and applayer types. Text has no label table, so every Text geometry entry is dropped.
+        /// Null "geometry" or "attributes" arrays throw.
         /// </summary>
         private TerObject GetApplayerObject(JsonTerObject jsonTerObject, ObjectTypeEnum objectType, string projectId)
         {
