@@ -67,7 +67,7 @@ namespace NmeaParser
 			running = false;
 			if (stream != null)
 				CloseStream(stream);
-			reader?.Join(2000);
+			reader?.Join(1000);
 		}
 	}
 
@@ -84,13 +84,30 @@ namespace NmeaParser
 
 		public SerialPort Port { get; }
 
+		/// <summary>
+		/// A pseudo-terminal (e.g. one socat feeds) has no modem lines, which Mono's SerialPort sets on
+		/// open; such a device is then read as a plain file.
+		/// </summary>
 		protected override Stream OpenStream()
 		{
 			Port.ReadTimeout = 500;
-			Port.Open();
-			return Port.BaseStream;
+			try
+			{
+				Port.Open();
+				return Port.BaseStream;
+			}
+			catch (IOException) when (Environment.OSVersion.Platform == PlatformID.Unix && File.Exists(Port.PortName))
+			{
+				return new FileStream(Port.PortName, FileMode.Open, FileAccess.Read);
+			}
 		}
 
-		protected override void CloseStream(Stream s) => Port.Close();
+		protected override void CloseStream(Stream s)
+		{
+			if (Port.IsOpen)
+				Port.Close();
+			else
+				s.Dispose();
+		}
 	}
 }
