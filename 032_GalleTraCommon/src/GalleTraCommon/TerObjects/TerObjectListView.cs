@@ -44,11 +44,12 @@ namespace GalleTraCommon.TerObjects
         }
 
         /// <summary>
-        /// An object the host only describes: the kind's title and the description.
+        /// Any other object: the kind's title with the description, then what geometry and
+        /// attributes it has.
         /// </summary>
         public void ShowGenericObject(TerObject terObject, string title)
         {
-            Show(new[] { new KeyValuePair<string, string>(title, terObject.Description) });
+            Show(new[] { new KeyValuePair<string, string>(title, terObject.Description) }.Concat(GeometryRows(terObject)).Concat(AttributeRows(terObject)));
         }
 
         public void ShowDxfGeoObject(DxfGeoObject terObject)
