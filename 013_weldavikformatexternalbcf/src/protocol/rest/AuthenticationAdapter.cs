@@ -54,9 +54,8 @@ namespace weldavik.format.external.bcf.protocol.rest
             var getWellKnownUri = m_uriFactory.CreateTokenRequestUri(authenticationInformation);
             var body = "grant_type=authorization_code&code=" + authorizationCode + "&redirect_uri=" + oAuth2RedirectUri;
 
-            // Sends with no auth scheme, so the caller must provide the whole authorization header
-            // value.
-            return m_reqClient.CallRequestPost(getWellKnownUri, AuthenticationScheme.None, authorization, body, "application/x-www-form-urlencoded");
+            // The authorization is the Base64 client credentials, sent as a Basic header value.
+            return m_reqClient.CallRequestPost(getWellKnownUri, AuthenticationScheme.Basic, authorization, body, "application/x-www-form-urlencoded");
         }
 
         /// <summary>

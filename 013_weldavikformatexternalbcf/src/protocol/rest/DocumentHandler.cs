@@ -1,4 +1,3 @@
-using weldavik.format.external.bcf.protocol.rest.Enumerations;
 using weldavik.format.external.bcf.protocol.rest.Exceptions;
 using weldavik.format.external.bcf.protocol.rest.dto;
 using weldavik.format.external.bcf.protocol.rest.interfaces;

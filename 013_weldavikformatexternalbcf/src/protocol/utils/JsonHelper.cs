@@ -14,7 +14,7 @@ namespace weldavik.format.external.bcf.protocol.utils
         /// Leaves out null, JSON null, empty arrays, empty objects and empty strings, so the
         /// property is not written at all.
         /// </summary>
-        public static void AddIfNotNull(JObject topicJson, string propertyName, JToken tokenToAdd)
+        public static void AddIfNotNull(this JObject topicJson, string propertyName, JToken tokenToAdd)
         {
             if (!IsNullOrEmpty(tokenToAdd))
             {
@@ -34,7 +34,7 @@ namespace weldavik.format.external.bcf.protocol.utils
         /// <summary>
         /// Keeps null apart from empty: null gives null and is then dropped by AddIfNotNull.
         /// </summary>
-        public static JToken ListToJArray<T>(IList<T> items)
+        public static JToken ListToJArray<T>(this IList<T> items)
         {
             if (items == null)
             {
@@ -50,7 +50,7 @@ namespace weldavik.format.external.bcf.protocol.utils
         /// Turns each child token into its string form; a missing token gives null, not an empty
         /// list.
         /// </summary>
-        public static IList<String> JTokenToList(JToken jsonValues)
+        public static IList<String> JTokenToList(this JToken jsonValues)
         {
             if(jsonValues == null)
             {
@@ -63,7 +63,7 @@ namespace weldavik.format.external.bcf.protocol.utils
         /// Returns null for a missing, null, empty or whitespace-only value; any other text must
         /// parse as a date, or an exception is thrown.
         /// </summary>
-        public static DateTime? GetDateTimeOrNull(JToken topicJson, string propertyName)
+        public static DateTime? GetDateTimeOrNull(this JToken topicJson, string propertyName)
         {
             if(topicJson[propertyName] == null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
 using weldavik.format.external.bcf.csharp.export_.dto;
@@ -110,8 +111,20 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 			}
 		}
 
+		/// <summary>
+		/// One row per viewpoint: its snapshot in column 7, scaled to the 75 point (100 pixel) row
+		/// height, and its camera position in column 8.
+		/// </summary>
 		private static void ExportViewPoint(ViewPointDTO viewPoint, ref int currentRowId, IXLWorksheet worksheet)
 		{
+			var row = worksheet.Row(currentRowId);
+			if (viewPoint.Snapshot != null && viewPoint.Snapshot.Length > 0)
+			{
+				var picture = worksheet.AddPicture(new MemoryStream(viewPoint.Snapshot)).MoveTo(row.Cell(Configuration.TOPIC_SNAPSHOT_COLUMN));
+				picture.Scale(96.0 / picture.OriginalHeight);
+			}
+			AddCameraPositionIfExist(row, viewPoint);
+			currentRowId++;
 		}
 
 		/// <summary>

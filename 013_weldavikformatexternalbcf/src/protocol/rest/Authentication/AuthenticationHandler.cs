@@ -86,7 +86,15 @@ namespace weldavik.format.external.bcf.protocol.rest.Authentication {
             // Shell execute is needed so that the URI opens in the default browser instead of
             // being run as an executable.
             startInfo.UseShellExecute = true;
-            Process.Start(startInfo);
+            try
+            {
+                Process.Start(startInfo);
+            }
+            catch (System.ComponentModel.Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // Mono on Linux no longer hands a URI to the desktop's opener itself.
+                Process.Start("xdg-open", "\"" + startInfo.FileName + "\"");
+            }
         }
     }
 }

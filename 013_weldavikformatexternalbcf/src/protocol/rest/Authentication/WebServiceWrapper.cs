@@ -20,26 +20,10 @@ namespace weldavik.format.external.bcf.protocol.rest.Authentication
     /// </summary>
     public sealed class WebServiceWrapper : IWebServiceWrapper, IDisposable
     {
-        [DllImport( "kernel32.dll", CharSet = CharSet.Ansi )]
-        private static extern uint GetPrivateProfileString( string lpAppName,
-                                                            string lpKeyName,
-                                                            string lpDefault,
-                                                            StringBuilder lpReturnedString,
-                                                            int nSize,
-                                                            string lpFileName );
-
         private static string GetIniFileValue( string iniFile, string section, string name, string defaultValue )
         {
-            // Values longer than 1999 characters are cut off by GetPrivateProfileString.
-            StringBuilder stringBuilder = new StringBuilder( 2000 );
-
             // if section, name not found - returns defaultValue
-            if ( 0 < GetPrivateProfileString( section, name, defaultValue, stringBuilder, stringBuilder.Capacity, iniFile ) ) {
-                return stringBuilder.ToString();
-            }
-            else {
-                return defaultValue;
-            }
+            return new ClrLib.IniFile( new ClrLib.FileSystem(), iniFile ).sGetValue( section, name, defaultValue );
         }
 
         /// <summary>
@@ -171,7 +155,7 @@ namespace weldavik.format.external.bcf.protocol.rest.Authentication
             }
 
             try {
-                return RequestClient.SanitizeUrl( url ).AbsoluteUri;
+                return RequestClient.SanitizeUrl( url ).AbsoluteUri.TrimEnd( '/' );
             }
             catch ( Exception e ) {
                 throw new RestCallException( $"Server returned an invalid {parameterName}.", e );

@@ -1,7 +1,6 @@
 using ClrLib;
 using weldavik.format.external.bcf.csharp.Xml.Schemas.Wrapper;
 using weldavik.format.external.bcf.protocol.xml.dto;
-using weldavik.format.external.bcf.protocol.xml.exeptions;
 using weldavik.format.external.bcf.protocol.xml.interfaces;
 using weldavik.format.external.bcf.protocol.xml.schema;
 using System;

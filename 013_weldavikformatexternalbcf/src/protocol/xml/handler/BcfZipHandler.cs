@@ -1,6 +1,4 @@
 using ClrLib;
-using ClrLib.WeldavikDialog;
-using ClrLib.FileSystem;
 using ClrLib.Interfaces;
 using ClrLib.System_wrappers;
 using weldavik.format.external.bcf.csharp.Xml.Schemas.Wrapper;
@@ -319,21 +317,21 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
         #region Create
 
-        public ResultDTO<ProjectDTO> AddBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, string bcfExtensionsFileOrPath, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
+        public ResultDTO<ProjectDTO> AddBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, ProjectDTO projectDTO, string bcfExtensionsFileOrPath, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
         {
             m_previousLookupDirectory = Path.GetDirectoryName(m_saveFileDialog.FileName);
 
-            return CreateBcfZipImpl(schemaProject, schemaTopics, projectDocumentsFQN, bcfExtensionsFileOrPath, m_saveFileDialog.FileName, workflowHandler);
+            return CreateBcfZipImpl(schemaProject, schemaTopics, projectDocumentsFQN, projectDTO, bcfExtensionsFileOrPath, m_saveFileDialog.FileName, workflowHandler);
         }
 
-        public ResultDTO<ProjectDTO> CreateBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, string bcfExtensionsFileOrPath, string pathToFile, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
+        public ResultDTO<ProjectDTO> CreateBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, ProjectDTO projectDTO, string bcfExtensionsFileOrPath, string pathToFile, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
         {
             SaveBcfVersion("3.0"); // Save as bcf3.0 by default when adding bcf-exported data to the project.
 
-            return CreateBcfZipImpl(schemaProject, schemaTopics, projectDocumentsFQN, bcfExtensionsFileOrPath, pathToFile, workflowHandler);
+            return CreateBcfZipImpl(schemaProject, schemaTopics, projectDocumentsFQN, projectDTO, bcfExtensionsFileOrPath, pathToFile, workflowHandler);
         }
 
-        private ResultDTO<ProjectDTO> CreateBcfZipImpl(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, string bcfExtensionsFileOrPath, string pathToFile, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
+        private ResultDTO<ProjectDTO> CreateBcfZipImpl(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, ProjectDTO projectDTO, string bcfExtensionsFileOrPath, string pathToFile, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
         {
             try
             {
@@ -359,6 +357,8 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
                     // Serialize Project and Markups to XML
                     SerializeSchemas(schemaProject, schemaTopics, tempDir.Path, workflowHandler);
+
+                    copySnapshots(schemaTopics, projectDTO, tempDir.Path);
 
                     // At last: build bcfzip archive
                     if (!CreateNewBcfZipFile(tempDir.Path, pathToFile))
@@ -580,6 +580,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
             var pathToproject = Path.Combine(projectRoot, "project.bcfp");
 
             var result = m_projectParser.ParseProject(pathToproject, bcfZipSource);
+            if (result.Result == null)
+            {
+                return result;
+            }
 
             var resultDocuments = m_documentHandler.ParseProjectDirectory(projectRoot, workflowHandler, result.Result.BcfVersion);
             if (resultDocuments != null && resultDocuments.HasError)

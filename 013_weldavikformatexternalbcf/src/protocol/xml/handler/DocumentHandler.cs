@@ -4,8 +4,6 @@ using weldavik.format.external.bcf.protocol.xml.schema.v30;
 using System.Collections.Generic;
 using X=System.Xml.Serialization;
 using weldavik.bridge.format.external.bcf;
-using weldavik.bridge.format.external.bcf.protocol.xml.dto;
-using weldavik.format.external.bcf.protocol.xml.varietyhandling;
 using weldavik.bridge.format.external.bcf.workflow;
 
 namespace weldavik.format.external.bcf.protocol.xml.handler

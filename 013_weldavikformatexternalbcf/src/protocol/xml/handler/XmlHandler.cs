@@ -137,7 +137,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                 }
 
                 // Documents may be null, and then a null list is passed on.
-                return m_bcfZipHandler.CreateBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(),
+                return m_bcfZipHandler.CreateBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(), projectDTO,
                     bcfExtensionsPath, path, workflowHandler);
             }
             catch (Exception e)
@@ -195,7 +195,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                     return resultDTO;
                 }
 
-                resultDTO = m_bcfZipHandler.AddBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(),
+                resultDTO = m_bcfZipHandler.AddBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(), projectDTO,
                     bcfExtensionsPath, workflowHandler);
                 return resultDTO;
             }

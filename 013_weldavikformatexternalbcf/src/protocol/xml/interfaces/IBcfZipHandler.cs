@@ -27,11 +27,11 @@ namespace weldavik.format.external.bcf.protocol.xml.interfaces {
         /// <summary>
         /// Each topic is paired with the visualization entries of its viewpoints.
         /// </summary>
-        ResultDTO<ProjectDTO> AddBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, string bcfExtensionsPathOrFile, WorkflowHandlerNetInterface workflowHandler);
+        ResultDTO<ProjectDTO> AddBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, ProjectDTO projectDTO, string bcfExtensionsPathOrFile, WorkflowHandlerNetInterface workflowHandler);
         /// <summary>
         /// Writes a new package at pathToFile from the schema objects and documents.
         /// </summary>
-        ResultDTO<ProjectDTO> CreateBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, string bcfExtensionsPathOrFile, string pathToFile, WorkflowHandlerNetInterface workflowHandler);
+        ResultDTO<ProjectDTO> CreateBcfZip(IProjectWrapper schemaProject, IList<Tuple<IMarkupWrapper, IList<IVisualizationInfoWrapper>>> schemaTopics, IList<string> projectDocumentsFQN, ProjectDTO projectDTO, string bcfExtensionsPathOrFile, string pathToFile, WorkflowHandlerNetInterface workflowHandler);
         /// <summary>
         /// Rewrites an existing package; source identifies where it came from.
         /// </summary>

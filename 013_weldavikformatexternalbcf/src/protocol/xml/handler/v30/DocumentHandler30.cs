@@ -122,6 +122,7 @@ namespace weldavik.format.external.bcf.protocol.xml.handler.v30
     private void CopyFile( string tempPath, string document, string guid )
     {
       string documentPath = Path.Combine( tempPath, DOCUMENTS_SUBFOLDER_NAME );
+      m_fileSystem.CreateDir( documentPath );
       m_fileSystem.Copy( document, documentPath );
       // Renaming to the GUID lets documents.xml refer to files by GUID rather than by their
       // original names.

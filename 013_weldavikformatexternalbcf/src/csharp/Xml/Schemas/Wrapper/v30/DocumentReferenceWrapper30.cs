@@ -35,7 +35,7 @@ namespace weldavik.format.external.bcf.csharp.Xml.Schemas.Wrapper.v30
                 Description = description,
                 Item = reference,
                 ItemElementName = isExternal 
-                    ? v30.ItemChoiceType.Url : v30.ItemChoiceType.ReferencedDocument
+                    ? v30.ItemChoiceType.Url : v30.ItemChoiceType.DocumentGuid
             };
         }
 
@@ -50,7 +50,7 @@ namespace weldavik.format.external.bcf.csharp.Xml.Schemas.Wrapper.v30
                 switch (SchemaDocumentReference.ItemElementName)
                 {
                     case v30.ItemChoiceType.Url: return true;
-                    case v30.ItemChoiceType.ReferencedDocument: return false;
+                    case v30.ItemChoiceType.DocumentGuid: return false;
                     // Any other choice value has no external/internal meaning, so the getter
                     // throws.
                     default: throw new System.NotSupportedException();

@@ -1,0 +1,7 @@
+// IsDeleted marks an element that was deleted in the program. It is not part of the schema, so it
+// is never written to or read from the file.
+namespace weldavik.format.external.bcf.protocol.xml.schema.v21 {
+    using System.Xml.Serialization;
+
+    public partial class VisualizationInfo { [XmlIgnore] public bool IsDeleted { get; set; } }
+}
