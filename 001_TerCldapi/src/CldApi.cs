@@ -23,7 +23,6 @@ using TerCldapi.ApiModels;
 using TerCldapi.Exceptions;
 using TerProAdmModule;
 using TerProAdmModule.Utils;
-using TerTelemetry;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib;
 using RestSharp;
@@ -330,8 +329,8 @@ namespace TerCldapi
         }
 
         /// <summary>
-        /// A path counts as too long when it exceeds 246 characters, or when the part before its
-        /// last backslash exceeds 243. The path must contain a backslash for the second check.
+        /// A path counts as too long when it exceeds 246 characters, or when its folder part
+        /// exceeds 243.
         /// </summary>
         public static bool IsFilePathTooLong(string fullPathToFile)
         {
@@ -340,7 +339,7 @@ namespace TerCldapi
                 return true;
             }
 
-            if (fullPathToFile.Substring(0, fullPathToFile.LastIndexOf("\\")).Length > 243)
+            if (Path.GetDirectoryName(fullPathToFile).Length > 243)
             {
                 return true;
             }
@@ -801,9 +800,9 @@ namespace TerCldapi
         [return: MarkForNullCheck]
         public static String GetFullPathInsideProjectLocalRootPath(string filepath, string localRootFolder)
         {
-            // Forward slashes are normalised first so prefix comparison works on mixed input.
-            filepath = filepath.Replace("/", "\\");
-            localRootFolder = localRootFolder.Replace("/", "\\");
+            // Separators are normalised first so prefix comparison works on mixed input.
+            filepath = filepath.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            localRootFolder = localRootFolder.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
 
             // Relative paths are joined to the root. Absolute paths are accepted only if they
             // start with the root (case-insensitive); otherwise the result is null.
@@ -834,7 +833,7 @@ namespace TerCldapi
         /// </returns>
         public static string GetFullPathInsideProjectLocalRootPath(FileWithMetaData file, string localRootFolder)
         {
-            var relativeFolder = file.metadata.path;
+            var relativeFolder = file.metadata.path?.Replace('\\', Path.DirectorySeparatorChar);
             var fileName = file.metadata.name;
             // A leading separator is trimmed because Path.Combine would otherwise discard the root
             // and return the rooted part alone.
@@ -2897,9 +2896,9 @@ namespace TerCldapi
             // .sig gives C:\p\.GC\a.dwg.sig. A bare file name gives .GC\a.dwg.sig.
             var folder = Path.GetDirectoryName(pathToFile);
             if (String.IsNullOrEmpty(folder))
-                return GmiConnectedFolder + "\\" + Path.GetFileName(pathToFile) + fileExtension;
+                return Path.Combine(GmiConnectedFolder, Path.GetFileName(pathToFile) + fileExtension);
             else
-                return folder + "\\" + GmiConnectedFolder + "\\" + Path.GetFileName(pathToFile) + fileExtension;
+                return Path.Combine(folder, GmiConnectedFolder, Path.GetFileName(pathToFile) + fileExtension);
         }
 
         public static string GetPathToSignatureFile(string pathToFile)

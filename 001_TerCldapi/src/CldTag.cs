@@ -13,6 +13,7 @@ using TerCldapi.FilesystemUtilities;
 using TerCldapi.Utils;
 using TerProAdmModule;
 using TerProAdmModule.ApiModels;
+using Project = TerCldapi.ApiModels.Project;
 
 using Misazo.Infrastructure.GeminiConnected.SignalR.Models.TerrainSync;
 
@@ -1979,7 +1980,7 @@ namespace TerCldapi
 
 		private string LocalCacheFileName()
 		{
-			return ProjectPartitionRootPath + @"\" + CldApi.GmiConnectedFolder + @"\" + _localCache.GetFileName(_dataApi.TagId);
+			return Path.Combine(ProjectPartitionRootPath, CldApi.GmiConnectedFolder, _localCache.GetFileName(_dataApi.TagId));
 		}
 
 		public string GetFullPathInsideProjectLocalRootPath(FileWithMetaData file)
@@ -2673,7 +2674,7 @@ namespace TerCldapi
 		{
 			DirectoryModel blankModel = new DirectoryModel(ProjectPartitionRootPath, null, DirectoryIgnoreFilter, CurrentLoggedInUserId);
 
-			string tagName = ProjectPartitionRootPath.Substring(ProjectPartitionRootPath.LastIndexOf(@"\") + 1);
+			string tagName = Path.GetFileName(ProjectPartitionRootPath);
 			var includeSelf = new IncludeDirectory();
 			includeSelf.Name = tagName;
 			includeSelf.Path = tagName; //includInRoot
@@ -2690,7 +2691,7 @@ namespace TerCldapi
 		{
 			DirectoryModel blankModel = new DirectoryModel(ProjectPartitionRootPath, IncludeFolderFullPathToFileName, DirectoryIgnoreFilter, CurrentLoggedInUserId);
 
-			string tagName = ProjectPartitionRootPath.Substring(ProjectPartitionRootPath.LastIndexOf(@"\") + 1);
+			string tagName = Path.GetFileName(ProjectPartitionRootPath);
 			var includeSelf = new IncludeDirectory(); //includePath(Inside root)
 			includeSelf.Name = tagName; // display name
 			includeSelf.Path = tagName; // relative path inside project
@@ -2705,7 +2706,7 @@ namespace TerCldapi
 
 			var includePicture = new IncludeDirectory();
 			includePicture.Name = "Pictures"; // display name
-			includePicture.Path = Path.Combine(tagName, "Pictures"); // relative path inside project
+			includePicture.Path = tagName + @"\Pictures"; // relative path inside project
 			includePicture.OfficeMode = DirSyncMode.UpAndDown;
 			includePicture.FieldMode = DirSyncMode.Download;
 
@@ -2715,7 +2716,7 @@ namespace TerCldapi
 
 			var includeLog = new IncludeDirectory();
 			includeLog.Name = "Field Registration"; // display name
-			includeLog.Path = Path.Combine(tagName, "Field Registration"); // relative path inside project
+			includeLog.Path = tagName + @"\Field Registration"; // relative path inside project
 			includeLog.OfficeMode = DirSyncMode.Download;
 			// Field Registration only downloads in office mode and is not synced in field mode.
 			includeLog.FieldMode = DirSyncMode.None;

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using TerCldapi.Properties;
 using TerProAdmModule;
 using TerProAdmModule.ApiModels;
+using TerProAdmModule.Utils;
 using TerCldapi.ApiModels;
 using static TerCldapi.CldApi;
 using Project = TerCldapi.ApiModels.Project;
@@ -108,8 +109,8 @@ namespace TerCldapi
                     string root = tag.ProjectPartitionRootPath;
 
                     // works around a weird bug if the project path is an entire disk.
-                    if (!root.EndsWith("\\"))
-                        root += "\\";
+                    if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                        root += Path.DirectorySeparatorChar;
 
                     return fullPath.StartsWith(root, StringComparison.CurrentCultureIgnoreCase);
                 }
@@ -1597,7 +1598,7 @@ namespace TerCldapi
                 // Setting this flag signals the background loop's current sync to stand down while
                 // the foreground download runs. The loop clears it again before its next sync.
                 ProjectFiles.ExitworkInBackroundThread = true;
-                return _ProjectFiles.DownSyncFiles(OnProgressEvent, OnStatusEvent, out responsecode, wildCardFilter, fileNameList, SignalR);
+                return _ProjectFiles.DownSyncFiles(OnProgressEvent, OnStatusEvent, out responsecode, wildCardFilter, fileNameList, SignalR, false);
             }
             catch (Exception ex)
             {
@@ -1618,7 +1619,7 @@ namespace TerCldapi
             try
             {
                 UserDirFiles.ExitworkInBackroundThread = true;
-                return _UserDirFiles.DownSyncFiles(OnProgressEvent, OnStatusEvent, out responsecode, wildCardFilter, fileNameList, SignalR);
+                return _UserDirFiles.DownSyncFiles(OnProgressEvent, OnStatusEvent, out responsecode, wildCardFilter, fileNameList, SignalR, false);
             }
             catch (Exception ex)
             {

@@ -27,7 +27,7 @@ namespace TerCldapi
         IncludeFolderFormType m_formType;
         /// <summary>
         /// Turned off around the EndEdit call in ReloadRecurseChanges so that committing the
-        /// Recurse checkbox does not rebuild the grid twice.
+        /// Recurse checkbox does not rebuild the grid twice, and while rows are added.
         /// </summary>
         bool m_CellValueChangedEventListenerEnabled = true;
         string m_PathToDirecoryModelFile, m_FullPathToRootDir;
@@ -53,7 +53,7 @@ namespace TerCldapi
             // Advanced stay disabled until EnableOrDisableButtons sees a selected row.
             m_formType = IncludeFolderFormType.ManageIncludeFolders;
             m_PathToDirecoryModelFile = pathToConfigFile;
-            m_FullPathToRootDir = dirModel.FullPathToRootDirectory;
+            m_FullPathToRootDir = Path.GetFullPath(dirModel.FullPathToRootDirectory);
             m_syncFiles = syncFiles;
             m_UsersInProject = usersInProject;
             m_DirectoryModel = dirModel;
@@ -75,7 +75,7 @@ namespace TerCldapi
         {
             m_formType = IncludeFolderFormType.ImportFiles;
             m_PathToDirecoryModelFile = pathToConfigFile;
-            m_FullPathToRootDir = dirModel.FullPathToRootDirectory;
+            m_FullPathToRootDir = Path.GetFullPath(dirModel.FullPathToRootDirectory);
             m_syncFiles = syncFiles;
             m_sa = sa;
             m_pa = pa;
@@ -92,8 +92,10 @@ namespace TerCldapi
             // equals the row count at this point. Import_btn_Click compares against this index to
             // decide whether to ask for a folder.
             m_importToUnlistedFolderIndex = DirModel_grdView.Rows.Count;
+            m_CellValueChangedEventListenerEnabled = false;
             DirModel_grdView.Rows.Add(Resources.Strings.ImportToFileDialog_UnlistedFolder,
                                           GetDirSyncModeString(DirSyncMode.None), GetDirSyncModeString(DirSyncMode.None), false.ToString(), m_FullPathToRootDir, false.ToString());
+            m_CellValueChangedEventListenerEnabled = true;
 
             this.Text = header;
             // In import mode every row, including the extra one, is made read-only, so the sync
@@ -256,7 +258,7 @@ namespace TerCldapi
                     // The target keeps the source file name. A file imported from the target
                     // folder itself maps onto the same path, which is why the overwrite branches
                     // compare the two paths before deleting.
-                    string newFullFilePath = selectedPath + "\\" + Path.GetFileName(originalFullFilePath);
+                    string newFullFilePath = Path.Combine(selectedPath, Path.GetFileName(originalFullFilePath));
                     if (File.Exists(newFullFilePath))
                     {
                         if(mayContainQuantities(newFullFilePath))
@@ -424,7 +426,9 @@ namespace TerCldapi
 
             // A new row is recursive=false, UpAndDown in the office, None in the field, and
             // NewEntry=true. NewEntry makes OK scan the folder for files to upload.
+            m_CellValueChangedEventListenerEnabled = false;
             DirModel_grdView.Rows.Add(pathToAdd.Substring(pathToAdd.LastIndexOf("\\") + 1), (Resources.Strings.DirSyncMode_UpAndDown), (Resources.Strings.DirSyncMode_None), "false", pathToAdd, "true");
+            m_CellValueChangedEventListenerEnabled = true;
             // Rebuilding through the model re-sorts the new row into the tree and creates its
             // folder on disk if it is missing.
             Build_grdView(DirectoryGridViewToModel(DirModel_grdView));
@@ -687,7 +691,7 @@ namespace TerCldapi
             {
                 if (m_DirectoryModel.IsIgnoredFolder(subFolderInfo.FullName)) continue;
                 else if (m_FoldersToDelete.Contains(subFolderInfo.FullName)) continue;
-                else if (m_syncFiles.TagCategory != TagCategory.ProjectDir
+                else if (m_syncFiles.TagCategory != ApiModels.TagCategory.Partition
                           || (
                                 !(string.Equals(subFolderInfo.FullName, Path.Combine(m_FullPathToRootDir, "Field Registration"), StringComparison.CurrentCultureIgnoreCase) ||
                                   string.Equals(subFolderInfo.FullName, Path.Combine(m_FullPathToRootDir, "Pictures"), StringComparison.CurrentCultureIgnoreCase))
@@ -807,7 +811,7 @@ namespace TerCldapi
             // index.
             allPaths.Add(new Tuple<string, int>(m_FullPathToRootDir, 0));
 
-            if (m_syncFiles.TagCategory == TagCategory.ProjectDir)// Only for project folders
+            if (m_syncFiles.TagCategory == ApiModels.TagCategory.Partition)// Only for project folders
             {
                 string picturesPath = Path.Combine(m_FullPathToRootDir, "Pictures"); // Hard coded to Pictures folder
                 string fieldPath = Path.Combine(m_FullPathToRootDir, "Field Registration"); // Hard coded to Field Registration folder. Dir is not editable
@@ -821,6 +825,9 @@ namespace TerCldapi
 
             GetSubDirectories(dirModel, m_FullPathToRootDir, ref allPaths);
 
+            // Mono raises CellValueChanged for each cell that Rows.Add fills; the rows being added
+            // are no edit.
+            m_CellValueChangedEventListenerEnabled = false;
             foreach (Tuple<string, int> entry in allPaths)
             {
                 string offset = "";
@@ -843,6 +850,7 @@ namespace TerCldapi
 
                 DirModel_grdView.Rows.Add(row);
             }
+            m_CellValueChangedEventListenerEnabled = true;
 
             SetFontStyleInCell(GetRowByIndex(0), cl_name, FontStyle.Bold); // Enhance the title of the grid.
             if (m_formType == IncludeFolderFormType.ManageIncludeFolders)
@@ -853,7 +861,7 @@ namespace TerCldapi
                     CollapseSubFolders(GetPathFromRow(selectedRow));
                 }
                 SetRowToReadOnly(GetRowByIndex(0));
-                if (m_syncFiles.TagCategory == TagCategory.ProjectDir) // Setting the 'Field Registration' folder to readonly
+                if (m_syncFiles.TagCategory == ApiModels.TagCategory.Partition) // Setting the 'Field Registration' folder to readonly
                 {
                     var tempField = DirModel_grdView.Rows.OfType<DataGridViewRow>().FirstOrDefault(row => string.Equals(Path.GetFileName(GetPathFromRow(row)), "Field Registration", StringComparison.CurrentCultureIgnoreCase));
                     if (tempField != null)
@@ -932,14 +940,14 @@ namespace TerCldapi
             if (originFolder == "" || subFolder == "") { return false; }
 
             // remove ending backslash
-            if (originFolder.LastIndexOf('\\') == originFolder.Count() - 1)
+            if (originFolder.LastIndexOf(Path.DirectorySeparatorChar) == originFolder.Count() - 1)
                 originFolder = originFolder.Substring(0, originFolder.Count() - 1);
-            if (subFolder.LastIndexOf('\\') == subFolder.Count() - 1)
+            if (subFolder.LastIndexOf(Path.DirectorySeparatorChar) == subFolder.Count() - 1)
                 subFolder = subFolder.Substring(0, subFolder.Count() - 1);
 
             if (originFolder.Count() >= subFolder.Count()) { return false; }
 
-            return (subFolder[originFolder.Count()] == '\\') && subFolder.StartsWith(originFolder, StringComparison.CurrentCultureIgnoreCase);
+            return (subFolder[originFolder.Count()] == Path.DirectorySeparatorChar) && subFolder.StartsWith(originFolder, StringComparison.CurrentCultureIgnoreCase);
         }
 
 
@@ -1011,7 +1019,7 @@ namespace TerCldapi
                 m_ha?.Invoke("/dlg/contents/TerCldManageIncludeFolders");
             else
             {
-                if (m_syncFiles.TagCategory == TagCategory.ProjectDir) // Project import dialog help page. 
+                if (m_syncFiles.TagCategory == ApiModels.TagCategory.Partition) // Project import dialog help page. 
                 {
                     m_ha?.Invoke("/dlg/contents/TerCldImportProjectFiles");
                 }

@@ -13,7 +13,7 @@ namespace TerCldapi
     /// <summary>
     /// Selects which mode the include-folder form opens in.
     /// </summary>
-    public enum IncludeFolderFormType { ManageIncludeFolders, ImportFiles }
+    public enum IncludeFolderFormType { ManageIncludeFolders, ImportFiles, IncludeFoldersForUsers }
     /// <summary>
     /// Lock state of a file as seen by this user; Unknown covers cases where the state could not be
     /// determined.

@@ -30,6 +30,7 @@ namespace TerProAdmModule.Utils
             BaseUrl = baseUrl;
             _apiVersion = apiVersion;
             _client = new RestClient(baseUrl);
+            _client.UseSerializer(new JsonNetRestSerializer());
         }
 
         public string BaseUrl { get; private set; }

@@ -1,8 +1,9 @@
 // Stand-in for the product's cloud data server (data API, project administration and the
 // notification hub), which can't be had here. It keeps its data in memory, loaded from a JSON file
 // (--data, default example-data.json beside the program), and listens on --urls (default
-// http://127.0.0.1:5080). Requests carry "Authorization: Bearer <token>" with the token of one of
-// the file's users; SignalR's websocket passes it as access_token.
+// http://127.0.0.1:5080). File contents are blobs in Azurite at --blob-endpoint (BlobStore).
+// Requests carry "Authorization: Bearer <token>" with the token of one of the file's users;
+// SignalR's websocket passes it as access_token.
 // Each group of endpoints maps itself from its own file (Map(app)).
 using CloudServer;
 
@@ -13,6 +14,7 @@ if (string.IsNullOrEmpty(builder.Configuration["urls"]))
 }
 string dataFile = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "example-data.json");
 builder.Services.AddSingleton(CloudState.Load(dataFile));
+builder.Services.AddSingleton(new BlobStore(builder.Configuration["blob-endpoint"] ?? "http://127.0.0.1:10000/devstoreaccount1"));
 builder.Services.AddSignalR();
 
 var app = builder.Build();
@@ -40,6 +42,7 @@ app.Use(async (context, next) =>
 
 AdminEndpoints.Map(app);
 MachineControlEndpoints.Map(app);
+FileSyncEndpoints.Map(app);
 app.MapHub<DataHub>("/hubs/data");
 
 app.Run();

@@ -15,17 +15,20 @@ public class CloudServerFixture : IDisposable
     public const string Token = "token-ada";
     private readonly Process _server;
 
-    public CloudServerFixture()
+    public CloudServerFixture() : this("")
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        Url = $"http://127.0.0.1:{port}/";
+    }
+
+    /// <summary>
+    /// arguments are added to the server's command line.
+    /// </summary>
+    protected CloudServerFixture(string arguments)
+    {
+        Url = $"http://127.0.0.1:{FreePort()}/";
 
         string dll = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(CloudServerFixture).Assembly.Location),
             "..", "..", "..", "..", "stubs", "CloudServer", "bin", "Debug", "CloudServer.dll"));
-        _server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url.TrimEnd('/')}")
+        _server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url.TrimEnd('/')} {arguments}")
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
@@ -42,6 +45,15 @@ public class CloudServerFixture : IDisposable
     }
 
     public string Url { get; }
+
+    protected static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
 
     /// <summary>
     /// The server's answer to a GET with the user's token, or null when it gives none.
@@ -62,7 +74,7 @@ public class CloudServerFixture : IDisposable
         }
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         _server.Kill();
         _server.WaitForExit();

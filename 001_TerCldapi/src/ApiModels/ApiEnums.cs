@@ -8,7 +8,7 @@ namespace TerCldapi.ApiModels
     /// <summary>
     /// Category of a project tag.
     /// </summary>
-    public enum TagCategory { Partition, FieldPackage, Import, Export, DataCollection, SpecialPurpose, UserDir, Count }
+    public enum TagCategory { Undefined = -1, Partition, FieldPackage, Import, Export, DataCollection, SpecialPurpose, UserDir, Count }
 
     /// <summary>
     /// Processing status of a model update and of its files.
