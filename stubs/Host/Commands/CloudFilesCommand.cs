@@ -22,7 +22,7 @@ namespace Host
             + "      | unlock-forced <file> | unlock-all | rename <file> <newPath> | delete <file> | status <file> | sync-status | events | wait\n"
             + "      | start-sync | stop-sync | sleep <seconds> | tags | tag <category> <name> <file>... | partition-version <n> | metadata\n"
             + "      | notify-2d <file>... | mark-imported <fileId> <intoFileId> | include-folders | import-files | files-overview | file-browser\n"
-            + "      | logout | close   (files are paths; the user directory is <projectFolder>/../.User7, imports in <projectFolder>/.MachineControl)";
+            + "      | open-only | user-directory <tagId> <folder> | logout | close   (files are paths; the user directory is <projectFolder>/../.User7, imports in <projectFolder>/.MachineControl)";
 
         delegate object Step(string[] args, out int responsecode);
 
@@ -106,6 +106,8 @@ namespace Host
                     return new { files, layer };
                 },
                 ["file-browser"] = (string[] a, out int rc) => { rc = 200; RunFileBrowser(); return null; },
+                ["open-only"] = (string[] a, out int rc) => { rc = 200; Cld_Integration.SetOnlyProjectAndPartition(project, projectFolder, partitionId, partitionFolder); return null; },
+                ["user-directory"] = (string[] a, out int rc) => { rc = 200; Cld_Integration.SetUserDirectory(a[0], Path.GetFullPath(a[1])); return Cld_Integration.GetUserDirectoryFiles(null, null); },
                 ["logout"] = (string[] a, out int rc) => { rc = 200; Cld_Integration.Logout(); return null; },
                 ["close"] = (string[] a, out int rc) => { rc = 200; Cld_Integration.CloseProject(); return null; },
             };
