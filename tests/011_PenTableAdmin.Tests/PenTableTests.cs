@@ -21,7 +21,7 @@ public class PenTableTests : IDisposable
 	public PenTableTests()
 	{
 		string sys = Directory.CreateDirectory(Path.Combine(m_root, "sys")).FullName;
-		foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example")))
+		foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(PenTableTests).Assembly.Location), "example")))
 			File.Copy(file, Path.Combine(sys, Path.GetFileName(file)));
 	}
 

@@ -23,7 +23,7 @@ using Xunit;
 /// </summary>
 public class ReportViewerTests
 {
-    private static readonly string Part = AppDomain.CurrentDomain.BaseDirectory;
+    private static readonly string Part = Path.GetDirectoryName(typeof(ReportViewerTests).Assembly.Location) + Path.DirectorySeparatorChar;
     private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     private readonly LocalizationService m_localization =
         new LocalizationService(new LocalizationWrapper(Path.Combine(Part, "localize", "ReportViewer.localize")));
