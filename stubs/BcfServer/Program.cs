@@ -1,6 +1,6 @@
 // Stand-in for the BCF server, its OAuth2 sign-in and the product's BCF broker, which can't be had
 // here. It keeps its data in memory, loaded from a JSON data file (--data, default
-// example-data.json beside the program), and listens on --urls (default http://127.0.0.1:5090).
+// example-data.json beside the program), and listens on --urls (default http://127.0.0.1:5070).
 // Access tokens last --token-seconds (default 3600); the BCF-API resources answer 401 without a
 // valid one. Each group of endpoints maps itself from its own file (Map(app)).
 using System.Text.RegularExpressions;
@@ -9,7 +9,7 @@ using BcfServer;
 var builder = WebApplication.CreateBuilder(args);
 if (string.IsNullOrEmpty(builder.Configuration["urls"]))
 {
-    builder.WebHost.UseUrls("http://127.0.0.1:5090");
+    builder.WebHost.UseUrls("http://127.0.0.1:5070");
 }
 string dataFile = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "example-data.json");
 builder.Services.AddSingleton(BcfState.Load(dataFile, int.Parse(builder.Configuration["token-seconds"] ?? "3600")));
