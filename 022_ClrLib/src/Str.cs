@@ -33,13 +33,13 @@ namespace ClrLib
     public static string sFilenameFromPath(string sPath,
                                            bool boKeepExtension)
     {
-      int fileNameStart = sPath.LastIndexOf("\\");
+      int fileNameStart = sPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 
       if (boKeepExtension)
       {
         return sPath.Substring(fileNameStart + 1, sPath.Length - fileNameStart - 1);
       }
-      // A dot before the last backslash is not an extension: "C:\my.dir\file" gives "file".
+      // A dot before the last directory separator is not an extension: "C:\my.dir\file" gives "file".
       int index = sPath.LastIndexOf(".");
       if (index <= fileNameStart)
       {

@@ -1,9 +1,13 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Archiver.Modules;
 using Archiver.Util;
 using ClrLib;
+using ClrLib.Interfaces;
 using ClrLib.System_wrappers;
 using weldavik.bridge;
 using weldavik.module.archiver;
@@ -14,6 +18,24 @@ public class BackupTests
     class GitLocation : IGitLocation
     {
         public string PathToGitExe => "/usr/bin/git";
+    }
+
+    /// <summary>The user's pick in the open-file dialog, and the messages shown.</summary>
+    class UserAnswers : IWeldavikOpenFileDialog, IWeldavikMessageBox
+    {
+        public List<string> Shown { get; } = new List<string>();
+        public string DefaultExt { get; set; }
+        public string Filter { get; set; }
+        public string FileName { get; set; }
+        public IList<string> FileNames => new[] { FileName };
+        public string InitialDirectory { get; set; }
+        public bool Multiselect { get; set; }
+        public bool AddExtension { get; set; }
+        public string Title { get; set; }
+        public DialogResult ShowDialog() => DialogResult.OK;
+        public DialogResult Show(string message) { Shown.Add(message); return DialogResult.OK; }
+        public DialogResult Show(string message, string caption, MessageBoxButtons buttons) => Show(message);
+        public DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => Show(message);
     }
 
     static string Git(Directories dirs, string args)
@@ -75,6 +97,30 @@ public class BackupTests
             Git(dirs, "commit --amend --allow-empty --no-edit --date=\"2 hours ago\"");
             Session(dirs, a => a.AutoBackup(false));
             Assert.Equal(3, Git(dirs, "log --format=%s").Trim().Split('\n').Length);
+        }
+    }
+
+    [Fact]
+    public void CopyPutsAFileUnderItsOwnNameThenUnderTheDateSuffix()
+    {
+        using (TempDir root = new TempDir())
+        using (TempDir source = new TempDir())
+        {
+            var dirs = new Directories(root.Path);
+            var user = new UserAnswers { FileName = Path.Combine(source.Path, "siteplan.pdf") };
+            File.WriteAllText(user.FileName, "plan");
+            Session(dirs, a =>
+            {
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+                typeof(BackupPlugin).GetField("m_OpenFileDialog", Private).SetValue(a, user);
+                typeof(BackupPlugin).GetField("sMessageBox", Private).SetValue(null, user);
+                typeof(BackupPlugin).GetField("sMessageBoxInitialized", Private).SetValue(null, true);
+                a.CopyFilesIntoProjectDirectory();
+                a.CopyFilesIntoProjectDirectory();
+            });
+            Assert.Equal("plan", File.ReadAllText(Path.Combine(dirs.projectDirectory(), "siteplan.pdf")));
+            Assert.Single(Directory.GetFiles(dirs.projectDirectory(), "siteplan_????????_????.pdf"));
+            Assert.Equal(2, user.Shown.Count(m => m.Contains("MessageBox_HasBeenCopiedTo")));
         }
     }
 }
