@@ -76,7 +76,7 @@ namespace TerProAdmModule
                 }
                 try
                 {
-                    _connection.StartAsync().GetAwaiter().GetResult();
+                    Task.Run(() => _connection.StartAsync()).GetAwaiter().GetResult();
                     foreach (string[] tag in _tagSubscriptions)
                     {
                         Invoke("SubscribeToTag", tag);
@@ -125,7 +125,8 @@ namespace TerProAdmModule
 
         /// <summary>
         /// Calls a hub method and waits for it, so the subscription holds before the caller goes
-        /// on. Without a connection nothing is sent.
+        /// on. Without a connection nothing is sent. The call runs on the thread pool, so a wait on a
+        /// UI thread cannot deadlock on its synchronisation context.
         /// </summary>
         private void Invoke(string method, params string[] args)
         {
@@ -135,7 +136,7 @@ namespace TerProAdmModule
             }
             try
             {
-                _connection.InvokeCoreAsync(method, args.Cast<object>().ToArray()).GetAwaiter().GetResult();
+                Task.Run(() => _connection.InvokeCoreAsync(method, args.Cast<object>().ToArray())).GetAwaiter().GetResult();
             }
             catch (Exception e)
             {

@@ -164,24 +164,34 @@ public class CloudFilesTests : IClassFixture<CloudFilesTests.Session>, IDisposab
     }
 
     [Fact]
-    public void IncludeFolderDialogListsThePartitionsFolders()
+    public void IncludeFolderDialogListsThePartitionsFoldersAndTheProjectClosesAfterIt()
     {
         var rows = new List<string>();
-        var timer = new System.Windows.Forms.Timer { Interval = 500 };
-        timer.Tick += (s, e) =>
+        bool changed = true;
+        // The field program's UI thread: the dialog leaves its synchronisation context on it, and
+        // closing the project there afterwards must still finish.
+        var ui = new Thread(() =>
         {
-            var form = Application.OpenForms.OfType<IncludeFolderForm>().FirstOrDefault();
-            if (form != null)
+            var timer = new System.Windows.Forms.Timer { Interval = 500 };
+            timer.Tick += (s, e) =>
             {
-                timer.Stop();
-                var grid = form.Controls.OfType<DataGridView>().Single();
-                rows.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => ((string)r.Cells[0].Value).Trim()));
-                form.Close();
-            }
-        };
-        timer.Start();
+                var form = Application.OpenForms.OfType<IncludeFolderForm>().FirstOrDefault();
+                if (form != null)
+                {
+                    timer.Stop();
+                    var grid = form.Controls.OfType<DataGridView>().Single();
+                    rows.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => ((string)r.Cells[0].Value).Trim()));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            changed = Cld_Integration.ShowIncludeFolderDialog();
+            Cld_Integration.CloseProject();
+        }) { IsBackground = true };
+        ui.Start();
 
-        Assert.False(Cld_Integration.ShowIncludeFolderDialog());
+        Assert.True(ui.Join(TimeSpan.FromSeconds(60)), "closing the project hangs");
+        Assert.False(changed);
         Assert.Equal(new[] { "Area1", "Pictures", "Field Registration" }, rows);
     }
 

@@ -116,8 +116,16 @@ namespace Host
             Cld_Integration.SetFileIgnoreFilter(new List<string> { "*.tmp", "*.bak", "~$*" });
             Cld_Integration.SetDirectoryIgnoreFilter(new List<string> { CldApi.GmiConnectedFolder });
             Cld_Integration.SetTenantUniqueId(args[0]);
-            Cld_Integration.SetProjectAndPartition(project, projectFolder, partitionId, partitionFolder,
-                Path.Combine(Path.GetDirectoryName(projectFolder), ".User7"), Path.Combine(projectFolder, ".MachineControl"), Path.Combine(projectFolder, ".VisualizationTools"));
+            try
+            {
+                Cld_Integration.SetProjectAndPartition(project, projectFolder, partitionId, partitionFolder,
+                    Path.Combine(Path.GetDirectoryName(projectFolder), ".User7"), Path.Combine(projectFolder, ".MachineControl"), Path.Combine(projectFolder, ".VisualizationTools"));
+            }
+            catch (TerProAdmModule.Exceptions.ApiException e)
+            {
+                Console.WriteLine($"SetProjectAndPartition: {e.StatusCode} {e.Message}");
+                return 1;
+            }
 
             int failures = 0;
             foreach (var step in Split(args.Skip(5)))
@@ -138,7 +146,8 @@ namespace Host
                     failures++;
                 }
             }
-            Cld_Integration.WaitForAllTasks(TimeSpan.Zero, out _);
+            // The field program keeps running, so its background tasks (a check-in) finish before it closes.
+            steps["wait"](new string[0], out _);
             Cld_Integration.CloseProject();
             return failures == 0 ? 0 : 1;
         }
