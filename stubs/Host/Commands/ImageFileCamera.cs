@@ -1,5 +1,6 @@
 // Stand-in for the field program's cameras (a device): camera n shows the n-th image file given, handing
-// its bytes to the callback as a frame five times a second.
+// its bytes to the callback as a frame five times a second, the first after 200 ms (the camera box shows its
+// window after starting the camera). A file it cannot read is reported once and the camera stops.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -25,7 +26,7 @@ namespace Host
 			{
 				byte[] frame;
 				try { frame = File.ReadAllBytes(Images[cameraIndex]); }
-				catch (Exception e) { callback.HandleError(e.Message); return; }
+				catch (Exception e) { StopCamera(); callback.HandleError(e.Message); return; }
 				var data = Marshal.AllocHGlobal(frame.Length);
 				try
 				{
@@ -33,7 +34,7 @@ namespace Host
 					callback.HandleFrame(frame.Length, data);
 				}
 				finally { Marshal.FreeHGlobal(data); }
-			}, null, 0, 200);
+			}, null, 200, 200);
 		}
 
 		public void StopCamera()
