@@ -32,7 +32,12 @@ namespace Host
 			};
 			Version installed = query.Version;
 			IUpdateDownloader downloader = share ? new FileSystemUpdateDownloader(null, this) : (IUpdateDownloader)new WebUpdateDownloader(null, this);
-			query = downloader.CheckForUpdateAsynch(query).Result;
+			try { query = downloader.CheckForUpdateAsynch(query).Result; }
+			catch (AggregateException e)
+			{
+				Console.Error.WriteLine("Update check failed: " + e.InnerException.Message);
+				return 1;
+			}
 			if (query.Version == null || !(query.Version > installed))
 			{
 				Console.WriteLine("No update available.");
