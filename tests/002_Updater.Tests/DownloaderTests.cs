@@ -61,7 +61,7 @@ public class DownloaderTests : IDisposable
 		var data = new byte[bytes];
 		new Random(bytes).NextBytes(data);
 		File.WriteAllBytes(setup, data);
-		File.WriteAllText(setup + ".json", "{\"ProductName\":\"ddscad\",\"Version\":[" + version.Replace('.', ',') + "],\"LastCommits\":[\"Faster export\"]}");
+		File.WriteAllText(setup + ".json", "{\"ProductName\":\"cad\",\"Version\":[" + version.Replace('.', ',') + "],\"LastCommits\":[\"Faster export\"]}");
 		return setup;
 	}
 
@@ -83,7 +83,7 @@ public class DownloaderTests : IDisposable
 	private static UpdateQueryInfo WebQuery(string installed) => new UpdateQueryInfo
 	{
 		Environment = Environment.Production,
-		ProductNameHtml = "ddscad.html",
+		ProductNameHtml = "cad.html",
 		Version = new Version(installed),
 		Language = Language.GER,
 		Channel = Channel.Regular,
@@ -98,22 +98,22 @@ public class DownloaderTests : IDisposable
 	[Fact]
 	public async Task WebDownloaderFindsTheNewerSetupAndDownloadsItWithProgressAndItsVersionFile()
 	{
-		string setup = AddSetup("ddscad-2026.1.0.5.exe", 3 * MB, "2026.1.0.5");
-		AddSetup("ddscad-2026.0.0.9.exe", 10, "2026.0.0.9");
+		string setup = AddSetup("cad-2026.1.0.5.exe", 3 * MB, "2026.1.0.5");
+		AddSetup("cad-2026.0.0.9.exe", 10, "2026.0.0.9");
 		using (StartServer(2 * MB))
 		{
 			var downloader = new WebUpdateDownloader(null, m_views);
 			UpdateQueryInfo query = await downloader.CheckForUpdateAsynch(WebQuery("2026.0.0.9"));
 			Assert.Equal(new Version(2026, 1, 0, 5), query.Version);
 			Assert.Equal(3, query.SizeInMB);
-			Assert.EndsWith("/setups/ddscad-2026.1.0.5.exe", query.RemoteSetupFilePath);
+			Assert.EndsWith("/setups/cad-2026.1.0.5.exe", query.RemoteSetupFilePath);
 			Assert.Equal(query.RemoteSetupFilePath, m_views.Uri);
 
 			Assert.True(await Download(downloader, query, CancellationToken.None));
 			Assert.Equal(File.ReadAllBytes(setup), File.ReadAllBytes(downloader.GetTempUpdateSetupFilePath(query)));
 			var versionFile = new ProductVersionFile(downloader.GetTempUpdateVersionInfoFilePath(query));
 			Assert.Equal("2026.1.0.5", versionFile.GetVersionString());
-			Assert.Equal("ddscad", versionFile.m_ProductVersionInfo.ProductName);
+			Assert.Equal("cad", versionFile.m_ProductVersionInfo.ProductName);
 			Assert.NotEmpty(m_views.Reported);
 			Assert.InRange(m_views.Reported[0], 1, 100);
 			Assert.InRange(m_views.DownloadedMB, 1, 3);
@@ -123,7 +123,7 @@ public class DownloaderTests : IDisposable
 	[Fact]
 	public async Task WebDownloaderFindsNoUpdateWhenTheVersionsMatchOrTheServerIsDown()
 	{
-		AddSetup("ddscad-2026.1.0.5.exe", 10, "2026.1.0.5");
+		AddSetup("cad-2026.1.0.5.exe", 10, "2026.1.0.5");
 		var downloader = new WebUpdateDownloader(null, m_views);
 		using (StartServer(0))
 			Assert.Null((await downloader.CheckForUpdateAsynch(WebQuery("2026.1.0.5"))).Version);
@@ -133,7 +133,7 @@ public class DownloaderTests : IDisposable
 	[Fact]
 	public async Task WebDownloadCancelledFromTheProgressDialogReportsFailure()
 	{
-		AddSetup("ddscad-2026.1.0.5.exe", 3 * MB, "2026.1.0.5");
+		AddSetup("cad-2026.1.0.5.exe", 3 * MB, "2026.1.0.5");
 		using (StartServer(MB))
 		{
 			var downloader = new WebUpdateDownloader(null, m_views);
@@ -154,7 +154,7 @@ public class DownloaderTests : IDisposable
 		{
 			Environment = Environment.InternalFileServer,
 			RemoteSetupFilePath = setup,
-			ProductNameHtml = "ddscad.html",
+			ProductNameHtml = "cad.html",
 			Version = new Version(2026, 1, 0, 0),
 		});
 		Assert.Equal(new Version(2026, 2, 0, 1), query.Version);
