@@ -66,7 +66,7 @@ namespace GalleTraRegisterBoxManagedUI.Views
 
         public void HandleError(string message)
         {
-            OnWindow(() => MessageBox.Show(this, message, drcResources.GetString(ResourceId.CameraNotAvailable), MessageBoxButtons.OK, MessageBoxIcon.Error));
+            OnWindow(() => MessageBox.Show(message, drcResources.GetString(ResourceId.CameraNotAvailable), MessageBoxButtons.OK, MessageBoxIcon.Error));
         }
 
         private void OnWindow(Action action)
