@@ -885,14 +885,13 @@ namespace TerCldapi
             responsecode = 0;
             // responsecode ends as the code of the last MarkAsImported that ran, or 0 when the id
             // is found in neither tag.
-            if (_ImportFiles.FindFileInProjectById(_ImportFiles.GetRemoteProject(), FileId) != null)
+            if (_ImportFiles != null && _ImportFiles.FindFileInProjectById(_ImportFiles.GetRemoteProject(), FileId) != null)
             {
                 _ImportFiles.MarkAsImported(FileId, importedIntoFileId, out responsecode);
             }
 
-            // This dereferences _ImportFiles and _VisualizationToolsFiles, so it needs import
-            // syncing to be enabled.
-            if (_VisualizationToolsFiles.FindFileInProjectById(_VisualizationToolsFiles.GetRemoteProject(), FileId) != null)
+            // When import syncing is disabled both import tags are null and nothing is marked.
+            if (_VisualizationToolsFiles != null && _VisualizationToolsFiles.FindFileInProjectById(_VisualizationToolsFiles.GetRemoteProject(), FileId) != null)
             {
                 _VisualizationToolsFiles.MarkAsImported(FileId, importedIntoFileId, out responsecode);
             }
@@ -1385,8 +1384,8 @@ namespace TerCldapi
 
             Telemetry.SetTenantUniqueId(tenantUniqueId);
             
-            // Handlers are added with += on every tenant change and never removed. Each further
-            // call subscribes them again, so events are delivered once per call.
+            // Handlers are removed and added again on every tenant change, so each event is
+            // delivered once.
             AddSignalREventHandlers();
 
             StartBackgroundTasks();
@@ -1396,6 +1395,17 @@ namespace TerCldapi
         {
             if (SignalR != null)
             {
+                SignalR.OnDisconnect -= OnDisconnect;
+                SignalR.OnFilesAddedToTag -= OnFilesAddedToTag;
+                SignalR.OnFilesRemovedFromTag -= OnFilesRemovedFromTag;
+                SignalR.OnFilesRenamed -= OnFilesRenamed;
+                SignalR.OnFilesContentUpdated -= OnFilesContentUpdated;
+                SignalR.OnFilesLocked -= OnFilesLocked;
+                SignalR.OnFilesUnlocked -= OnFilesUnlocked;
+                SignalR.OnWorkflowStatusChanged -= OnWorkflowStatusChanged;
+                SignalR.OnFileMarkedAsImported -= OnFileMarkedAsImported;
+                SignalR.OnImportedFilesRenamed -= OnImportedFilesRenamed;
+                SignalR.OnImportedFileDeleted -= OnImportedFileDeleted;
                 SignalR.OnDisconnect += OnDisconnect;
                 SignalR.OnFilesAddedToTag += OnFilesAddedToTag;
                 SignalR.OnFilesRemovedFromTag += OnFilesRemovedFromTag;
@@ -1459,15 +1469,15 @@ namespace TerCldapi
 
         private void OnFileMarkedAsImported(FileMarkedAsImportedEvent e)
         {
-            // These handlers read the import tags directly, so they depend on import syncing being
-            // enabled. The first matching tag handles the event.
-            if (e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.TagId == _ImportFiles.TagId)
+            // These handlers read the import tags directly and ignore the event when import
+            // syncing is disabled. The first matching tag handles the event.
+            if (_ImportFiles != null && e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.TagId == _ImportFiles.TagId)
             {
                 _ImportFiles.OnFileMarkedAsImported(e);
                 return;
             }
 
-            if (e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.TagId == _VisualizationToolsFiles.TagId)
+            if (_VisualizationToolsFiles != null && e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.TagId == _VisualizationToolsFiles.TagId)
             {
                 _VisualizationToolsFiles.OnFileMarkedAsImported(e);
             }
@@ -1476,13 +1486,13 @@ namespace TerCldapi
         private void OnImportedFilesRenamed(ImportedFilesRenamedEvent e)
         {
             // Rename and delete events are matched on MachineControlTagId rather than TagId.
-            if (e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.MachineControlTagId == _ImportFiles.TagId)
+            if (_ImportFiles != null && e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.MachineControlTagId == _ImportFiles.TagId)
             {
                 _ImportFiles.OnImportedFilesRenamed(e);
                 return;
             }
 
-            if (e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.MachineControlTagId == _VisualizationToolsFiles.TagId)
+            if (_VisualizationToolsFiles != null && e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.MachineControlTagId == _VisualizationToolsFiles.TagId)
             {
                 _VisualizationToolsFiles.OnImportedFilesRenamed(e);
             }
@@ -1490,13 +1500,13 @@ namespace TerCldapi
 
         private void OnImportedFileDeleted(ImportedFileDeletedEvent e)
         {
-            if (e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.MachineControlTagId == _ImportFiles.TagId)
+            if (_ImportFiles != null && e.TenantUniqueId == _ImportFiles.TenantUniqueId && e.ProjectId == _ImportFiles.ProjectId && e.MachineControlTagId == _ImportFiles.TagId)
             {
                 _ImportFiles.OnImportedFileDeleted(e);
                 return;
             }
 
-            if (e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.MachineControlTagId == _VisualizationToolsFiles.TagId)
+            if (_VisualizationToolsFiles != null && e.TenantUniqueId == _VisualizationToolsFiles.TenantUniqueId && e.ProjectId == _VisualizationToolsFiles.ProjectId && e.MachineControlTagId == _VisualizationToolsFiles.TagId)
             {
                 _VisualizationToolsFiles.OnImportedFileDeleted(e);
             }
@@ -1865,8 +1875,9 @@ namespace TerCldapi
 
         public void Logout()
         {
-            // The caches are nulled without taking their locks. A cache fetch still running could
+            // The cache task is cancelled and awaited first, so a fetch still running cannot
             // write a list back after logout.
+            AbortProjectsAndPartitionTask();
             m_cachedTenants = null;
             m_cachedProjects = null;
             m_cachedPartitions = null;
