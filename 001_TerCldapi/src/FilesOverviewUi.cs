@@ -1302,7 +1302,7 @@ namespace TerCldapi
             // The localized Applayer label maps back to ".aly"; every other type is used as the
             // extension.
             string ext = type == Strings.FilesOverviewUi_Applayer ? ".aly" : "." + type;
-            string filenamewext = Path.ChangeExtension(filenamenoext, ext);
+            string filenamewext = filenamenoext + ext;
             string shortpath = recentFilesView.GetStringValueFromCell(row, cl_path);
             return Path.Combine(m_worker.ProjectFiles.ProjectPartitionRootPath + shortpath, filenamewext);
         }
