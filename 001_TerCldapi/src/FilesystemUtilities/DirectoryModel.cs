@@ -346,6 +346,7 @@ namespace TerCldapi.FilesystemUtilities
 
          lock (this)
          {
+            IncludeDirectories previous = m_IncludeDirectories;
             try
             {
                string jsonString = File.ReadAllText(FullPathToFileOnDisk);
@@ -360,6 +361,7 @@ namespace TerCldapi.FilesystemUtilities
             }
             catch (Exception)
             {
+               m_IncludeDirectories = previous;
                result = false;
 
                // It looks like it happens quite often that the file is still in the process of being saved when accessing it, so we try next time.
