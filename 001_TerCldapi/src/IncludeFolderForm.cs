@@ -400,9 +400,8 @@ namespace TerCldapi
                 MessageBox.Show(Resources.Strings.IncludeFolder_AddSubDirOfSpecialPurposeAttempt);
                 return;
             }
-            // Case-insensitive prefix check against the root. A sibling whose name starts with the
-            // root name also passes this check.
-            if (String.Compare(m_FullPathToRootDir, 0, pathToAdd, 0, m_FullPathToRootDir.Length, true) != 0)
+            // Case-insensitive check that the folder is the root itself or lies beneath it.
+            if (String.Compare(m_FullPathToRootDir, pathToAdd, true) != 0 && !isSubFolder(m_FullPathToRootDir, pathToAdd))
             {
 
                 MessageBox.Show(Resources.Strings.IncludeFolder_AddOutsideRootDirAttempt);
@@ -558,7 +557,7 @@ namespace TerCldapi
             }
             
             bool okToDeleteFolders = true;
-            if (m_FoldersToDelete.Count > 0)
+            if (okToWriteDirmodelFile && m_FoldersToDelete.Count > 0)
             {
                 okToDeleteFolders = m_syncFiles.DeleteFolders(m_FoldersToDelete, m_sa, m_signalR, out _);
 
