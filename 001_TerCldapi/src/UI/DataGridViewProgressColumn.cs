@@ -120,7 +120,7 @@ namespace TerCldapi.UI
                 // Draws the cell grid
                 base.Paint(g, clipBounds, cellBounds,
                  rowIndex, cellState, value, formattedValue, errorText,
-                 cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.Background);
+                 cellStyle, advancedBorderStyle, paintParts);
 
                 //Only write the box if we have progress to write
                 if (progressVal >= 0)
