@@ -137,7 +137,7 @@ namespace Updater
 
                         UpdateQueryInfo updateQueryInfo = new UpdateQueryInfo() {
                             Environment = environment,
-                            ProductNameHtml = _installedProductName.Contains("Viewer") ? "ddscadviewer.html" : "ddscad.html",
+                            ProductNameHtml = _installedProductName?.Contains("Viewer") == true ? "ddscadviewer.html" : "ddscad.html",
                             RemoteSetupFilePath = installerPath,
                             Language = InitializeGSLanguage(weldavikMainIni),
                             Version = versionInfoInstalledUpdater,
@@ -158,6 +158,7 @@ namespace Updater
                         } catch(Exception exc) {
                             _logger?.Error("Error getting file size of " + _download_URI + ": " + exc.Message);
                             ShowErrorDialogAndShutdownApplication();
+                            return;
                         }
                         _logger?.Info($"Online Version: {updateQueryInfo.Version}, Installed Version: {versionInfoInstalledUpdater}");
                         if(updateQueryInfo.Version != null && (updateQueryInfo.Version > versionInfoInstalledUpdater)) {
