@@ -61,4 +61,16 @@ public class RegisterBoxTests
         Assert.Contains("\"Cancel\"", host.Last);
         Assert.True(window.IsDisposed);
     }
+
+    [Fact]
+    public void StoringALineBeforeTheHostsGeometryInfoClosesTheBox()
+    {
+        var (ui, host, window) = Open();
+        Ui.Click(window, "makeLineButton");
+        ui.UpdateUI("{'component':'RegisterBox','messageType':'GeometryReadyToSave'}");
+        Ui.Click(window, "okButton");
+        Ui.Click(window, "storeButton");
+        Assert.Contains("\"RegisterGeometry\"", host.Last);
+        Assert.True(window.IsDisposed);
+    }
 }

@@ -158,7 +158,7 @@ namespace GalleTraRegisterBoxManagedUI.Presenters
             // only after GeometryInfoArrived.
             fsm.Configure(State.TakingNewPhotoForLocationClicked)
                 .Permit(Trigger.StopUI, State.RegisterBoxClosed)
-                .Permit(Trigger.CancelClicked,  State.Start)
+                .Permit(Trigger.CancelClicked,  State.RegisterBoxClosed)
                 .Permit(Trigger.GeometryInfoArrived,  State.TakingNewPhotoForLocation);
 
             fsm.Configure(State.TakingNewPhotoForLocation)
@@ -217,9 +217,12 @@ namespace GalleTraRegisterBoxManagedUI.Presenters
                 .Permit(Trigger.OkClicked, State.ShowingSummary)
                 .Permit(Trigger.CancelClicked, State.Start);
 
-            // Only the host's geometry info moves this state forward. No StopUI or Cancel is
-            // permitted here, so either one would throw while waiting.
+            // Only the host's geometry info moves this state forward to the summary. StopUI,
+            // Cancel and Store close the dialog while waiting.
             fsm.Configure(State.MultipointGeometryMade)
+                .Permit(Trigger.StopUI, State.RegisterBoxClosed)
+                .Permit(Trigger.CancelClicked, State.RegisterBoxClosed)
+                .Permit(Trigger.StoreClicked, State.RegisterBoxClosed)
                 .Permit(Trigger.GeometryInfoArrived, State.ShowingSummary);
 
             fsm.Configure(State.ShowingSummary)
