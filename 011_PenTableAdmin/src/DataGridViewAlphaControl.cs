@@ -75,7 +75,7 @@ namespace PenTableAdmin
 
         public void PrepareEditingControlForEdit( bool selectAll)
         {
-            
+            m_boEnded = false;
         }
 
         public bool RepositionEditingControlOnValueChange
