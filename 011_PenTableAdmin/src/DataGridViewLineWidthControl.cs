@@ -71,7 +71,9 @@ namespace PenTableAdmin
         }
 
         public void PrepareEditingControlForEdit( bool selectAll)
-        {          }
+        {
+            m_boEnded = false;
+        }
 
         public bool RepositionEditingControlOnValueChange
         {
