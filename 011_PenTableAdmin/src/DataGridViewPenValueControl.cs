@@ -97,6 +97,7 @@ namespace PenTableAdmin
 
         public void PrepareEditingControlForEdit(bool selectAll)
         {
+            m_boEnded = false;
         }
 
         public bool RepositionEditingControlOnValueChange
