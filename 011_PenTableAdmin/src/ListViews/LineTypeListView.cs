@@ -97,14 +97,13 @@ namespace PenTableAdmin.ListViews
                 List<float> xPattern = xValue.pattern();
                 List<float> yPattern = yValue.pattern();
 
-                // An empty pattern, or one with fewer entries or a smaller total length, is placed
-                // first.
-                if (!(xPattern.Count() >= yPattern.Count() && xPattern.Count() != 0) || xPattern.Sum() < yPattern.Sum())
-                    return -1;
-                else if (xPattern == yPattern)
-                    return 0;
+                // An empty pattern, or one with fewer entries or (for equal entries) a smaller total
+                // length, is placed first.
+                int countCompare = xPattern.Count().CompareTo(yPattern.Count());
+                if (countCompare != 0)
+                    return countCompare;
                 else
-                    return 1;
+                    return xPattern.Sum().CompareTo(yPattern.Sum());
 
             }
 
