@@ -31,8 +31,9 @@ namespace PenTableAdmin
             {
                 foreach( ListViewItem item in m_control.Items)
                 {
-                    // Items without a Tag would throw here on the cast to ColourValue.
-                    if( ( ( ColourValue) item.Tag).id() == ( System.Guid) Value)
+                    // Items without a Tag are skipped, so a list containing such rows does not
+                    // throw here.
+                    if( item.Tag != null && ( ( ColourValue) item.Tag).id() == ( System.Guid) Value)
                     {
                         m_control.m_item = item;
                         break;

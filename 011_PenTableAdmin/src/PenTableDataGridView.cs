@@ -112,6 +112,8 @@ namespace PenTableAdmin
                     // write the chosen id into the pen.
                     if (e.ColumnIndex == 0 && cell is DataGridViewTextBoxCell)
                         m_admin.vPenNameSet(penRef, (string)cell.Value);
+                    else if (cell is DataGridViewAlphaCell)
+                        penRef.vAlphaIdSet((Guid)cell.Value);
                     else if (cell is DataGridViewColourCell)
                         penRef.vColIdSet((Guid)cell.Value);
                     else if (cell is DataGridViewLineWidthCell)

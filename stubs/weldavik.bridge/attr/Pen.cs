@@ -41,6 +41,7 @@ namespace weldavik.bridge.attr
 		public int iJoin() => m_iJoin;
 
 		public void vColIdSet(Guid id) => m_colId = id;
+		public void vAlphaIdSet(Guid id) => m_alphaId = id;
 		public void vLwIdSet(Guid id) => m_lwId = id;
 		public void vLtIdSet(Guid id) => m_ltId = id;
 
