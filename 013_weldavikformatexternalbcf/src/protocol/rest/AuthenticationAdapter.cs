@@ -49,10 +49,8 @@ namespace weldavik.format.external.bcf.protocol.rest
         /// <returns>the token as string</returns>
         public string GetToken(Authentication.AuthenticationInfo authenticationInformation, string authorization, string authorizationCode, String oAuth2RedirectUri)
         {
-            // The values are joined into the form body without URL encoding, so characters such as
-            // '&' or '=' in them would break the fields.
             var getWellKnownUri = m_uriFactory.CreateTokenRequestUri(authenticationInformation);
-            var body = "grant_type=authorization_code&code=" + authorizationCode + "&redirect_uri=" + oAuth2RedirectUri;
+            var body = "grant_type=authorization_code&code=" + Uri.EscapeDataString(authorizationCode ?? "") + "&redirect_uri=" + Uri.EscapeDataString(oAuth2RedirectUri ?? "");
 
             // The authorization is the Base64 client credentials, sent as a Basic header value.
             return m_reqClient.CallRequestPost(getWellKnownUri, AuthenticationScheme.Basic, authorization, body, "application/x-www-form-urlencoded");
@@ -71,7 +69,7 @@ namespace weldavik.format.external.bcf.protocol.rest
             var getWellKnownUri = m_uriFactory.CreateRefreshTokenRequestUri(authenticationInformation);
             // In a refresh, the client credentials go in the form body, and the authorization
             // argument is not used.
-            var body = "grant_type=refresh_token&refresh_token=" + refreshToken + "&client_id=" + clientId + "&client_secret=" + clientSecret;
+            var body = "grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(refreshToken ?? "") + "&client_id=" + Uri.EscapeDataString(clientId ?? "") + "&client_secret=" + Uri.EscapeDataString(clientSecret ?? "");
 
             return m_reqClient.CallAuthenticationTokenRequestPost(getWellKnownUri, body);
         }
