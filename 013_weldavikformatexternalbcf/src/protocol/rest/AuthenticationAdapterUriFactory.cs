@@ -35,19 +35,19 @@ namespace weldavik.format.external.bcf.protocol.rest
 
         public Uri CreateClientRequestUri(AuthenticationInfo authenticationInformation, String clientId, String sessionId, String scope, string redirectUri)
         {
-            // If AuthUrl already has a query, its parameters are added with '&', and then scope is
-            // never sent.
+            // If AuthUrl already has a query, its parameters are added with '&'.
             if (authenticationInformation.AuthUrl.Contains("?"))
             {
                 return new Uri(authenticationInformation.AuthUrl +
                                   "&response_type=code" +
                                   "&client_id=" + clientId +
                                   "&state=" + sessionId +
+                                  (String.IsNullOrWhiteSpace(scope) ? "" : "&scope=" + scope) +
                                   "&redirect_uri=" + redirectUri, UriKind.Absolute);
             }
             else
             {
-                // Scope is sent only when it is not blank and AuthUrl has no query; values are not
+                // Scope is sent only when it is not blank; values are not
                 // URL encoded.
                 if(String.IsNullOrWhiteSpace(scope))
                 {
