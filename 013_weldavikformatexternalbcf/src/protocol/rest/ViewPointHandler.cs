@@ -58,9 +58,10 @@ namespace weldavik.format.external.bcf.protocol.rest
                 return null;
             ResultDTO<ViewPointDTO> parsedResponse = parser.ParseResponse(postResponse, viewPoint.BcfVersion, viewPoint.ParentTopic);
 
-            // This assumes the parse worked; if parsing failed Result is null and the next line
-            // throws.
+            // If parsing failed Result is null and the parsed response is returned as it is.
             ViewPointDTO resultVP = parsedResponse.Result;
+            if (resultVP == null)
+                return parsedResponse;
 
             if (resultVP.Snapshot != null)
             {
