@@ -40,9 +40,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser {
 
             result.Result = m_topicParser.ParseSchemaTopic(schemaMarkup.Topic);
 
-            // This runs before the null check on the topic below, so a topic parser that returns
-            // null fails here first.
-            result.Result.Comments = m_commentParser.ParseSchemaComments(schemaMarkup.Comments, bcfVersion);
+            // Comments are only attached when the topic itself could be parsed.
+            if (result.Result != null) {
+                result.Result.Comments = m_commentParser.ParseSchemaComments(schemaMarkup.Comments, bcfVersion);
+            }
 
             ResultDTO<IList<ViewPointDTO>> viewPointDTOs = m_viewPointParser.ParseSchemaViewPoints(schemaMarkup.ViewPoints, topicDirectory, bcfVersion);
 
@@ -56,7 +57,9 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser {
             }
 
             // Document references are read from the topic element, not from the markup root.
-            result.Result.DocumentReferences = m_documentReferenceParser.ParseSchemaDocumentReferences(schemaMarkup.Topic.DocumentReference, topicDirectory, bcfVersion);
+            if (result.Result != null) {
+                result.Result.DocumentReferences = m_documentReferenceParser.ParseSchemaDocumentReferences(schemaMarkup.Topic.DocumentReference, topicDirectory, bcfVersion);
+            }
 
 			return result;
         }
