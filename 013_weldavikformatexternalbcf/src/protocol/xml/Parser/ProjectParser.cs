@@ -178,6 +178,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
             }
 
             var schemaWrapper = m_schemaWrapperFactory.CreateProject(Path.Combine(projectRootDirectory, "project.bcfp"));
+            if (schemaWrapper == null || schemaWrapper.ExtensionSchema == null)
+            {
+                return false;
+            }
             // The comparison here is ordinal and case-sensitive, unlike the directory check above,
             // and the path is not normalised.
             return fullQualifiedFileName.Equals(Path.Combine(projectRootDirectory,schemaWrapper.ExtensionSchema));
