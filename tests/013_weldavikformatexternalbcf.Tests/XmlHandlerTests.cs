@@ -80,17 +80,7 @@ public class XmlHandlerTests : IDisposable
     public void NewFileKeepsTheSnapshotAndReopens()
     {
         string file = Path.Combine(_dir.Path, "new.bcf");
-        var project = new ProjectDTO("2.1") { Id = "p1", Topics = new List<TopicDTO>() };
-        project.Topics.Add(new TopicDTO
-        {
-            Id = "2d3c4b5a-0000-4000-8000-000000000001",
-            Title = "Crack",
-            CreationDate = new DateTime(2024, 5, 2),
-            CreationAuthor = "ada",
-            Labels = new List<string>(),
-            ReferenceLinks = new List<string>(),
-            ViewPoints = new List<ViewPointDTO> { new ViewPointDTO { Id = "v1", Snapshot = Bcf.Png(), SelectedComponents = new List<ComponentDTO>() } },
-        });
+        var project = new ProjectDTO("2.1") { Id = "p1", Topics = new List<TopicDTO> { Crack(new ViewPointDTO { Id = "v1", Snapshot = Bcf.Png(), SelectedComponents = new List<ComponentDTO>() }) } };
 
         var created = _handler.CreateProject(project, Bcf.Example, file, _progress);
 
@@ -150,5 +140,89 @@ public class XmlHandlerTests : IDisposable
         Assert.Equal(new[] { "Design", "Construction" }, fromFolder.Result.Stages);
         Assert.Equal(fromFolder.Result.UserIdTypes, fromXml.Result.UserIdTypes);
         Assert.Equal(new[] { "IFC2X3" }, fromXml.Result.SnippetTypes);
+    }
+
+    /// <summary>A new topic with the given viewpoints.</summary>
+    private static TopicDTO Crack(params ViewPointDTO[] viewPoints) => new TopicDTO
+    {
+        Id = "2d3c4b5a-0000-4000-8000-000000000001",
+        Title = "Crack",
+        CreationDate = new DateTime(2024, 5, 2),
+        CreationAuthor = "ada",
+        Labels = new List<string>(),
+        ReferenceLinks = new List<string>(),
+        ViewPoints = viewPoints.ToList(),
+    };
+
+    private static byte[] Png(int width, int height)
+    {
+        using (var bitmap = new System.Drawing.Bitmap(width, height))
+        using (var stream = new MemoryStream())
+        {
+            bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            return stream.ToArray();
+        }
+    }
+
+    [Fact]
+    public void UpdateKeepsEachSnapshotWithItsViewPointWhenAnEarlierOneIsDeleted()
+    {
+        string file = Path.Combine(_dir.Path, "two.bcf");
+        var project = new ProjectDTO("3.0") { Id = "p1", Topics = new List<TopicDTO> { Crack(
+            new ViewPointDTO { Id = "v1", Snapshot = Png(8, 6), SelectedComponents = new List<ComponentDTO>() },
+            new ViewPointDTO { Id = "v2", Snapshot = Png(4, 4), SelectedComponents = new List<ComponentDTO>() }) } };
+        Assert.Null(_handler.CreateProject(project, Bcf.Example, file, _progress).Error);
+        _handler.CloseProject();
+        var opened = Open(file);
+        opened.Topics[0].ViewPoints.Single(v => v.Id == "v1").IsDeleted = true;
+
+        var updated = _handler.UpdateProject(opened, _progress);
+
+        Assert.Null(updated.Error);
+        _handler.CloseProject();
+        var viewPoint = Open(file).Topics.Single().ViewPoints.Single();
+        Assert.Equal("v2", viewPoint.Id);
+        Assert.Equal(Png(4, 4), viewPoint.Snapshot);
+    }
+
+    [Fact]
+    public void UpdateRemovesADeletedTopicWithASnapshot()
+    {
+        string file = Bcf.Write(Path.Combine(_dir.Path, "bridge.bcf"), "3.0");
+        var project = Open(file);
+        project.Topics[0].IsDeleted = true;
+
+        var updated = _handler.UpdateProject(project, _progress);
+
+        Assert.Null(updated.Error);
+        _handler.CloseProject();
+        Assert.Empty(Open(file).Topics ?? new List<TopicDTO>());
+    }
+
+    [Fact]
+    public void NewFileIsWrittenWhenTheExtensionsFileIsMissing()
+    {
+        string file = Path.Combine(_dir.Path, "new.bcf");
+        var project = new ProjectDTO("3.0") { Id = "p1", Topics = new List<TopicDTO>() };
+
+        _handler.CreateProject(project, Path.Combine(_dir.Path, "no-such-extensions.xml"), file, _progress);
+
+        Assert.True(File.Exists(file));
+    }
+
+    [Fact]
+    public void OpensA21FileWhoseProjectNamesNoExtensionSchema()
+    {
+        string file = Bcf.Write(Path.Combine(_dir.Path, "bridge.bcf"), "2.1");
+        using (var zip = ZipFile.Open(file, ZipArchiveMode.Update))
+        {
+            zip.GetEntry("project.bcfp").Delete();
+            using (var writer = new StreamWriter(zip.CreateEntry("project.bcfp").Open()))
+                writer.Write("<ProjectExtension><Project ProjectId='p1'><Name>Bridge</Name></Project></ProjectExtension>");
+        }
+
+        var project = Open(file);
+
+        Assert.Contains("report.txt", project.Documents.Select(d => Path.GetFileName(d.FQFileName)));
     }
 }

@@ -208,7 +208,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
         private string GetExtensionFile(string extensionsFileOrPath)
         {
-            var isDirectory = File.GetAttributes(extensionsFileOrPath).HasFlag(FileAttributes.Directory);
+            var isDirectory = Directory.Exists(extensionsFileOrPath);
 
             if (isDirectory)
             {
@@ -746,6 +746,13 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
             {
                 for (var i = 0; i < schemaTopics.Count; i++)
                 {
+                    if (schemaTopics[i].Item1.Topic.IsDeleted)
+                    {
+                        continue;
+                    }
+
+                    // SerializeSchemas has dropped the deleted viewpoints from the markup, so skip them here too
+                    var viewPoints = projectDTO.Topics[i].ViewPoints?.Where(vp => !vp.IsDeleted).ToList();
                     for (var j = 0; j < schemaTopics[i].Item1.ViewPoints.Length; j++)
                     {
                         if (schemaTopics[i].Item1.ViewPoints[j].SnapshotPath != null)
@@ -755,7 +762,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                             {
                                 continue;
                             }
-                            File.WriteAllBytes(path, projectDTO.Topics[i].ViewPoints[j].Snapshot);
+                            File.WriteAllBytes(path, viewPoints[j].Snapshot);
                         }
                     }
                 }
