@@ -63,8 +63,8 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
         }
 
         /// <summary>
-        /// This constructor leaves the wrapper factory null, so CreateProject fails when it sets
-        /// the version and reports only a general "Failed to save" error.
+        /// This constructor leaves the wrapper factory null, so CreateProject leaves the schema
+        /// version to the given parsers.
         /// </summary>
         public XmlHandler(IBcfZipHandler bcfZipHandler, IMarkupParser markupParser, IProjectParser projectParser)
         {
@@ -123,7 +123,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                 workflowHandler.Start(UpdateTypes.Increment, GetNumberOfSteps(projectDTO) + 3);
                 // Must come before any parsing, because the shared wrapper factory picks the
                 // schema from this value.
-                m_schemaWrapperFactory.Version = "3.0";
+                if (m_schemaWrapperFactory != null)
+                {
+                    m_schemaWrapperFactory.Version = "3.0";
+                }
                 var projectWrapper = m_projectParser.ParseProjectDTO(projectDTO);
 
                 workflowHandler.Update();
