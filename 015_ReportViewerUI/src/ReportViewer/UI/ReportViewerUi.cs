@@ -515,6 +515,12 @@ namespace ReportViewer.UI
             // Rebuilds the list from the controller so the checkboxes show the new states; the
             // guard flag keeps this from raising further reloads.
             UpdateReportRelatedControls();
+            if(select)
+            {
+                ToggleButton(m_pdfExportButton, true);
+                ToggleButton(m_exportButton, true);
+                ToggleButton(m_printButton, true);
+            }
         }
 
         private void SelectAllSubreports(bool select)
