@@ -112,15 +112,19 @@ namespace ReportViewerUI.DataSourceSelector
         }
 
         /// <summary>
-        /// Files are gathered in the order of ids; the pattern "*&lt;id&gt;_&lt;kind&gt;.txt" can
-        /// also match ids ending with the given id.
+        /// Files are gathered in the order of ids; files matched by the pattern
+        /// "*&lt;id&gt;_&lt;kind&gt;.txt" that belong to a known board whose id ends with the given id
+        /// are skipped.
         /// </summary>
         private List<string> GetMatchingReportFiles(string[] ids, string reportFileName)
         {
             var fileNames = new List<string>();
+            var allIds = GetDistributionBoardInfos().Select(b => b.Id).Where(o => o != null).ToList();
             foreach (var id in ids)
             {
-                fileNames.AddRange(m_directories.GetMatchingReportTxtFiles("*" + id +"_"+ reportFileName + ".txt").Select(f => f.Path));
+                var longerIds = allIds.Where(o => o.Length > id.Length && o.EndsWith(id, System.StringComparison.Ordinal)).ToList();
+                fileNames.AddRange(m_directories.GetMatchingReportTxtFiles("*" + id +"_"+ reportFileName + ".txt").Select(f => f.Path)
+                    .Where(p => !longerIds.Any(o => System.IO.Path.GetFileName(p).EndsWith(o + "_" + reportFileName + ".txt", System.StringComparison.OrdinalIgnoreCase))));
             }
             return fileNames;
         }
