@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ReportViewerUI.Services
@@ -74,9 +75,9 @@ namespace ReportViewerUI.Services
       }
       m_updateItems.Add( cms );
 
-      // Every item is cast to ToolStripMenuItem, so a separator or other item type in the menu
-      // throws InvalidCastException.
-      foreach( ToolStripMenuItem tsmi in cms.Items )
+      // Only ToolStripMenuItem entries are translated; separators and other item types in the
+      // menu are skipped.
+      foreach( ToolStripMenuItem tsmi in cms.Items.OfType<ToolStripMenuItem>() )
       {
         TranslateToolStripMenuItem( tsmi );
       }
