@@ -12,10 +12,10 @@ namespace LocalizationClr {
             // give "de - Save".
             m_prefix = Path.GetFileNameWithoutExtension(localizationFile);
 
-            // A missing file yields an empty entry list, so every lookup returns the prefixed
-            // fallback.
+            // A missing or unreadable file yields an empty entry list, so every lookup returns the
+            // prefixed fallback.
             if(File.Exists(localizationFile)) {
-                m_localization = new XmlHelper().Deserialize<Localization>(localizationFile, true);
+                m_localization = new XmlHelper().Deserialize<Localization>(localizationFile, true) ?? new Localization() { Entries = new List<Entry>() };
             }
             else {
                 m_localization = new Localization() {

@@ -22,4 +22,13 @@ public class LocalizationWrapperTests
         Assert.Equal("de - Save", new LocalizationWrapper(Path.Combine(dir, "de.xml")).Localize("Save"));
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void ABrokenFileGivesPrefixedIds()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+        File.WriteAllText(file, "<?xml version=\"1.0\"?><Localization><Entries><Entry Id=\"Save\">Save");
+        Assert.Equal(Path.GetFileNameWithoutExtension(file) + " - Save", new LocalizationWrapper(file).Localize("Save"));
+        File.Delete(file);
+    }
 }

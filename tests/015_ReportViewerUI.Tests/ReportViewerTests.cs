@@ -186,4 +186,22 @@ public class ReportViewerTests
             File.ReadAllLines(Path.Combine(Dir("project"), "ElpCircuits.txt")));
         Assert.Empty(File.ReadAllLines(Path.Combine(Dir("project"), "ElpCdc.txt")));
     }
+
+    [Fact]
+    public void ABrokenLanguageFileGivesPrefixedIdsInsteadOfThrowing()
+    {
+        string file = Path.Combine(m_root, "Broken.localize");
+        File.WriteAllText(file, "<?xml version=\"1.0\"?><Localization><Entries><Entry Id=\"EXPORT\">Export");
+        Assert.Equal("Broken - EXPORT", new LocalizationWrapper(file).Localize("EXPORT"));
+    }
+
+    [Fact]
+    public void ABoardsExportLeavesOutBoardsWhoseIdEndsWithIt()
+    {
+        File.WriteAllText(Path.Combine(Dir("project"), "XSB1_Circuits.txt"), "XSB1\tC9\tPump\tNYM-J 3x1.5\n");
+        var reader = new ReportViewerUI.DataSourceSelector.ElpTextFileReader(new DirectoriesService(Start("ElpSbdCircuit"), new FileAccessWrapper()));
+        reader.ExportSelectedDistributionBoards(new[] { "SB1" });
+        Assert.Equal(new[] { "0\tSB1\tC1\tLighting\tNYM-J 3x1.5", "1\tSB1\tC2\tSockets\tNYM-J 3x2.5" },
+            File.ReadAllLines(Path.Combine(Dir("project"), "ElpCircuits.txt")));
+    }
 }

@@ -37,7 +37,7 @@ namespace ReportViewerUI.Services
             // The prefix is the file name without its last extension, e.g. "Strings.de.xml" gives
             // "Strings.de".
             m_prefix = System.IO.Path.GetFileNameWithoutExtension(resourcesFilePath);
-            m_localization = Deserialize<Localization>(resourcesFilePath);
+            m_localization = Deserialize<Localization>(resourcesFilePath) ?? new Localization { Entries = new List<Entry>() };
         }
 
         public string Localize(string stringId)
