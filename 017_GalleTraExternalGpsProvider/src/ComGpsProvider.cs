@@ -129,7 +129,7 @@ namespace GalleTraExternalGpsProvider
 			{
 				// Blocks until the port opens. An IOException is only logged, so the object still
 				// exists with no open port.
-				Task.Run(() => this.nmeaDevice.OpenAsync()).Wait();
+				Task.Run(() => this.nmeaDevice.OpenAsync()).GetAwaiter().GetResult();
 			}
 			catch (System.IO.IOException e)
 			{
