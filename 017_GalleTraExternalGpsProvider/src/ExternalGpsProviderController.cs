@@ -58,11 +58,12 @@ namespace GalleTraExternalGpsProvider
 		private string ConfigureGps(string data)
 		{
 			var jsonData = JsonConvert.DeserializeObject<JsonConfigureGps>(data);
-			// Reconfiguring with the same port and rate does nothing; any other setting disposes
-			// the old provider before creating a new one.
+			// Reconfiguring with the same port and rate does nothing while that provider receives
+			// sentences; otherwise (other setting, or a port that did not open) the old provider is
+			// disposed before a new one is created.
 			if (gps != null)
 			{
-				if (configuredComPort == jsonData.comPort && configuredBaudRate == jsonData.baudRate)
+				if (gps.IsActive && configuredComPort == jsonData.comPort && configuredBaudRate == jsonData.baudRate)
 				{
 					// we're already configured for this port, wait for the next message
 					return string.Empty;
@@ -70,6 +71,7 @@ namespace GalleTraExternalGpsProvider
 
 				// disable our gps because we're configuring for new a port
 				gps.Dispose();
+				gps = null;
 			}
 
 			gps = gpsFactory.GetGpsProvider(jsonData.comPort, jsonData.baudRate);

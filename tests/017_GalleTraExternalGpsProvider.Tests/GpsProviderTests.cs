@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -30,6 +32,65 @@ public class GpsProviderTests
             Assert.Equal("", provider.Invoke(Request("closeGps")));
             Assert.Equal("", provider.Invoke(Request("getLocation")));
             Assert.Equal("", provider.Invoke(Request("GetLocation")));
+        }
+    }
+
+    class Provider : GalleTraExternalGpsProvider.IGpsProvider
+    {
+        public bool Disposed;
+        public bool IsActive => !Disposed;
+        public GalleTraExternalGpsProvider.LocationData LastLocationData => default(GalleTraExternalGpsProvider.LocationData);
+        public void Dispose() => Disposed = true;
+    }
+
+    /// <summary>Makes providers, except for COM9, which is refused as a busy port is.</summary>
+    class Factory : GalleTraExternalGpsProvider.IGpsProviderFactory
+    {
+        public readonly System.Collections.Generic.List<string> Made = new System.Collections.Generic.List<string>();
+        public GalleTraExternalGpsProvider.IGpsProvider GetGpsProvider(string port, string baudRate)
+        {
+            Made.Add(port + "@" + baudRate);
+            if (port == "COM9")
+                throw new UnauthorizedAccessException("Access to the port 'COM9' is denied.");
+            return new Provider();
+        }
+    }
+
+    [Fact]
+    public void AfterAFailedReconfigureTheOldPortCanBeConfiguredAgain()
+    {
+        var factory = new Factory();
+        var controller = new GalleTraExternalGpsProvider.ExternalGpsProviderController(factory);
+        controller.ParseAndRespond(Request("configureGps", ",'comPort':'COM3','baudRate':'4800'"));
+        Assert.Throws<UnauthorizedAccessException>(() => controller.ParseAndRespond(Request("configureGps", ",'comPort':'COM9','baudRate':'4800'")));
+        controller.ParseAndRespond(Request("configureGps", ",'comPort':'COM3','baudRate':'4800'"));
+        Assert.Equal(new[] { "COM3@4800", "COM9@4800", "COM3@4800" }, factory.Made);
+    }
+
+    [Fact]
+    public void AReceiverPluggedInAfterAFailedConfigureIsUsedOnTheNextConfigure()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "late-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string port = Path.Combine(folder, "gps");
+        var provider = new GalleTraExternalGpsProvider.GalleTraExternalGpsProvider();
+        string configure = Request("configureGps", ",'comPort':'" + port + "','baudRate':'4800'");
+        Assert.Equal("", provider.Invoke(configure));
+        File.WriteAllText(Path.Combine(folder, "nmea.txt"),
+            "$GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W*6A\r\n$GPGGA,123519,4807.038,N,01131.000,E,4,08,1.5,545.4,M,46.9,M,,*4F\r\n");
+        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={port} \"SYSTEM:while cat {folder}/nmea.txt; do sleep 0.3; done\"") { UseShellExecute = false });
+        try
+        {
+            Ui.WaitFor(() => File.Exists(port), 5000);
+            Assert.Equal("", provider.Invoke(configure));
+            Assert.True(Ui.WaitFor(() => provider.Invoke(Request("getLocation")) != "", 5000));
+        }
+        finally
+        {
+            provider.Invoke(Request("closeGps"));
+            socat.Kill();
+            socat.WaitForExit(2000);
+            Directory.Delete(folder, true);
         }
     }
 }
