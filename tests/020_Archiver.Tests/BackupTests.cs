@@ -123,4 +123,35 @@ public class BackupTests
             Assert.Equal(2, user.Shown.Count(m => m.Contains("MessageBox_HasBeenCopiedTo")));
         }
     }
+
+    class HostThatCannotSave : weldavik.bridge.csharp.ArchiverNetInterface
+    {
+        public void openHelp() { }
+        public void closeProject() { }
+        public void openProject() { }
+        public void saveFiles() => throw new IOException("plan.dwg is read-only");
+    }
+
+    [Fact]
+    public void AFailedSaveBeforeArchivingDoesNotBlockLaterBackups()
+    {
+        using (TempDir root = new TempDir())
+        {
+            var dirs = new Directories(root.Path);
+            File.WriteAllText(Path.Combine(dirs.projectDirectory(), "plan.dwg"), "1");
+            File.WriteAllText(Path.Combine(dirs.localUserDirectory(), "Archiver.json"), "{\"RunAutomaticBackup\":true}");
+            Session(dirs, a => { });
+
+            File.WriteAllText(Path.Combine(dirs.projectDirectory(), "plan.dwg"), "2");
+            Session(dirs, a =>
+            {
+                const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                typeof(BackupPlugin).GetField("m_archiverBridge", Private).SetValue(a, new HostThatCannotSave());
+                var backup = (IBackup)typeof(BackupPlugin).GetField("m_Backup", Private).GetValue(a);
+                Assert.Throws<IOException>(() => backup.vSaveProjectFilesForArchiving());
+                a.DoBackup("Plan", "after a failed save");
+            });
+            Assert.StartsWith("Plan: after a failed save", Git(dirs, "log -1 --format=%s"));
+        }
+    }
 }

@@ -250,12 +250,13 @@ namespace Archiver.Modules {
 			// skip their backup during the save.
 			m_BackupPlugin.m_boArchivingInProgress = true;
 
-			//Save all files
-			this.m_BackupPlugin.m_archiverBridge.saveFiles();
-
-			// This is not in a finally block, so if saveFiles throws the flag stays set and later
-			// automatic and manual backups are skipped.
-			m_BackupPlugin.m_boArchivingInProgress = false;
+			try {
+				//Save all files
+				this.m_BackupPlugin.m_archiverBridge.saveFiles();
+			} finally {
+				// Cleared in a finally block, so the flag is reset even if saveFiles throws.
+				m_BackupPlugin.m_boArchivingInProgress = false;
+			}
 		}
 
 		#region IDisposable interface and members.
