@@ -137,7 +137,7 @@ namespace Updater
             // DDSCAD/Archicad Options/Logging-Dir ändert dann nichts oben
             if (weldaVikCadInstallDir.IndexOf("BELRITRO") != -1)
             {
-                logFileTemplateDirectory = weldaVikCadInstallDir.Substring(weldaVikCadInstallDir.IndexOf("BELRITRO") + "BELRITRO".Length + 1);
+                logFileTemplateDirectory = weldaVikCadInstallDir.Substring(Math.Min(weldaVikCadInstallDir.IndexOf("BELRITRO") + "BELRITRO".Length + 1, weldaVikCadInstallDir.Length));
                 string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
                 // Change the base directory, if the DDScad-Install Dir contains BELRITRO
