@@ -56,18 +56,18 @@ namespace ClrLib.CSV.Impl
                 String value;
                 // Inside quotes, a doubled quote stands for one quote. An unclosed quote takes the
                 // rest of the line.
-                if (row.LineText[pos] == '"')
+                if (row.LineText[pos] == m_quoteChar)
                 {
                     pos++;
                     int start = pos;
                     while (pos < row.LineText.Length)
                     {
-                        if (row.LineText[pos] == '"')
+                        if (row.LineText[pos] == m_quoteChar)
                         {
                             pos++;
                             // At a closing quote, pos is stepped back onto it, so the inner loop
                             // ends with the quote excluded from the value.
-                            if (pos >= row.LineText.Length || row.LineText[pos] != '"')
+                            if (pos >= row.LineText.Length || row.LineText[pos] != m_quoteChar)
                             {
                                 pos--;
                                 break;
@@ -77,7 +77,7 @@ namespace ClrLib.CSV.Impl
                     }
                     // Example: a,"b""c",d gives a, b"c and d.
                     value = row.LineText.Substring(start, pos - start);
-                    value = value.Replace("\"\"", "\"");
+                    value = value.Replace(new string(m_quoteChar, 2), m_quoteChar.ToString());
                 }
                 else
                 {
