@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using ClrLib;
+using ClrLib.ContentMapper;
 using ClrLib.CSV.Impl;
 using ClrLib.Logging.Impl;
 using ClrLib.Logging.Intf;
@@ -142,5 +145,21 @@ public class FileJobsTests : IDisposable
             Assert.Equal(new System.Drawing.Rectangle(40, 50, 420, 330), form.Bounds);
             Assert.Equal(77, ((DataGridView)form.Controls[0]).Columns[0].Width);
         }
+    }
+
+    [Fact]
+    public void ContentReloadsUnderACommaDecimalCulture()
+    {
+        var old = Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            var xml = new Content("1", "i", "Pipe", sNewPrice: 1.5m, sNewNrPerPacket: 2.5m, sNewUnit: "m").ToXml();
+            Assert.Equal("1.5", xml.Element("Price").Value);
+            var back = new Content(xml);
+            Assert.Equal(1.5m, back.dPrice);
+            Assert.Equal(2.5m, back.dNrPerPacket);
+        }
+        finally { Thread.CurrentThread.CurrentCulture = old; }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using System.Reflection;
+using System.Globalization;
 
 namespace ClrLib.ContentMapper
 {
@@ -88,9 +89,9 @@ namespace ClrLib.ContentMapper
             sExtraData = getContentValue(xml.Element("Producer"));
             sLongText = getContentValue(xml.Element("Longtext"));
             // Convert.ToDecimal throws on "", so Price and NumberPerPacket must be present and
-            // non-empty. Parsing uses the current culture's number format.
-            dPrice = Convert.ToDecimal(getContentValue(xml.Element("Price")));
-            dNrPerPacket = Convert.ToDecimal(getContentValue(xml.Element("NumberPerPacket")));
+            // non-empty. Parsing uses the invariant number format that ToXml writes.
+            dPrice = Convert.ToDecimal(getContentValue(xml.Element("Price")), CultureInfo.InvariantCulture);
+            dNrPerPacket = Convert.ToDecimal(getContentValue(xml.Element("NumberPerPacket")), CultureInfo.InvariantCulture);
             // This has no fallback: a missing NumberPerPacket element or Unit attribute throws
             // NullReferenceException.
             sUnit = xml.Element("NumberPerPacket").Attribute("Unit").Value;                       
