@@ -88,4 +88,49 @@ public class WindowTests
         using (var folder = new WeldavikFolderBrowserDialog())
             Assert.NotEmpty(showAndClose(folder.ShowDialog));
     }
+
+    private class TwoItemMapper : IContentMapperCtrl
+    {
+        public List<IContent> Steel = new List<IContent> { new Content("1", "i", "Steel pipe"), new Content("2", "j", "Steel valve") };
+        public List<string> GetFilter() => new List<string> { @"Pipes\Steel", "Valves" };
+        public bool boLastFilterNodeIsTag => false;
+        public bool boHideExtraData => true;
+        public bool boSupportImport() => false;
+        public void vSetContentOnTreeNodes(TreeNodeCollection nodes, TreeNode parentNode) => nodes.Find(@"Pipes\Steel", true)[0].Tag = Steel;
+        public void vSaveTreeNodes(TreeNodeCollection nodes) { }
+        public List<IContent> ImportContents(string sFile) => new List<IContent>();
+        public string sGetPreviewPath(IContent content) => "";
+        public void vAccept(IContent content) { }
+    }
+
+    private static T Field<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+    private static void Call(object o, string name) =>
+        o.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+
+    [Fact]
+    public void RemovingAllFoundRowsKeepsItemsHiddenByTheSearch()
+    {
+        using (var dir = new TempDir())
+        {
+            string localize = Path.Combine(dir.Path, "Resources", "Localization");
+            Directory.CreateDirectory(localize);
+            File.WriteAllText(Path.Combine(localize, "ClrLib.localize"), "<Localization><Entries></Entries></Localization>");
+            var mapper = new TwoItemMapper();
+            using (var ui = new ContentMapperUI(dir.Path, new WeldavikUIStore(dir.Path), "Producer") { ContentMapperCtrl = mapper })
+            {
+                ui.Show();
+                var tree = Field<TreeView>(ui, "m_tvFilter");
+                var grid = Field<DataGridView>(ui, "m_dgvContents");
+                tree.SelectedNode = tree.Nodes.Find(@"Pipes\Steel", true)[0];
+                Field<TextBox>(ui, "m_tbSearchDescription").Text = "valve";
+                Call(ui, "vBnSearch_Click");
+                Assert.Equal(1, grid.Rows.Count);
+                grid.SelectAll();
+                Call(ui, "vTsmiRemove");
+                Assert.Equal(new[] { "Steel pipe" }, mapper.Steel.Select(c => c.ToString()));
+                ui.Close();
+            }
+        }
+    }
 }

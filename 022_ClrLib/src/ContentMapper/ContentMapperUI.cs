@@ -143,10 +143,7 @@ namespace ClrLib.ContentMapper
                 if (content != null)
                 {
                     string path = ContentMapperCtrl.sGetPreviewPath(content);
-                    if (File.Exists(path))
-                    {
-                        m_pbPreview.ImageLocation = path;
-                    }
+                    m_pbPreview.ImageLocation = File.Exists(path) ? path : null;
                 }
                 else
                 {
@@ -422,9 +419,9 @@ namespace ClrLib.ContentMapper
             if (m_dgvContents.SelectedRows.Count > 0)
             {
                 List<IContent> products = m_tvFilter.SelectedNode.Tag as List<IContent>;
-                // If every row is selected, the list is cleared and the node loses its bold font.
+                // If every item in the list is selected, the list is cleared and the node loses its bold font.
                 // Otherwise only the selected items are removed.
-                if (m_dgvContents.SelectedRows.Count < m_dgvContents.Rows.Count)
+                if (m_dgvContents.SelectedRows.Count < products.Count)
                 {
                     foreach (DataGridViewRow row in m_dgvContents.SelectedRows)
                     {
