@@ -9,8 +9,9 @@ namespace ClrLib.GIT.Impl
         public static IList<IGitCommit> TranslateLog(string log)
         {
             var list = new List<IGitCommit>();
-            // Each chunk starts with a commit hash. Empty input yields an empty list.
-            var splitByCommit = log.Split(new [] { "commit " }, StringSplitOptions.RemoveEmptyEntries);
+            // Each chunk holds one commit; only the first keeps its "commit " prefix. Git indents
+            // message lines, so "commit " inside a message does not split. Empty input yields an empty list.
+            var splitByCommit = log.Split(new [] { "\ncommit " }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var currentCommit in splitByCommit)
             {
                 list.Add(TranslateSingleLogToRevision(currentCommit));
@@ -24,7 +25,7 @@ namespace ClrLib.GIT.Impl
             var splitByLine = singleLog.Trim().Split(new [] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             
             // 7 is the length of "commit ", which is still present when the text comes straight
-            // from git log rather than through TranslateLog.
+            // from git log and on the first chunk from TranslateLog.
             int baseIndex = splitByLine[0].StartsWith("commit ") ? 7 : 0;
 
             var id      = splitByLine[0].Substring(baseIndex);
