@@ -139,6 +139,8 @@ namespace ClrLib.GIT.Impl
             string cmd = "commit --allow-empty";
             if (!string.IsNullOrWhiteSpace(message))
                 cmd += " -m\"" + EscapeQuotedArgument(message) +"\"";
+            else
+                cmd += " --allow-empty-message -m \"\"";
             Execute(cmd);
 
             var output = this.Execute("log -1 --date=iso");
