@@ -77,8 +77,11 @@ namespace ClrLib
       //we want to cleanup our managed resources
       if (boDisposeWasCalled)
       {
-        // Disposing writes the file back to the path given at construction.
-        vSave();
+        // Disposing writes the file back to the path given at construction, if one was given.
+        if (m_fileSys != null && m_sPath != null)
+        {
+          vSave();
+        }
 
         m_fileSys = null;
         m_sections.Keys.Clear();
@@ -384,7 +387,7 @@ namespace ClrLib
           }
           
 
-          if (entry.Comments.Count > 0)
+          if (entry.Comments.Count > 0 && !(entry.Value.Trim() == "" && entry.MergeOverwrite))
           {
             iniTo.GetComments(sSectionKey, sEntryKey).Clear();
             foreach (Comment comment in entry.Comments)
