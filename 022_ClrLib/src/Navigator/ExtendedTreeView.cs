@@ -118,10 +118,12 @@ namespace Navigator {
 
             ArrayList resultList = new ArrayList();
             this.vSearchDefault(resultList, this.m_tbSearch.Text.ToLower(), this.m_tvTree.Nodes);
+            this.m_boFromSearch = true;
             this.m_lbEntitySearch.DataSource         = resultList;
             // Clears the selection that binding leaves on the first match, so the tree is not
             // moved until a match is picked.
             this.m_lbEntitySearch.SelectedIndex      = -1;
+            this.m_boFromSearch = false;
         }
         private void vSearchDefault(ArrayList resultList, String sSearchString, TreeNodeCollection nodesToSearchIn) {
             foreach ( TreeNode tNode in nodesToSearchIn ) {
