@@ -80,7 +80,7 @@ namespace ClrLib.System_wrappers
                 {
                     if (e.Data == null)
                     {
-                        outputWaitHandle.Set();
+                        try { outputWaitHandle.Set(); } catch (ObjectDisposedException) { }
                         return;
                     }
 
@@ -91,7 +91,7 @@ namespace ClrLib.System_wrappers
                 {
                     if (e.Data == null)
                     {
-                        errorWaitHandle.Set();
+                        try { errorWaitHandle.Set(); } catch (ObjectDisposedException) { }
                         return;
                     }
 
@@ -131,8 +131,8 @@ namespace ClrLib.System_wrappers
             process.StartInfo.StandardErrorEncoding = Encoding.UTF8;
             process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
 
-            // Only standard output goes to the log, as Info lines. Standard error is read after
-            // exit by checkIfProcessFailed.
+            // Only standard output goes to the log, as Info lines. Standard error is read by
+            // checkIfProcessFailed.
             process.OutputDataReceived += (s, e) =>
             {
                 if (e.Data != null)
@@ -141,7 +141,6 @@ namespace ClrLib.System_wrappers
 
             process.Start();
             process.BeginOutputReadLine();
-            process.WaitForExit();
 
             checkIfProcessFailed(process);
         }
@@ -170,7 +169,6 @@ namespace ClrLib.System_wrappers
 
             process.Start();
             process.BeginOutputReadLine();
-            process.WaitForExit();
 
             checkIfProcessFailed(process);
         }
@@ -178,6 +176,7 @@ namespace ClrLib.System_wrappers
         private  void checkIfProcessFailed(Process process)
         {
             string errors = process.StandardError.ReadToEnd();
+            process.WaitForExit();
             // Any text on standard error counts as a failure even with exit code 0, and that text
             // then replaces the generic message.
             if (!string.IsNullOrWhiteSpace(errors) || process.ExitCode != 0)
