@@ -215,7 +215,7 @@ namespace GalleTraSettingsManagedUI.Views
             this.tableLayoutPanel.SetColumnSpan(this.buttonsTableLayoutPanel, 4);
             this.buttonsTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.buttonsTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-            this.buttonsTableLayoutPanel.Controls.Add(this.cancelButton, 0, 0);
+            this.buttonsTableLayoutPanel.Controls.Add(this.cancelButton, 1, 0);
             this.buttonsTableLayoutPanel.Controls.Add(this.okButton, 0, 0);
             this.buttonsTableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.buttonsTableLayoutPanel.Location = new System.Drawing.Point(3, 567);
@@ -271,7 +271,7 @@ namespace GalleTraSettingsManagedUI.Views
             this.tableLayoutPanel.Controls.Add(this.poleheightCheckBox, 2, 1);
             this.tableLayoutPanel.Controls.Add(this.poleheightTextBox, 3, 1);            
             this.tableLayoutPanel.Controls.Add(this.rubberbandAlwaysOnCheckBox, 2, 3);
-            this.tableLayoutPanel.Controls.Add(this.gpsStatusGroupBox, 2, 4);
+            this.tableLayoutPanel.Controls.Add(this.gpsStatusGroupBox, 0, 5);
             this.tableLayoutPanel.Controls.Add(this.geoidLabel, 0, 4);
             this.tableLayoutPanel.Controls.Add(this.geoidComboBox, 1, 4);
             this.tableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
