@@ -18,17 +18,32 @@ namespace BriroBex.Services.Impl.SysLog
 
         public string GetGraphicCardDriverInformation()
         {
-            var graphicCardDriverVersions = GetInfosFromManagementObjects("Win32_VideoController", "DriverVersion");
-            var graphicCardDriverDates = GetInfosFromManagementObjects("Win32_VideoController", "DriverDate");
+            var graphicCardDriverPairs = GetDriverVersionDatePairs();
             var combinedDateList = new List<String>();
-            // Versions and dates are paired by index; entries with a null property are skipped in
-            // each list, so a controller missing one value can shift the pairing or make the dates
-            // list shorter and throw.
-            for (int i = 0; i < graphicCardDriverVersions.Count; i++)
+            // Versions and dates are read together from each controller; a controller without a
+            // version is skipped, and one without a date shows only its version.
+            for (int i = 0; i < graphicCardDriverPairs.Count; i++)
             {
-                combinedDateList.Add(GetCombinedDriverVersionDateString(graphicCardDriverVersions[i], graphicCardDriverDates[i]));
+                combinedDateList.Add(GetCombinedDriverVersionDateString(graphicCardDriverPairs[i].Key, graphicCardDriverPairs[i].Value));
             }
             return string.Join(", ", combinedDateList);
+        }
+
+        private List<KeyValuePair<String, String>> GetDriverVersionDatePairs()
+        {
+            var pairs = new List<KeyValuePair<String, String>>();
+            using (var searcher = new ManagementObjectSearcher("SELECT DriverVersion, DriverDate FROM Win32_VideoController"))
+            {
+                foreach (var controller in searcher.Get())
+                {
+                    if (controller["DriverVersion"] != null)
+                    {
+                        var date = controller["DriverDate"] != null ? controller["DriverDate"].ToString() : null;
+                        pairs.Add(new KeyValuePair<String, String>(controller["DriverVersion"].ToString(), date));
+                    }
+                }
+            }
+            return pairs;
         }
 
         private string GetCombinedDriverVersionDateString(String driverVersion, String driverDate)
