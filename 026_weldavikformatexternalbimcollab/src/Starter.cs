@@ -168,20 +168,35 @@ namespace weldavik.format.external.bimcollab
 
         public void AddIssue(string title, string description)
         {
-            if (m_view == null)
+            var view = m_view;
+            if (view == null)
             {
                 return;
             }
 
             // Nothing happens when called on the panel's own thread; issues are only added from
             // other threads.
-            if (m_view.InvokeRequired)
+            if (view.InvokeRequired)
             {
                 // We cannot access the screenshotHelper from the main STA thread, so we ask for creating a new snapshot and the path to it.
                 var tmpFile = m_screenshotHelper.PrepareToTakeScreenshot();
 
                 // Move into a new thread only because we already have a StackOverflow Thread
-                var importIssue = new Thread(() => { m_view.Invoke(new ImportIssueDelegate(ImportIssue), title, description, tmpFile); });
+                var importIssue = new Thread(() =>
+                {
+                    try
+                    {
+                        view.Invoke(new ImportIssueDelegate(ImportIssue), title, description, tmpFile);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The panel was closed before the issue could be handed to it.
+                    }
+                    catch (System.ComponentModel.InvalidAsynchronousStateException)
+                    {
+                        // The panel's thread ended before the issue could be handed to it.
+                    }
+                });
 
                 // Invoke blocks until ImportIssue has finished on the panel thread, so the wait is
                 // carried by this extra thread rather than the caller.

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BCF_Manager;
@@ -47,5 +48,47 @@ public class StarterTests
         panel.Invoke(new Action(panel.Close));
         WaitFor(() => host.Closed ? "closed" : null);
         Assert.False(starter.IsAvailable());
+    }
+
+    /// <summary>Closes the panel while the host prepares the issue's screenshot, as a user may.</summary>
+    class ClosingScreenshots : IWeldavikScreenshotHelper
+    {
+        public Form Panel;
+        public Starter Starter;
+        public BimCollabPluginNetInterface PluginNetInterface { set { } }
+        public string PrepareToTakeScreenshot()
+        {
+            Panel.Invoke(new Action(Panel.Close));
+            for (int i = 0; i < 100 && Starter.IsAvailable(); i++)
+                Thread.Sleep(50);
+            return "";
+        }
+        public void WaitMaxSecondsUntilSnapshotWasCreated(string snapshotFile) { }
+    }
+
+    [Fact]
+    public void AnIssueAddedAsThePanelClosesIsDroppedWithoutACrash()
+    {
+        var host = new BimCollabPluginNetInterface();
+        string assemblies = Path.GetDirectoryName(typeof(Starter).Assembly.Location);
+        var starter = new Starter();
+        starter.ShowBimCollabPlugin(new InputDTO { ApplicationName = "Bcp", ApplicationVersion = "26", LanguagesSourceDirectory = assemblies, AssembliesDirectoryPath = assemblies }, host);
+        var panel = WaitFor(() => Application.OpenForms.OfType<BimCollabView>().FirstOrDefault(f => f.Visible));
+        typeof(Starter).GetField("m_screenshotHelper", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(starter, new ClosingScreenshots { Panel = panel, Starter = starter });
+        Exception unhandled = null;
+        UnhandledExceptionEventHandler onUnhandled = (s, e) => unhandled = (Exception)e.ExceptionObject;
+        AppDomain.CurrentDomain.UnhandledException += onUnhandled;
+        try
+        {
+            starter.AddIssue("Wall too thin", "Check the thickness");
+            Thread.Sleep(3000);
+            Assert.Null(unhandled);
+            Assert.False(starter.IsAvailable());
+        }
+        finally
+        {
+            AppDomain.CurrentDomain.UnhandledException -= onUnhandled;
+        }
     }
 }
