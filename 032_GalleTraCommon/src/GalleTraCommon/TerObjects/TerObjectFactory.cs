@@ -79,9 +79,9 @@ namespace GalleTraCommon.TerObjects
                 case ObjectTypeEnum.DwgInsert:
                     return GetDwgInsert(jsonTerObject);
                 case ObjectTypeEnum.DxfGeoObject:
-                    // DXF objects need a "process" property next to the object. If it is absent,
-                    // the indexer returns null and ToString throws.
-                    return GetDxfGeoObject(jsonTerObject, jToken["process"].ToString(), projectId);
+                    // DXF objects need a "process" property, in the object or next to it. If it is
+                    // absent in both, the indexer returns null and ToString throws.
+                    return GetDxfGeoObject(jsonTerObject, (jToken["process"] ?? jObject["process"]).ToString(), projectId);
                 case ObjectTypeEnum.IfcInsert:
                     return GetIfcInsert(jsonTerObject);
                 case ObjectTypeEnum.IfcProduct:
