@@ -320,7 +320,7 @@ namespace CommonClassification.Entities
             {
                 throw new Exception("Use GetClassifiedIds() when classification has multiple classification");
             }
-            if (m_mapSourceToClassification.ContainsKey(sSourceId))
+            if (m_mapSourceToClassification.ContainsKey(sSourceId) && m_mapSourceToClassification[sSourceId].Count > 0)
             {
                 return m_mapSourceToClassification[sSourceId][0];
             }
@@ -363,7 +363,7 @@ namespace CommonClassification.Entities
             {
                 throw new Exception("Use GetSourceIds() when classification has multiple sources");
             }
-            if (m_mapClassificationToSource.ContainsKey(sClassId))
+            if (m_mapClassificationToSource.ContainsKey(sClassId) && m_mapClassificationToSource[sClassId].Count > 0)
             {
                 return m_mapClassificationToSource[sClassId][0];
             }
