@@ -21,15 +21,15 @@ public class ClassifierTests
     static EntriesTypeEntry E(string id, string name, params EntriesTypeEntry[] entries) =>
         new EntriesTypeEntry { Id = id, Name = name, Entries = entries };
 
-    /// <summary>The host's part: the definitions in sys/Classification, the mapping RoomsToGroups (R4 -> G2.1) in its cache.</summary>
-    static CommonClassificationModule Start(TempDir root, Admin admin)
+    /// <summary>The host's part: the definitions in sys/Classification, the mapping RoomsToGroups (R4 -> G2.1 unless other pairs are given) in its cache.</summary>
+    static CommonClassificationModule Start(TempDir root, Admin admin, string layout = "tree", (string, string)[] pairs = null)
     {
         var dirs = new Directories(root.Path);
         string folder = Path.Combine(dirs.sysDirectories()[0], "Classification");
         Directory.CreateDirectory(folder);
         new XmlHelper().Serialize(Path.Combine(folder, "Rooms.xml"), new ClassificationDefinition { Id = "Rooms", Name = "Rooms", Entries = new[] { E("R1", "Office"), E("R4", "Plant room") } });
         new XmlHelper().Serialize(Path.Combine(folder, "Groups.xml"), new ClassificationDefinition { Id = "Groups", Name = "Groups", Entries = new[] { E("G2", "Services", E("G2.1", "Heating"), E("G2.3", "Electrical")) } });
-        admin.vClassificationLoad("RoomsToGroups", Level.LEVEL_PRODUCT, new Cache("Rooms", "Groups", "tree", null, null, null), new[] { ("R4", "G2.1") });
+        admin.vClassificationLoad("RoomsToGroups", Level.LEVEL_PRODUCT, new Cache("Rooms", "Groups", layout, null, null, null), pairs ?? new[] { ("R4", "G2.1") });
         var module = new CommonClassificationModule();
         module.vInit(dirs, admin, new weldavik.bridge.definition.Admin());
         return module;
@@ -61,6 +61,10 @@ public class ClassifierTests
     static TreeNode Node(TreeView tree, string id) => Nodes(tree.Nodes).First(n => (n.Tag as EntriesTypeEntry)?.Id == id);
 
     static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+    static string[] Checked(TreeView tree) => Nodes(tree.Nodes).Where(n => n.Checked).Select(n => ((EntriesTypeEntry)n.Tag).Id).ToArray();
+
+    static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
     /// <summary>Raises a control's event as the user's input does.</summary>
     static void Raise(Control control, string onEvent, EventArgs e) =>
@@ -202,6 +206,27 @@ public class ClassifierTests
             var saved = new ClassificationMappingAdmin("M", copy.sPath);
             Assert.Equal(("M", "^G", "G2"), (new XmlHelper().Deserialize<ClassificationMapping>(Path.Combine(copy.sPath, "M.xml"), false).Id, saved.sGetClassificationFilter(), saved.GetClassifiedId("R2")));
             Assert.Null(saved.GetClassifiedId("R1"));
+        }
+    }
+
+    [Fact]
+    public void RadioLayoutShowsOnlyTheMappingsOfTheChosenRadioAndOkSavesANewDefinition()
+    {
+        using (var root = new TempDir())
+        {
+            var module = Start(root, new Admin(), "radio", new[] { ("R1", "G2.1"), ("R4", "G2.3") });
+            using (OnShown<ClassifierUi>(null))
+                module.vClassify("RoomsToGroups", null, 2, 1, "", new ClassificationCallback(() => { }, () => { }));
+            var ui = (ClassifierUi)module.ClassifierUI;
+            var classification = Find<DefinitionTreeView>(ui, "m_tvClassification");
+            Assert.Equal(new[] { "G2.1" }, Checked(classification));
+            All(ui).OfType<RadioButton>().ElementAt(1).Checked = true;
+            Assert.Equal(new[] { "G2.3" }, Checked(classification));
+
+            // A new classification definition has no path yet.
+            classification.m_definition.m_sDefinitionPath = null;
+            Find<Button>(ui, "m_bnOk").PerformClick();
+            ui.Close();
         }
     }
 }

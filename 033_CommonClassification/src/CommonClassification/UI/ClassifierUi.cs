@@ -192,7 +192,7 @@ namespace CommonClassification.UI
         {
             // In radio layout, selecting in the classification tree does not drive the source
             // side, because the source is a radio list rather than a tree.
-            if (m_sLayoutType != null && m_sLayoutType.ToLower() != "radio")
+            if (m_sLayoutType == null || m_sLayoutType.ToLower() != "radio")
             {
                 m_tvClassification.vUncheckAllItems();
 
@@ -324,9 +324,10 @@ namespace CommonClassification.UI
             // This runs for both the radio being checked and the one being unchecked.
             // m_currentRadio is only updated for the checked one, so it always points at the
             // selected radio.
-            this.vUpdateStatusFromRadio(radio);
             if (radio.Checked)
             {
+                m_tvClassification.vUncheckAllItems();
+                this.vUpdateStatusFromRadio(radio);
                 m_currentRadio = radio;
             }
         }
@@ -400,7 +401,7 @@ namespace CommonClassification.UI
             {
                 // A classification definition without a path inherits the source definition's
                 // path, so vSave has a location to write to.
-                if (m_tvClassification.m_definition.m_sDefinitionPath == null && m_tvSource.m_definition.m_sDefinitionPath != null)
+                if (m_tvClassification.m_definition.m_sDefinitionPath == null && m_tvSource.m_definition != null && m_tvSource.m_definition.m_sDefinitionPath != null)
                 {
                     m_tvClassification.m_definition.m_sDefinitionPath = m_tvSource.m_definition.m_sDefinitionPath;
                 }
