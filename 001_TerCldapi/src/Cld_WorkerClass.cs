@@ -1277,7 +1277,7 @@ namespace TerCldapi
             // exist at a time. SetTenantUniqueId calls this on every tenant change.
             StopBackgroundTasks();
             _tokenSourceSync = new CancellationTokenSource();
-            _taskSync = Task.Run(dt, _tokenSourceSync.Token);
+            _taskSync = Task.Run(SyncTagsAsync, _tokenSourceSync.Token);
         }
 
         /// <summary>
@@ -1896,7 +1896,7 @@ namespace TerCldapi
         /// Sync the local user project files structures with the tag
         /// </summary>
         /// 
-        private Task dt()
+        private Task SyncTagsAsync()
         {
             int responsecode = 0;
 
