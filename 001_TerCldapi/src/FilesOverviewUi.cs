@@ -712,7 +712,7 @@ namespace TerCldapi
 
             recentFilesView.SetColumnsWhiteAndGray();
             recentFilesView.ClearSelection();
-            RefreshSelectAllBtn(recentFilesView, 0);
+            RefreshSelectAllBtn(recentFilesView, cl_add);
 
             recentFilesView.Refresh();
         }
@@ -1014,7 +1014,7 @@ namespace TerCldapi
 
             MC_GridView.SetColumnsWhiteAndGray();
             MC_GridView.ClearSelection();
-            RefreshSelectAllBtn(MC_GridView, 0);
+            RefreshSelectAllBtn(MC_GridView, cl_MC_Add);
 
             MC_GridView.Refresh();
             // The vendor and unit combos are rebound after the grid is filled. Rebinding may fire
@@ -1074,7 +1074,7 @@ namespace TerCldapi
 
             VT_GridView.SetColumnsWhiteAndGray();
             VT_GridView.ClearSelection();
-            RefreshSelectAllBtn(VT_GridView, 0);
+            RefreshSelectAllBtn(VT_GridView, cl_VT_Add);
 
             VT_GridView.Refresh();
             Build_VT_VendorProjects(oldVendorProjectsCount);
