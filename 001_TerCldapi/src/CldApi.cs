@@ -986,8 +986,7 @@ namespace TerCldapi
 
                 request.AddJsonBody(filesAddInput);
 
-                var newFileList = Execute<List<FileWithMetaData>>(request, out responsecode);
-                return newFileList;
+                return Execute<List<FileWithMetaData>>(request, out responsecode);
             }
             finally
             {
@@ -1247,9 +1246,7 @@ namespace TerCldapi
             AddProjectIdToUrl(request, ProjectId);
             AddUrlSegment(request, "fileId", fileId);
 
-            var fileDownloadInput = Execute<FileWithMetaData>(request, out responsecode);
-
-            return fileDownloadInput;
+            return Execute<FileWithMetaData>(request, out responsecode);
         }
 
         /// <summary>
@@ -1365,9 +1362,7 @@ namespace TerCldapi
             AddProjectIdToUrl(request, ProjectId);
             AddUrlSegment(request, "fileId", fileWithMetaData.metadata.id);
 
-            var fileDownloadInput = Execute<List<FileHistoryInfo>>(request, out responsecode);
-
-            return fileDownloadInput;
+            return Execute<List<FileHistoryInfo>>(request, out responsecode);
         }
 
         /// <summary>
@@ -1390,9 +1385,7 @@ namespace TerCldapi
 
       
 
-            var fileDownloadRevisionInput = Execute<FileRevision>(request, out responsecode);
-
-            return fileDownloadRevisionInput;
+            return Execute<FileRevision>(request, out responsecode);
         }
 
         /// <summary>
@@ -1964,8 +1957,7 @@ namespace TerCldapi
             AddProjectIdToUrl(request, ProjectId);
             // The count query parameter sets how many blobs the server hands out in one call.
             request.AddQueryParameter("count", count.ToString());
-            var blobAnswer = Execute<List<TerCldBlob>>(request, out responsecode);
-            return blobAnswer;
+            return Execute<List<TerCldBlob>>(request, out responsecode);
         }
 
         /// <summary>
@@ -1985,8 +1977,7 @@ namespace TerCldapi
             AddProjectIdToUrl(request, ProjectId);
             AddUrlSegment(request, "fileId", fileId);
 
-            var fileDownloadInput = Execute<FileWithBlobAndMetaData>(request, out responsecode);
-            return fileDownloadInput;
+            return Execute<FileWithBlobAndMetaData>(request, out responsecode);
         }
 
         /// <summary>
@@ -2214,9 +2205,7 @@ namespace TerCldapi
             AddProjectIdToUrl(request, ProjectId);
             AddUrlSegment(request, "jobId", jobId);
 
-            var output = Execute<PatchJobsData>(request, out responsecode);
-
-            return output;
+            return Execute<PatchJobsData>(request, out responsecode);
         }
 
         /// <summary>
@@ -2237,8 +2226,7 @@ namespace TerCldapi
 
             request.AddJsonBody(files);
 
-            var retVal = Execute<List<FileWithMetaData>>(request, out responsecode);
-            return retVal;
+            return Execute<List<FileWithMetaData>>(request, out responsecode);
         }
 
         public List<FileWithMetaData> LockFilesUnversioned(FilesToLockUnversioned files, out int responsecode)
@@ -2253,8 +2241,7 @@ namespace TerCldapi
 
             request.AddJsonBody(files);
 
-            var retVal = Execute<List<FileWithMetaData>>(request, out responsecode);
-            return retVal;
+            return Execute<List<FileWithMetaData>>(request, out responsecode);
         }
 
         /// <summary>
@@ -2275,9 +2262,7 @@ namespace TerCldapi
 
             request.AddJsonBody(fileIds);
 
-            List < FileWithMetaData > retVal = Execute<List<FileWithMetaData>>(request, out responsecode);
-
-            return retVal;
+            return Execute<List<FileWithMetaData>>(request, out responsecode);
         }
 
         /// <summary>
@@ -2299,9 +2284,7 @@ namespace TerCldapi
 
             request.AddJsonBody(fileIds);
 
-            List<FileWithMetaData> retVal = Execute<List<FileWithMetaData>>(request, out responsecode);
-
-            return retVal;
+            return Execute<List<FileWithMetaData>>(request, out responsecode);
         }
 
         /// <summary>
@@ -3006,9 +2989,7 @@ namespace TerCldapi
             };
             AddUrlSegment(request, "tenantId", TenantUniqueId);
             AddProjectIdToUrl(request, ProjectId);
-            var fileDownloadInput = Execute<NvdbContract>(request, out responsecode);
-
-            return fileDownloadInput;
+            return Execute<NvdbContract>(request, out responsecode);
         }
 
 
@@ -3021,9 +3002,7 @@ namespace TerCldapi
             };
             AddUrlSegment(request, "tenantId", TenantUniqueId);
             AddProjectIdToUrl(request, ProjectId);
-            var fileDownloadInput = Execute<NvdbContracts>(request, out responsecode);
-
-            return fileDownloadInput;
+            return Execute<NvdbContracts>(request, out responsecode);
         }
         public NvdbUserToken GetNvdbUserToken(out int responsecode)
         {
