@@ -531,14 +531,14 @@ namespace TerCldapi
         public PatchJobsData WaitForPatchJobByPolling(string jobId, TimeSpan maxWaitTime, out int responsecode)
         {
             var jobData = GetJobData(jobId, out responsecode);
-            TimeSpan badRequestTimeInterval = Properties.Settings.Default.patchJobPollingTimeInterval;
+            TimeSpan pollingTimeInterval = Properties.Settings.Default.patchJobPollingTimeInterval;
             var jobWatch = Stopwatch.StartNew();
             // Polls at the configured interval until a terminal state or the time budget is used
             // up. The budget is checked only between sleeps, so the total can exceed it by up to
             // one interval.
             while (jobWatch.Elapsed < maxWaitTime && jobData.status != PatchJobStatus.Success && jobData.status != PatchJobStatus.Failed)
             {
-                Thread.Sleep(badRequestTimeInterval);
+                Thread.Sleep(pollingTimeInterval);
                 jobData = GetJobData(jobId, out responsecode);
             }
 
@@ -3013,18 +3013,18 @@ namespace TerCldapi
             };
             AddUrlSegment(request, "tenantId", TenantUniqueId);
 
-            var fileDownloadInput = Execute<NvdbUserToken>(request, out responsecode);
+            var userToken = Execute<NvdbUserToken>(request, out responsecode);
             // isValid is true only for a 200 response.
             if(responsecode == (int)HttpStatusCode.OK)
             {
-                fileDownloadInput.isValid = true;
+                userToken.isValid = true;
             }
             else
             {
-                fileDownloadInput.isValid = false;
+                userToken.isValid = false;
             }
 
-            return fileDownloadInput;
+            return userToken;
         }
     }
 }
