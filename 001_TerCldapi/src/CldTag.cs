@@ -1796,10 +1796,10 @@ namespace TerCldapi
 		{
 			long contentsize = 0;
 
-			var smallFile = new FileInfo(file);
-			if (smallFile != null && smallFile.Exists)
+			var fileInfo = new FileInfo(file);
+			if (fileInfo != null && fileInfo.Exists)
 			{
-				contentsize = smallFile.Length;
+				contentsize = fileInfo.Length;
 			}
 
 			return contentsize;
@@ -4322,16 +4322,16 @@ namespace TerCldapi
 
 		public void MarkAsImported(string fileId, string importedIntoFileId, out int responsecode)
 		{
-			var updatedProject = _dataApi.MarkAsImported(fileId, importedIntoFileId, out responsecode);
+			var updatedFile = _dataApi.MarkAsImported(fileId, importedIntoFileId, out responsecode);
 			_localCache.UpdateImportedByInfo(
-				updatedProject.metadata.id,
-				updatedProject.importedToFileId,
-				updatedProject.importedToFileName,
-				updatedProject.importedBy,
-				updatedProject.importedByDisplayName,
-				updatedProject.importedByPrincipalName,
-				updatedProject.importedAtTimestamp,
-				updatedProject.importedAtLastChangedTimestamp);
+				updatedFile.metadata.id,
+				updatedFile.importedToFileId,
+				updatedFile.importedToFileName,
+				updatedFile.importedBy,
+				updatedFile.importedByDisplayName,
+				updatedFile.importedByPrincipalName,
+				updatedFile.importedAtTimestamp,
+				updatedFile.importedAtLastChangedTimestamp);
 		}
 	}
 }
