@@ -479,8 +479,8 @@ namespace TerCldapi
                     m_FoldersToDelete.Add(GetPathFromRow(selectedRow));
                 RemoveRowByIndex(selectedRow.Index);
             }
-            var newPathToRootDirectory = DirectoryGridViewToModel(DirModel_grdView);
-            Build_grdView(newPathToRootDirectory);
+            var newDirModel = DirectoryGridViewToModel(DirModel_grdView);
+            Build_grdView(newDirModel);
             EnableOrDisableButtons();
         }
         #endregion
@@ -606,8 +606,8 @@ namespace TerCldapi
         {
             if (m_CellValueChangedEventListenerEnabled)
             {
-                var newPathToRootDirectory = DirectoryGridViewToModel(DirModel_grdView);
-                Build_grdView(newPathToRootDirectory);
+                var newDirModel = DirectoryGridViewToModel(DirModel_grdView);
+                Build_grdView(newDirModel);
                 return;
             }
         }
@@ -910,8 +910,8 @@ namespace TerCldapi
                     DirModel_grdView.EndEdit();
                     m_CellValueChangedEventListenerEnabled = true;
 
-                    var newPathToRootDirectory = DirectoryGridViewToModel(DirModel_grdView);
-                    Build_grdView(newPathToRootDirectory, true);
+                    var newDirModel = DirectoryGridViewToModel(DirModel_grdView);
+                    Build_grdView(newDirModel, true);
                 }
             }
         }
