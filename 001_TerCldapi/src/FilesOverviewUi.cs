@@ -1248,7 +1248,7 @@ namespace TerCldapi
             var tag = m_worker.GetTagFromFileName(file.Key);
             string name = Path.GetFileName(file.Key);
             string up = "";
-            int prog = -1;
+            int prog = DataGridViewProgressCell.ProgressNotStarted;
             string label = GetTagName(tag);
             string location = GetRelativePath(file.Key, tag);
             return new object[] { file.Key, name, up, prog, label, location };
