@@ -1247,11 +1247,11 @@ namespace TerCldapi
         private object[] FileInfoItemFromUpOrDownload(KeyValuePair<string, byte> file) {
             var tag = m_worker.GetTagFromFileName(file.Key);
             string name = Path.GetFileName(file.Key);
-            string up = "";
+            string speed = "";
             int prog = DataGridViewProgressCell.ProgressNotStarted;
             string label = GetTagName(tag);
             string location = GetRelativePath(file.Key, tag);
-            return new object[] { file.Key, name, up, prog, label, location };
+            return new object[] { file.Key, name, speed, prog, label, location };
         }
 
         /// <summary>
@@ -1261,11 +1261,11 @@ namespace TerCldapi
         private object[] FileInfoItemFromUpOrDownload(KeyValuePair<string, int> file) {
             var tag = m_worker.GetTagFromFileName(file.Key);
             string name = Path.GetFileName(file.Key);
-            string up = "";
+            string speed = "";
             int prog = CldTag.IsMaxDownloadAttempts(file.Value) ? (int)DownloadProgress.DownloadFailed : (int)DownloadProgress.InActiveProgress;
             string label = GetTagName(tag);
             string location = GetRelativePath(file.Key, tag);
-            return new object[] { file.Key, name, up, prog, label, location };
+            return new object[] { file.Key, name, speed, prog, label, location };
         }
 
         /// <summary>
@@ -1274,11 +1274,11 @@ namespace TerCldapi
         private object[] FileInfoItemFromUpOrDownload(KeyValuePair<string, FilesystemUtilities.FileProgress> file) {
             var tag = m_worker.GetTagFromFileName(file.Key);
             string name = Path.GetFileName(file.Key);
-            string up = DownOrUploadSpeedStringFromValue(file.Value.Speed);
+            string speed = DownOrUploadSpeedStringFromValue(file.Value.Speed);
             int prog = file.Value.Progress;
             string label = GetTagName(tag);
             string location = GetRelativePath(file.Key, tag);
-            return new object[] { file.Key, name, up, prog, label, location };
+            return new object[] { file.Key, name, speed, prog, label, location };
         }
 
 
