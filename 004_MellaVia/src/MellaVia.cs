@@ -30,10 +30,10 @@ namespace MellaVia
             var processExeDirectoryName = Path.GetDirectoryName(processExeFileName);
 
             // Set the location of the BugSplat crash report sender to the same directory as the executable
-            var processExeCrashIcon = Path.Combine(processExeDirectoryName, "BsSndRpt64.exe");
+            var crashReportSenderPath = Path.Combine(processExeDirectoryName, "BsSndRpt64.exe");
 
             // Initialize BugSplat
-            CrashReporter.Init(database, app, version, processExeCrashIcon);
+            CrashReporter.Init(database, app, version, crashReportSenderPath);
 
             // Set our application identifier so that user and crash report can be related in BugSplat
             CrashReporter.AppIdentifier = sessionId;
