@@ -117,7 +117,7 @@ namespace Updater
                                         cancellationToken.ThrowIfCancellationRequested();
                                     }
                                     destStream.Write(buffer, 0, bytesRead);
-                                    totalBytesCopied += (long)bytesRead;
+                                    totalBytesCopied += bytesRead;
                                     int progressPercentage = (int)(((double)Helpers.ToMegaByte(totalBytesCopied) / updateQueryInfo.SizeInMB) * 100);
                                     if ((DateTime.Now.Ticks - displayUpdateTime) >= TimeSpan.TicksPerSecond)
                                     {

@@ -147,7 +147,7 @@ namespace Updater
                             }
 
                             await fileStream.WriteAsync(buffer, 0, bytesRead, cancellationToken);
-                            totalBytesCopied += (long)bytesRead;
+                            totalBytesCopied += bytesRead;
                             int progressPercentage = (int)(((double)Helpers.ToMegaByte(totalBytesCopied) / updateQueryInfo.SizeInMB) * 100);
                             if ((DateTime.Now.Ticks - displayUpdateTime) >= TimeSpan.TicksPerSecond)
                             {
