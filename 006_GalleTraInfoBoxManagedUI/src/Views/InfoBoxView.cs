@@ -425,7 +425,7 @@ namespace GalleTraInfoBoxManagedUI.Views
                 attachmentsControl.ShowAttachments(viewModel.TerObjectToDisplay.Attachments);
                 // The tab title carries the attachment count; with 3 attachments it reads as the
                 // label followed by " (3)".
-                attachmentsTab.Text = drcResources.GetString(1306u) + " (" + viewModel.TerObjectToDisplay.Attachments.Count + ")";
+                attachmentsTab.Text = drcResources.GetString((uint)ResourceLabels.AttachmentsLabel) + " (" + viewModel.TerObjectToDisplay.Attachments.Count + ")";
             }
             
             // Runs last because adding or removing pages above can change the selected tab, and
