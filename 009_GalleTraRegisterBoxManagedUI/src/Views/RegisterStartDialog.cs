@@ -34,7 +34,7 @@ namespace GalleTraRegisterBoxManagedUI.Views
             this.renameApplayerButton.Text = this.resources.GetString(1323u);
             this.makePointButton.Text = this.resources.GetString(1302u);
             this.takePictureButton.Text = this.resources.GetString(1304u);
-            this.cancelButton.Text = this.resources.GetString(1300u);
+            this.cancelButton.Text = this.resources.GetString(ResourceId.Cancel);
             this.makeLineButton.Text = this.resources.GetString(1301u);
             this.makePolygonButton.Text = this.resources.GetString(1303u);
         }

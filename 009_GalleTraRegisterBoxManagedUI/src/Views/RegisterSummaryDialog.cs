@@ -40,8 +40,8 @@ namespace GalleTraRegisterBoxManagedUI.Views
 
         private void SetLabels()
         {
-            this.cancelButton.Text = this.resources.GetString(1300u);
-            this.storeButton.Text = this.resources.GetString(1312u);
+            this.cancelButton.Text = this.resources.GetString(ResourceId.Cancel);
+            this.storeButton.Text = this.resources.GetString(ResourceId.Store);
             this.addPictureButton.Text = this.resources.GetString(1313u);
             this.commentTextBox.WaterMarkText = this.resources.GetString(1314u);
             this.geometryGroupBox.Text = this.resources.GetString(1315u);
