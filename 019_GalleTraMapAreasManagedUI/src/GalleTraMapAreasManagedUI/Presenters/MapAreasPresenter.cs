@@ -42,9 +42,9 @@ namespace GalleTraMapAreasManagedUI.Presenters
         /// </summary>
         public string CreateCallbackCommand(MapAreaMessageType command)
         {
-            var p = command.ToString();
-            var p1 = char.ToLowerInvariant(p[0]) + p.Substring(1);
-            return JsonConvert.SerializeObject(new GalleTraCommon.JsonMessages.JsonMessage() { component = "MapAreas", messageType = p1 });
+            var enumValue = command.ToString();
+            var commandString = char.ToLowerInvariant(enumValue[0]) + enumValue.Substring(1);
+            return JsonConvert.SerializeObject(new GalleTraCommon.JsonMessages.JsonMessage() { component = "MapAreas", messageType = commandString });
         }
         /// <summary>
         /// The map area is serialized to JSON and nested as a string inside the outer message's
@@ -52,9 +52,9 @@ namespace GalleTraMapAreasManagedUI.Presenters
         /// </summary>
         public string CreateNavigateCallbackCommand(GalleTraCommon.JsonMessages.JsonMapArea mapArea)
         {
-            var p = MapAreaMessageType.Navigate.ToString();
-            var p1 = char.ToLowerInvariant(p[0]) + p.Substring(1);
-            return JsonConvert.SerializeObject(new GalleTraCommon.JsonMessages.JsonMessage() { component = "MapAreas", messageType = p1, data = JsonConvert.SerializeObject(mapArea) });
+            var enumValue = MapAreaMessageType.Navigate.ToString();
+            var commandString = char.ToLowerInvariant(enumValue[0]) + enumValue.Substring(1);
+            return JsonConvert.SerializeObject(new GalleTraCommon.JsonMessages.JsonMessage() { component = "MapAreas", messageType = commandString, data = JsonConvert.SerializeObject(mapArea) });
         }
 
         /// <summary>
