@@ -23,11 +23,7 @@ public interface IDataNotificationsHub
     Task FileMarkedAsImportedEvent(FileMarkedAsImportedEvent fileMarkedAsImportedEvent);
     Task JobStatusChangedEvent(JobStatusChangedEvent jobStatusChangedEvent);
     Task TagDeletedEvent(TagDeletedEvent tagDeletedEvent);
-    /// <summary>
-    /// The parameter name does not change the wire format; only the type and the method name
-    /// matter.
-    /// </summary>
-    Task WorkflowStatusChangedEvent(WorkflowStatusChangedEvent tagDeletedEvent);
+    Task WorkflowStatusChangedEvent(WorkflowStatusChangedEvent workflowStatusChangedEvent);
     Task FilesHistoryDeletedEvent(FilesHistoryDeletedEvent filesHistoryDeletedEvent);
     Task TagCreatedEvent(TagCreatedEvent tagCreatedEvent);
     Task ImportedFileDeletedEvent(ImportedFileDeletedEvent importedFileDeletedEvent);
