@@ -99,8 +99,7 @@ namespace WizardDialog
         {
             get
             {
-                bool value = GetCurrentPage()?.m_page.WantsBackButton ?? false;
-                return value;
+                return GetCurrentPage()?.m_page.WantsBackButton ?? false;
             }
         }
 
@@ -108,8 +107,7 @@ namespace WizardDialog
         {
             get
             {
-                bool value = GetCurrentPage()?.m_page.WantsContinueButton ?? false;
-                return value;
+                return GetCurrentPage()?.m_page.WantsContinueButton ?? false;
             }
         }
 
@@ -150,8 +148,7 @@ namespace WizardDialog
         {
             get
             {
-                DrawingImage image = GetCurrentPage()?.m_image;
-                return image;
+                return GetCurrentPage()?.m_image;
             }
         }
 
