@@ -66,7 +66,7 @@ namespace PenTableAdmin
                 {
                     m_selected = control.m_item.Tag as dbtAttrLib.LineWidthValue;
 
-                     if( m_selected != default(  dbtAttrLib.LineWidthValue))  Value = ( System.Guid) m_selected.id();
+                     if( m_selected != default(  dbtAttrLib.LineWidthValue))  Value = m_selected.id();
                       else                                                    Value = default( System.Guid);
                }  
 

@@ -207,7 +207,7 @@ namespace PenTableAdmin
             {
                 if(row.Tag is Pen)
                 {
-                    if (m_admin.boPenDelete((Guid)((Pen)row.Tag).id()))
+                    if (m_admin.boPenDelete(((Pen)row.Tag).id()))
                     {
                         m_admin.penTable.Remove((Pen)row.Tag);
                         m_dataGridView.Rows.RemoveAt(row.Index);

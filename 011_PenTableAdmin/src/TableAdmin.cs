@@ -106,7 +106,7 @@ namespace PenTableAdmin
             // the reader returns no pen; the pen, possibly null, is returned either way.
             if (pen != null && m_weldavikInternalId != null)
             {
-                weldavik.bridge.definition.Item item = new weldavik.bridge.definition.Item(((Guid)pen.id()).ToString("D"), "", "");
+                weldavik.bridge.definition.Item item = new weldavik.bridge.definition.Item(pen.id().ToString("D"), "", "");
                 using (weldavik.bridge.definition.WriteAccess access = m_definitionAdmin.writeAccessGet("Pen"))
                 {
                     access.vItemSet("Pen", item, weldavik.bridge.definition.Level.dlDrawOrder);
@@ -128,7 +128,7 @@ namespace PenTableAdmin
             {
                 value.vFromArgbSet(color.A, color.R, color.G, color.B);
                 colourTable.Add(value);
-                definition.nodeAdd(((Guid)value.id()).ToString("D"), sColourName, "");
+                definition.nodeAdd(value.id().ToString("D"), sColourName, "");
             }
         }
 
@@ -178,7 +178,7 @@ namespace PenTableAdmin
             {
                 // Names are looked up by the pen id in "D" form, the same key penAddNew and
                 // vPenNameSet use.
-                weldavik.bridge.definition.Item item = m_definitionAdmin.itemGet("Pen", ((Guid)pen.id()).ToString("D"));
+                weldavik.bridge.definition.Item item = m_definitionAdmin.itemGet("Pen", pen.id().ToString("D"));
                 if (item != null)
                     return item.Name;
             }
@@ -193,9 +193,9 @@ namespace PenTableAdmin
         {
             if (m_definitionAdmin != null)
             {
-                weldavik.bridge.definition.Item item = m_definitionAdmin.itemGet("Pen", ((Guid)pen.id()).ToString("D"));
+                weldavik.bridge.definition.Item item = m_definitionAdmin.itemGet("Pen", pen.id().ToString("D"));
                 if (item == null)
-                    item = new weldavik.bridge.definition.Item(((Guid)pen.id()).ToString("D"), sName, "");
+                    item = new weldavik.bridge.definition.Item(pen.id().ToString("D"), sName, "");
                 else
                     item.Name = sName;
 
@@ -218,7 +218,7 @@ namespace PenTableAdmin
                 ColourValue colourValue;
                 if (colourTable != null)
                 {
-                    colourValue = colourTable.Find(element => (Guid)element.id() == (Guid)pen.colId());
+                    colourValue = colourTable.Find(element => element.id() == pen.colId());
                     if (colourValue != null)
                         convertedPen.Color = Color.FromArgb(colourValue.iAlpha(), colourValue.iRed(), colourValue.iGreen(), colourValue.iBlue());
                 }
@@ -227,7 +227,7 @@ namespace PenTableAdmin
                 List<float> pattern;
                 if(lineTypeTable != null)
                 {
-                    lineTypeValue = lineTypeTable.Find(element => (Guid)element.id() == (Guid)pen.ltId());
+                    lineTypeValue = lineTypeTable.Find(element => element.id() == pen.ltId());
                     if (lineTypeValue != null)
                     {
                         // A zero-length pattern would throw if assigned to DashPattern, so such
@@ -330,7 +330,7 @@ namespace PenTableAdmin
         /// </summary>
         public void vColourPreview(Graphics graphics, Font font, Rectangle drawRect, Pen penNet)
         {
-            ColourValue colourValue = colourTable.Find(element => (Guid)element.id() == (Guid)penNet.colId());
+            ColourValue colourValue = colourTable.Find(element => element.id() == penNet.colId());
             if (colourValue != null)
             {
                 Rectangle bounds = drawRect;
