@@ -12,10 +12,10 @@ namespace PenTableAdmin
         #region Properties
         public int        m_iRowIndex { get; private set; }
         private DataGridView m_dataGridView;
+        private bool         m_boValueChanged = false;
         /// <summary>
         /// Set once a pick has ended the edit, so that OnLeave does not call EndEdit a second time.
         /// </summary>
-        private bool         m_boValueChanged = false;
         private bool         m_boEnded        = false;
         #endregion
 
