@@ -230,7 +230,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
                 workflowHandler.Start(UpdateTypes.Increment, GetNumberOfSteps(projectDTO) + 3);
 
-                var projectWhrapper = m_projectParser.ParseProjectDTO(projectDTO);
+                var projectWrapper = m_projectParser.ParseProjectDTO(projectDTO);
                 workflowHandler.Update();
                 var source = m_projectParser.ParseSource(projectDTO);
                 workflowHandler.Update();
@@ -241,7 +241,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                     resultDTO.AddErrors(markupWrappersAndVisInfoWrapper.Error);
                     return resultDTO;
                 }
-                return m_bcfZipHandler.UpdateBcfZip(projectWhrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(),
+                return m_bcfZipHandler.UpdateBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(),
                     projectDTO,  source ,workflowHandler);
             }
             catch (Exception e)
