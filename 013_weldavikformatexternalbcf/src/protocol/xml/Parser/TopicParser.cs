@@ -77,7 +77,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
         public TopicDTO ParseSchemaTopic(ITopicWrapper schemaTopic)
         {
             // Null arrays become empty lists so DTO consumers need no null checks.
-            var largeReferenceLink = schemaTopic.ReferenceLink != null ?schemaTopic.ReferenceLink.ToList() :new List<string>();
+            var referenceLinks = schemaTopic.ReferenceLink != null ?schemaTopic.ReferenceLink.ToList() :new List<string>();
             var labels = schemaTopic.Labels != null ? schemaTopic.Labels.ToList() : new List<string>();
             var creationDate = schemaTopic.CreationDate;
             // A default DateTime stands for an absent value and is mapped back to null, the
@@ -100,7 +100,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                   AssignedTo = schemaTopic.AssignedTo,
                   Stage = schemaTopic.Stage,
                   Labels = labels,
-                  ReferenceLinks = largeReferenceLink,
+                  ReferenceLinks = referenceLinks,
                   Priority = schemaTopic.Priority,
                   ModifiedDate = modifiedDate,
                   ModifiedAuthor = schemaTopic.ModifiedAuthor,
@@ -138,11 +138,11 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                     return false;
                 }
 
-                foreach (var vpf in markupSchema.ViewPoints)
+                foreach (var viewPoint in markupSchema.ViewPoints)
                 {
                     // Viewpoints are matched by file name only, ignoring any directory in the
                     // stored path.
-                    if (!string.IsNullOrWhiteSpace(vpf.ViewPointPath) && name.Equals(new FileInfo(vpf.ViewPointPath).Name))
+                    if (!string.IsNullOrWhiteSpace(viewPoint.ViewPointPath) && name.Equals(new FileInfo(viewPoint.ViewPointPath).Name))
                     {
                         return true;
                     }
