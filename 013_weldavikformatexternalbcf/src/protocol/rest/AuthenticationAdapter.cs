@@ -49,11 +49,11 @@ namespace weldavik.format.external.bcf.protocol.rest
         /// <returns>the token as string</returns>
         public string GetToken(Authentication.AuthenticationInfo authenticationInformation, string authorization, string authorizationCode, String oAuth2RedirectUri)
         {
-            var getWellKnownUri = m_uriFactory.CreateTokenRequestUri(authenticationInformation);
+            var tokenRequestUri = m_uriFactory.CreateTokenRequestUri(authenticationInformation);
             var body = "grant_type=authorization_code&code=" + Uri.EscapeDataString(authorizationCode ?? "") + "&redirect_uri=" + Uri.EscapeDataString(oAuth2RedirectUri ?? "");
 
             // The authorization is the Base64 client credentials, sent as a Basic header value.
-            return m_reqClient.CallRequestPost(getWellKnownUri, AuthenticationScheme.Basic, authorization, body, "application/x-www-form-urlencoded");
+            return m_reqClient.CallRequestPost(tokenRequestUri, AuthenticationScheme.Basic, authorization, body, "application/x-www-form-urlencoded");
         }
 
         /// <summary>
@@ -66,12 +66,12 @@ namespace weldavik.format.external.bcf.protocol.rest
         /// <param name="clientSecret">the client secret</param>
         public string RefreshToken(Authentication.AuthenticationInfo authenticationInformation, string authorization, string refreshToken, string clientId, string clientSecret)
         {
-            var getWellKnownUri = m_uriFactory.CreateRefreshTokenRequestUri(authenticationInformation);
+            var refreshTokenRequestUri = m_uriFactory.CreateRefreshTokenRequestUri(authenticationInformation);
             // In a refresh, the client credentials go in the form body, and the authorization
             // argument is not used.
             var body = "grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(refreshToken ?? "") + "&client_id=" + Uri.EscapeDataString(clientId ?? "") + "&client_secret=" + Uri.EscapeDataString(clientSecret ?? "");
 
-            return m_reqClient.CallAuthenticationTokenRequestPost(getWellKnownUri, body);
+            return m_reqClient.CallAuthenticationTokenRequestPost(refreshTokenRequestUri, body);
         }
     }
 }
