@@ -34,31 +34,31 @@ namespace weldavik.format.external.bcf.protocol.rest
 
         public ServerSettingsDTO ParseClientData(string clientDataAsJson)
         {
-            JObject clientdataObject = StringToJObject(clientDataAsJson);
-            string bcfApiUrl = clientdataObject.Value<string>("BcfURL");
-            string serverUrlString = clientdataObject.Value<string>("ServerURL");
-            string bcfVersion = clientdataObject.Value<string>("BcfVersion");
-            string clientId = clientdataObject.Value<string>("ClientID");
-            string clientSecret = clientdataObject.Value<string>("ClientSecret");
-            string oauth2CodeURL = clientdataObject.Value<string>("OAuth2CodeURL");
-            string scope = clientdataObject.Value<string>("Scope");
+            JObject clientDataObject = StringToJObject(clientDataAsJson);
+            string bcfApiUrl = clientDataObject.Value<string>("BcfURL");
+            string serverUrlString = clientDataObject.Value<string>("ServerURL");
+            string bcfVersion = clientDataObject.Value<string>("BcfVersion");
+            string clientId = clientDataObject.Value<string>("ClientID");
+            string clientSecret = clientDataObject.Value<string>("ClientSecret");
+            string oauth2CodeURL = clientDataObject.Value<string>("OAuth2CodeURL");
+            string scope = clientDataObject.Value<string>("Scope");
 
             return new ServerSettingsDTO(bcfVersion) { BcfURL = bcfApiUrl, ServerURL = serverUrlString, ClientId = clientId, ClientSecret = clientSecret, Scope = scope, OAuth2CodeUrl = oauth2CodeURL};
         }
 
         public AuthenticationInfo ParseAuthenticationInfo(string authInfoJson)
         {
-            JObject authTokenObject = StringToJObject(authInfoJson);
-            return ParseAuthenticationInfoFromJToken(authTokenObject.Root);
+            JObject authInfoObject = StringToJObject(authInfoJson);
+            return ParseAuthenticationInfoFromJToken(authInfoObject.Root);
         }
 
-        private AuthenticationInfo ParseAuthenticationInfoFromJToken(JToken authToken)
+        private AuthenticationInfo ParseAuthenticationInfoFromJToken(JToken authInfoToken)
         {
-            string authorizationUrl = authToken.Value<string>("oauth2_auth_url");
-            string tokenUrl = authToken.Value<string>("oauth2_token_url");
-            string dynamicClientUrl = authToken.Value<string>("oauth2_dynamic_client_reg_url");
+            string authorizationUrl = authInfoToken.Value<string>("oauth2_auth_url");
+            string tokenUrl = authInfoToken.Value<string>("oauth2_token_url");
+            string dynamicClientUrl = authInfoToken.Value<string>("oauth2_dynamic_client_reg_url");
             // Value<bool> throws if the key is missing, since null cannot become a bool.
-            bool httpBasicSupported = authToken.Value<bool>("http_basic_supported");
+            bool httpBasicSupported = authInfoToken.Value<bool>("http_basic_supported");
 
             AuthenticationInfo authInfo = new AuthenticationInfo(authorizationUrl, tokenUrl, dynamicClientUrl, httpBasicSupported);
             return authInfo;
@@ -67,7 +67,7 @@ namespace weldavik.format.external.bcf.protocol.rest
         public IAuthenticationToken ParseToken(string tokenAsJson)
         {
             JObject tokenObject = StringToJObject(tokenAsJson);
-            string accesToken = tokenObject.Value<string>("access_token");
+            string accessToken = tokenObject.Value<string>("access_token");
             string refreshToken = tokenObject.Value<string>("refresh_token");
             // A missing expires_in gives 0, which is replaced by a lifetime of 3600 seconds.
             long secondsTokenIsValidFor = tokenObject.Value<long>("expires_in");
@@ -82,7 +82,7 @@ namespace weldavik.format.external.bcf.protocol.rest
 
             // The expiry time uses local time from DateTime.Now, so comparisons against it must
             // use local time as well.
-            return new AuthenticationToken(accesToken, refreshToken, DateTime.Now.AddSeconds(secondsTokenIsValidFor), authenticationScheme);
+            return new AuthenticationToken(accessToken, refreshToken, DateTime.Now.AddSeconds(secondsTokenIsValidFor), authenticationScheme);
         }
         #endregion
     }
