@@ -413,8 +413,8 @@ namespace weldavik.format.external.bcf.protocol.rest.module
             });
 
             AuthenticationAdapter authenticationAdapter = new AuthenticationAdapter(authenticationAdapterUriFactory, requestClient);
-            AuthenticationParser authenticationParserV21 = new AuthenticationParser();
-            return new AuthenticationHandler(authenticationAdapter, authenticationAdapterUriFactory, authenticationParserV21, m_webServiceWrapper);
+            AuthenticationParser authenticationParser = new AuthenticationParser();
+            return new AuthenticationHandler(authenticationAdapter, authenticationAdapterUriFactory, authenticationParser, m_webServiceWrapper);
         }
 
         private IWebServiceWrapper CreateWebServiceWrapper(IRequestClient requestClient)
