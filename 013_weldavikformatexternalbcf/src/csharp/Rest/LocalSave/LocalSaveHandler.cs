@@ -133,12 +133,12 @@ namespace weldavik.format.external.bcf.csharp.Rest.LocalSave
                 throw new ArgumentNullException(nameof(topicDTO));
             }
 
-            var topicFolder = Path.Combine(GetTopicSaveDirectoryPath(topicDTO), COMMENTS_SUBFOLDER_NAME);
-            if (!m_fileSystem.DirectoryExists(topicFolder))
+            var commentsFolder = Path.Combine(GetTopicSaveDirectoryPath(topicDTO), COMMENTS_SUBFOLDER_NAME);
+            if (!m_fileSystem.DirectoryExists(commentsFolder))
             {
                 return new List<CommentDTO>();
             }
-            return m_fileSystem.GetDirs(topicFolder).Select(t => LoadComment(t, topicDTO)).Where(t => t != null)
+            return m_fileSystem.GetDirs(commentsFolder).Select(t => LoadComment(t, topicDTO)).Where(t => t != null)
                 .ToList();
         }
         /// <summary>
@@ -166,9 +166,9 @@ namespace weldavik.format.external.bcf.csharp.Rest.LocalSave
             return m_fileSystem.GetDirs(viewPointsFolder).Select(t => LoadViewPoint(t, topicDTO)).Where(t => t != null)
                 .ToList();
         }
-        private ViewPointDTO LoadViewPoint(string ViewPointFolder, TopicDTO topicDTO)
+        private ViewPointDTO LoadViewPoint(string viewPointFolder, TopicDTO topicDTO)
         {
-            var saveFilePath = Path.Combine(ViewPointFolder, VIEWPOINTS_FILE_NAME);
+            var saveFilePath = Path.Combine(viewPointFolder, VIEWPOINTS_FILE_NAME);
             string viewPointInJSON = m_fileSystem.ReadAllText(saveFilePath);
             if (viewPointInJSON == null)
             {
