@@ -44,13 +44,13 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 
         private static void AddExcelCreationDate(IXLWorksheet worksheet)
         {
-            var organizationRow = worksheet.Row(Configuration.ROW_EXCEL_CREATION_DATE);
-            organizationRow.Style.Font.FontSize = 11;
-            organizationRow.Cell(1).Value = "Date";
+            var creationDateRow = worksheet.Row(Configuration.ROW_EXCEL_CREATION_DATE);
+            creationDateRow.Style.Font.FontSize = 11;
+            creationDateRow.Cell(1).Value = "Date";
             // The date uses the current culture's format, so it is text and reads differently on
             // different machines.
-            organizationRow.Cell(2).Value = DateTime.Now.ToString();
-            worksheet.Range(organizationRow.RowNumber(), 2, organizationRow.RowNumber(), 8).Merge();
+            creationDateRow.Cell(2).Value = DateTime.Now.ToString();
+            worksheet.Range(creationDateRow.RowNumber(), 2, creationDateRow.RowNumber(), 8).Merge();
         }
 
         private static void AddOrganization(IXLWorksheet worksheet)

@@ -44,18 +44,18 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 		/// </summary>
 		private static void SetupTopicHeaders(IXLWorksheet worksheet)
 		{
-			var unranged = worksheet.Row(6);
-			unranged.Cell(1).Value = "Title";
-			unranged.Cell(2).Value = "Created by";
-			unranged.Cell(3).Value = "Created when";
-			unranged.Cell(4).Value = "Status";
-			unranged.Cell(5).Value = "Description";
-			unranged.Cell(6).Value = "Comments";
-			unranged.Cell(7).Value = "Snapshot";
-			unranged.Cell(8).Value = "Camera Position";
-			unranged.Cell(9).Value = "Assigned to";
-			AddTopicListBorder(unranged.CellsUsed());
-			unranged.CellsUsed().Style.Fill.BackgroundColor = XLColor.LightBlue;
+			var headerRow = worksheet.Row(6);
+			headerRow.Cell(1).Value = "Title";
+			headerRow.Cell(2).Value = "Created by";
+			headerRow.Cell(3).Value = "Created when";
+			headerRow.Cell(4).Value = "Status";
+			headerRow.Cell(5).Value = "Description";
+			headerRow.Cell(6).Value = "Comments";
+			headerRow.Cell(7).Value = "Snapshot";
+			headerRow.Cell(8).Value = "Camera Position";
+			headerRow.Cell(9).Value = "Assigned to";
+			AddTopicListBorder(headerRow.CellsUsed());
+			headerRow.CellsUsed().Style.Fill.BackgroundColor = XLColor.LightBlue;
 			// Fits columns to the header text first; columns 1 and 5 are then set to a fixed 50
 			// for the long title and description texts.
 			worksheet.Columns(1, 9).AdjustToContents();
