@@ -24,7 +24,7 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 			}
 
 			// Topic rows start at 7, right below the header row; rows 1 to 5 are left free.
-			int row = 7;
+			int row = Configuration.FIRST_TOPIC_ROW;
 			foreach (var topic in topics)
 			{
 				ExportTopic(topic, ref row, worksheet);
@@ -44,25 +44,25 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 		/// </summary>
 		private static void SetupTopicHeaders(IXLWorksheet worksheet)
 		{
-			var headerRow = worksheet.Row(6);
-			headerRow.Cell(1).Value = "Title";
-			headerRow.Cell(2).Value = "Created by";
-			headerRow.Cell(3).Value = "Created when";
-			headerRow.Cell(4).Value = "Status";
-			headerRow.Cell(5).Value = "Description";
-			headerRow.Cell(6).Value = "Comments";
-			headerRow.Cell(7).Value = "Snapshot";
-			headerRow.Cell(8).Value = "Camera Position";
-			headerRow.Cell(9).Value = "Assigned to";
+			var headerRow = worksheet.Row(Configuration.ROW_TOPIC_HEADERS);
+			headerRow.Cell(Configuration.TOPIC_TITLE_COLUMN).Value = "Title";
+			headerRow.Cell(Configuration.TOPIC_CREATED_BY_COLUMN).Value = "Created by";
+			headerRow.Cell(Configuration.TOPIC_CREATED_WHEN_COLUMN).Value = "Created when";
+			headerRow.Cell(Configuration.TOPIC_STATUS_COLUMN).Value = "Status";
+			headerRow.Cell(Configuration.TOPIC_DESCRIPTION_COLUMN).Value = "Description";
+			headerRow.Cell(Configuration.TOPIC_COMMENTS_COLUMN).Value = "Comments";
+			headerRow.Cell(Configuration.TOPIC_SNAPSHOT_COLUMN).Value = "Snapshot";
+			headerRow.Cell(Configuration.TOPIC_CAMERA_POSITION_COLUMN).Value = "Camera Position";
+			headerRow.Cell(Configuration.TOPIC_ASSIGNED_TO_COLUMN).Value = "Assigned to";
 			AddTopicListBorder(headerRow.CellsUsed());
 			headerRow.CellsUsed().Style.Fill.BackgroundColor = XLColor.LightBlue;
 			// Fits columns to the header text first; columns 1 and 5 are then set to a fixed 50
 			// for the long title and description texts.
-			worksheet.Columns(1, 9).AdjustToContents();
-			worksheet.Columns(1, 9).Style.Alignment.SetVertical(XLAlignmentVerticalValues.Top);
-			worksheet.Columns(1, 9).Style.Alignment.SetHorizontal(XLAlignmentHorizontalValues.Left);
-			worksheet.Column(1).Width = 50;
-			worksheet.Column(5).Width = 50;
+			worksheet.Columns(Configuration.TOPIC_FIRST_COLUMN, Configuration.TOPIC_LAST_COLUMN).AdjustToContents();
+			worksheet.Columns(Configuration.TOPIC_FIRST_COLUMN, Configuration.TOPIC_LAST_COLUMN).Style.Alignment.SetVertical(XLAlignmentVerticalValues.Top);
+			worksheet.Columns(Configuration.TOPIC_FIRST_COLUMN, Configuration.TOPIC_LAST_COLUMN).Style.Alignment.SetHorizontal(XLAlignmentHorizontalValues.Left);
+			worksheet.Column(Configuration.TOPIC_TITLE_COLUMN).Width = 50;
+			worksheet.Column(Configuration.TOPIC_DESCRIPTION_COLUMN).Width = 50;
 		}
 
 		/// <summary>
@@ -72,14 +72,14 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 		private static void ExportTopic(TopicDTO topic, ref int currentRowId, IXLWorksheet worksheet)
 		{
 			var row = worksheet.Row(currentRowId);
-			row.Cell(1).Value = topic.Title;
-			row.Cell(1).Style.Alignment.WrapText = true;
-			row.Cell(2).Value = topic.CreationAuthor;
-			row.Cell(3).Value = topic.CreationDate;
-			row.Cell(4).Value = topic.Status;
-			row.Cell(5).Value = topic.Description;
-			row.Cell(5).Style.Alignment.WrapText = true;
-			row.Cell(9).Value = topic.AssignedTo;
+			row.Cell(Configuration.TOPIC_TITLE_COLUMN).Value = topic.Title;
+			row.Cell(Configuration.TOPIC_TITLE_COLUMN).Style.Alignment.WrapText = true;
+			row.Cell(Configuration.TOPIC_CREATED_BY_COLUMN).Value = topic.CreationAuthor;
+			row.Cell(Configuration.TOPIC_CREATED_WHEN_COLUMN).Value = topic.CreationDate;
+			row.Cell(Configuration.TOPIC_STATUS_COLUMN).Value = topic.Status;
+			row.Cell(Configuration.TOPIC_DESCRIPTION_COLUMN).Value = topic.Description;
+			row.Cell(Configuration.TOPIC_DESCRIPTION_COLUMN).Style.Alignment.WrapText = true;
+			row.Cell(Configuration.TOPIC_ASSIGNED_TO_COLUMN).Value = topic.AssignedTo;
 			// Can change currentRowId, but the cells above and below still go to the row taken at
 			// the start.
 			ExportSnapshot(topic, ref currentRowId, worksheet);
@@ -144,7 +144,7 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 			cameraPositionText.AppendLine($"X: {Math.Round(cameraPosition.X, 2)}");
 			cameraPositionText.AppendLine($"Y: {Math.Round(cameraPosition.Y, 2)}");
 			cameraPositionText.AppendLine($"Z: {Math.Round(cameraPosition.Z, 2)}");
-			row.Cell(8).Value = cameraPositionText.ToString();
+			row.Cell(Configuration.TOPIC_CAMERA_POSITION_COLUMN).Value = cameraPositionText.ToString();
 		}
 
 		/// <summary>
@@ -166,7 +166,7 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 			// A fixed height of 75 applies to every topic row whatever its text length, so long
 			// wrapped text can be clipped.
 			row.Height = 75;
-			AddTopicListBorder(row.Cells(1, 9));
+			AddTopicListBorder(row.Cells(Configuration.TOPIC_FIRST_COLUMN, Configuration.TOPIC_LAST_COLUMN));
 		}
 
 		private static void AddTopicListBorder(IXLCells cells)
@@ -189,7 +189,7 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 				return;
 			}
 
-			var commentCell = row.Cell(6);
+			var commentCell = row.Cell(Configuration.TOPIC_COMMENTS_COLUMN);
 			commentCell.Style.Alignment.WrapText = true;
 			// One line per comment in list order, e.g. "Ann, 01/02/2020 10:00:00: ok"; the date
 			// uses the current culture's default format.
@@ -199,16 +199,16 @@ namespace weldavik.format.external.bcf.csharp.export_.excel
 		private static void ConfigureColumnWidths(IXLWorksheet worksheet)
 		{
 			// Two extra width units keep the date column from fitting too tightly.
-			worksheet.Column(3).AdjustToContents();
-			worksheet.Column(3).Width += 2;
+			worksheet.Column(Configuration.TOPIC_CREATED_WHEN_COLUMN).AdjustToContents();
+			worksheet.Column(Configuration.TOPIC_CREATED_WHEN_COLUMN).Width += 2;
 
-			worksheet.Column(9).AdjustToContents();
+			worksheet.Column(Configuration.TOPIC_ASSIGNED_TO_COLUMN).AdjustToContents();
 
-			worksheet.Column(7).AdjustToContents();
-			worksheet.Column(7).Width += 4;
+			worksheet.Column(Configuration.TOPIC_SNAPSHOT_COLUMN).AdjustToContents();
+			worksheet.Column(Configuration.TOPIC_SNAPSHOT_COLUMN).Width += 4;
 
 			// Comments get a fixed width of 70 instead of fitting, since they are wrapped text.
-			worksheet.Column(6).Width = 70;
+			worksheet.Column(Configuration.TOPIC_COMMENTS_COLUMN).Width = 70;
 		}
 	}
 }
