@@ -39,7 +39,7 @@ namespace weldavik.format.external.bcf.protocol.rest
                 return null;
 
             JToken arr =
-                (JToken)JsonHelper.ListToJArray(
+                JsonHelper.ListToJArray(
                     actions.Select(i => Enum.GetName(typeof(CommentActionDTO), i)).Select(s => s.Replace("deleteComment", "delete")).ToList());
             JObject obj = new JObject();
             obj.Add("comment_actions", arr);

@@ -85,9 +85,7 @@ namespace weldavik.format.external.bcf.protocol.rest
         {
             CallAdapter(() =>
             {
-                // The cast to object lets a non-reference result fit the delegate that CallAdapter
-                // expects.
-                return (object)adapter.DeleteTopic(serverSettings.BcfURL, topic.BcfVersion, topic.ParentProject.Id, topic.Id);
+                return adapter.DeleteTopic(serverSettings.BcfURL, topic.BcfVersion, topic.ParentProject.Id, topic.Id);
             }, serverSettings);
             return new ResultDTO<bool>() { Result = true };
         }
