@@ -28,15 +28,15 @@ namespace weldavik.format.external.bcf.protocol.rest
     {
         public Uri CreateGetDocumentReferencesUri(string serverUrl, string bcfVersion, string projectId, string topicId)
         {
-            return new Uri(CreateUriStringForDocmentReferencesOfTopic(serverUrl, bcfVersion, projectId, topicId));
+            return new Uri(CreateUriStringForDocumentReferencesOfTopic(serverUrl, bcfVersion, projectId, topicId));
         }
 
         public Uri CreatePostDocumentReferenceUri(string serverUrl, string bcfVersion, string projectId, string topicId)
         {
-            return new Uri(CreateUriStringForDocmentReferencesOfTopic(serverUrl, bcfVersion, projectId, topicId));
+            return new Uri(CreateUriStringForDocumentReferencesOfTopic(serverUrl, bcfVersion, projectId, topicId));
         }
 
-        private string CreateUriStringForDocmentReferencesOfTopic(string serverUrl, string bcfVersion, string projectId, string topicId)
+        private string CreateUriStringForDocumentReferencesOfTopic(string serverUrl, string bcfVersion, string projectId, string topicId)
         {
             // The path segment is spelled "document_references" with an underscore, and it must
             // match that exactly.

@@ -123,7 +123,7 @@ namespace weldavik.format.external.bcf.protocol.rest
 
         public String ParseToJson(ViewPointDTO viewPoint)
         {
-            JObject viewPointJson = GetJObjecWithMandatoryProperties(viewPoint, viewPoint.Snapshot);
+            JObject viewPointJson = GetJObjectWithMandatoryProperties(viewPoint, viewPoint.Snapshot);
           
             // An empty object means there is nothing to send, so an empty string is returned
             // instead of "{}".
@@ -142,7 +142,7 @@ namespace weldavik.format.external.bcf.protocol.rest
         /// be non-null.
         /// </summary>
         public string ParseSingleAllProperties(ViewPointDTO viewPoint){
-            JObject viewPointJson = GetJObjecWithMandatoryProperties(viewPoint, viewPoint.Snapshot);
+            JObject viewPointJson = GetJObjectWithMandatoryProperties(viewPoint, viewPoint.Snapshot);
             viewPointJson = AddOtherProperties(viewPoint, viewPointJson);
             if (viewPointJson.HasValues)
             {
@@ -154,7 +154,7 @@ namespace weldavik.format.external.bcf.protocol.rest
             }
         }
 
-        private JObject GetJObjecWithMandatoryProperties(ViewPointDTO viewPoint, SnapshotDTO snapshot)
+        private JObject GetJObjectWithMandatoryProperties(ViewPointDTO viewPoint, SnapshotDTO snapshot)
         {
             JObject jsonObject = new JObject();
             

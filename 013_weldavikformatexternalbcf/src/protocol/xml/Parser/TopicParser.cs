@@ -65,7 +65,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
             }
             // Modified fields are written only when date and author are both present and the date
             // differs from the creation date.
-            if (needToSetmodifiedProperties(topicDTO))
+            if (NeedToSetModifiedProperties(topicDTO))
             {
                 schemaTopic.ModifiedDate = topicDTO.ModifiedDate.Value;
                 schemaTopic.ModifiedAuthor = topicDTO.ModifiedAuthor;
@@ -110,7 +110,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
             return topicDTO;
         }
 
-        private bool needToSetmodifiedProperties(TopicDTO topicDTO)
+        private bool NeedToSetModifiedProperties(TopicDTO topicDTO)
         {
             return topicDTO.ModifiedDate.HasValue && topicDTO.ModifiedAuthor != null && topicDTO.CreationDate != topicDTO.ModifiedDate.Value;
         }
