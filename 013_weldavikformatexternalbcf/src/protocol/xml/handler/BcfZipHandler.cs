@@ -577,9 +577,9 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
         private ResultDTO<ProjectDTO> ReturnProject(string projectRoot, string bcfZipSource, weldavik.bridge.format.external.bcf.workflow.WorkflowHandlerNetInterface workflowHandler)
         {
-            var pathToproject = Path.Combine(projectRoot, "project.bcfp");
+            var pathToProject = Path.Combine(projectRoot, "project.bcfp");
 
-            var result = m_projectParser.ParseProject(pathToproject, bcfZipSource);
+            var result = m_projectParser.ParseProject(pathToProject, bcfZipSource);
             if (result.Result == null)
             {
                 return result;
@@ -626,11 +626,11 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
 
             if (File.Exists(extensionFile))
             {
-                var extExt = "extensions" + Path.GetExtension(extensionFile).ToLower(); //extensions.[xsd/xml]
-                var destFile = Path.Combine(tempPath, extExt);
+                var extensionsFileName = "extensions" + Path.GetExtension(extensionFile).ToLower(); //extensions.[xsd/xml]
+                var destFile = Path.Combine(tempPath, extensionsFileName);
                 File.Copy(extensionFile, destFile);
 
-                schemaProject.ExtensionSchema = extExt;
+                schemaProject.ExtensionSchema = extensionsFileName;
             }
         }
 
