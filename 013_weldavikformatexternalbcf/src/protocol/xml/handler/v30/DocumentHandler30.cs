@@ -119,14 +119,14 @@ namespace weldavik.format.external.bcf.protocol.xml.handler.v30
       return m_documentParser.ToDocument( guid, documentPath );
     }
 
-    private void CopyFile( string tempPath, string document, string guid )
+    private void CopyFile( string tempPath, string documentPath, string guid )
     {
-      string documentPath = Path.Combine( tempPath, DOCUMENTS_SUBFOLDER_NAME );
-      m_fileSystem.CreateDir( documentPath );
-      m_fileSystem.Copy( document, documentPath );
+      string documentsFolder = Path.Combine( tempPath, DOCUMENTS_SUBFOLDER_NAME );
+      m_fileSystem.CreateDir( documentsFolder );
+      m_fileSystem.Copy( documentPath, documentsFolder );
       // Renaming to the GUID lets documents.xml refer to files by GUID rather than by their
       // original names.
-      m_fileSystem.Rename( Path.Combine( documentPath, Path.GetFileName( document ) ), Path.Combine( documentPath, guid ) );
+      m_fileSystem.Rename( Path.Combine( documentsFolder, Path.GetFileName( documentPath ) ), Path.Combine( documentsFolder, guid ) );
     }
 
     public ResultDTO<IList<DocumentDTO>> ParseProjectDirectory( string projectDirectory, WorkflowHandlerNetInterface workflowHandler, string bcfVersion )
