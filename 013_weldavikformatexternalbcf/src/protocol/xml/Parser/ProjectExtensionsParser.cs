@@ -171,10 +171,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser {
         /// Takes the first attribute of every descendant element as one allowed value, for example
         /// an enumeration's value attribute.
         /// </summary>
-        private IList<string> parseXsd(IEnumerable<XNode> topicTypesNode){
+        private IList<string> parseXsd(IEnumerable<XNode> restrictionNodes){
             List<string> result = new List<string>();
 
-            foreach (var node in topicTypesNode)
+            foreach (var node in restrictionNodes)
             {
                 // The cast assumes every descendant node is an element; text or comment nodes
                 // inside a restriction throw, and the outer catch reports the error.
@@ -184,10 +184,10 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser {
             return result;
         }
 
-        private IList<string> parseXml(IEnumerable<XNode> topicTypesNode, string elementName){
+        private IList<string> parseXml(IEnumerable<XNode> groupNodes, string elementName){
             List<string> result = new List<string>();
 
-            foreach (var node in topicTypesNode)
+            foreach (var node in groupNodes)
             {
                 // Only child elements with the expected local name are kept, and each one's text
                 // value is added; other siblings are skipped.
