@@ -12,7 +12,7 @@ namespace weldavik.format.external.bcf.protocol.rest.interfaces {
         /// <summary>
         /// Serializes one document reference to JSON for sending.
         /// </summary>
-        string ParseSingle(DocumentReferenceDTO comment);
+        string ParseSingle(DocumentReferenceDTO documentReference);
         /// <summary>
         /// Parses the server's reply to a post into a single DTO.
         /// </summary>

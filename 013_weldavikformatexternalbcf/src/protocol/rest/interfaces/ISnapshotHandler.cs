@@ -8,7 +8,7 @@ namespace weldavik.format.external.bcf.protocol.rest.interfaces {
         /// <summary>
         /// The server setting must be set before snapshots are requested.
         /// </summary>
-        ResultDTO<SnapshotDTO> getSnapshotDTO(ViewPointDTO topic);
+        ResultDTO<SnapshotDTO> getSnapshotDTO(ViewPointDTO viewPoint);
         /// <summary>
         /// Stores the server settings used by later snapshot calls.
         /// </summary>

@@ -23,7 +23,7 @@ namespace weldavik.format.external.bcf.protocol.xml.interfaces {
         /// <summary>
         /// Shows a dialog for choosing where to create a new package.
         /// </summary>
-        bool ShowCreateBcfFileDialog(string initialLookupDirector);
+        bool ShowCreateBcfFileDialog(string initialLookupDirectory);
         /// <summary>
         /// Each topic is paired with the visualization entries of its viewpoints.
         /// </summary>
