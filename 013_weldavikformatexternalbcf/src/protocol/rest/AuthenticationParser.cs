@@ -28,8 +28,7 @@ namespace weldavik.format.external.bcf.protocol.rest
             string serverURL = server.Value<string>("server_url");
             string bcfversion = server.Value<string>("bcf_version");
 
-            AvailableServerDTO availableServer = new AvailableServerDTO(id, serverURL, bcfversion);
-            return availableServer;
+            return new AvailableServerDTO(id, serverURL, bcfversion);
         }
 
         public ServerSettingsDTO ParseClientData(string clientDataAsJson)
@@ -60,8 +59,7 @@ namespace weldavik.format.external.bcf.protocol.rest
             // Value<bool> throws if the key is missing, since null cannot become a bool.
             bool httpBasicSupported = authInfoToken.Value<bool>("http_basic_supported");
 
-            AuthenticationInfo authInfo = new AuthenticationInfo(authorizationUrl, tokenUrl, dynamicClientUrl, httpBasicSupported);
-            return authInfo;
+            return new AuthenticationInfo(authorizationUrl, tokenUrl, dynamicClientUrl, httpBasicSupported);
         }
 
         public IAuthenticationToken ParseToken(string tokenAsJson)

@@ -117,7 +117,7 @@ namespace weldavik.format.external.bcf.protocol.rest{
 			DateTime? duedate = topicJObject.GetDateTimeOrNull("due_date");
 			IList<TopicActionDTO> topicActions = TopicActionParser.ParseMany(topicJObject.Value<JToken>("authorization"));
 			string serverAssignedId = topicJObject.Value<string>("server_assigned_id");
-			TopicDTO topicDTO = new TopicDTO (bcfVersion)
+			return new TopicDTO (bcfVersion)
 			{
 				ParentProject = parentProject,
 				Id = id,
@@ -138,7 +138,6 @@ namespace weldavik.format.external.bcf.protocol.rest{
 				Actions = topicActions,
 				ServerAssignedId = serverAssignedId
 			};
-			return topicDTO;
 		}
 
 		/// <summary>

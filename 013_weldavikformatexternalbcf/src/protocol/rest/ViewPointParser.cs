@@ -211,12 +211,11 @@ namespace weldavik.format.external.bcf.protocol.rest
                 { "default_visibility", "true" }
             };
 
-            JObject componentsSelectionArray = new JObject()
+            return new JObject()
             {
                 { "selection", componentsSelection },
                 { "visibility", componentsVisibility }
             };
-            return componentsSelectionArray;
         }
 
         private JObject getComponentsJsonObject(ComponentDTO component)

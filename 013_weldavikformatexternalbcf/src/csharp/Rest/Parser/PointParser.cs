@@ -36,14 +36,12 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser
             {
                 return null;
             }
-            JObject obj = new JObject
+            return new JObject
             {
                 {"x", point.X},
                 {"y", point.Y},
                 {"z", point.Z}
             };
-
-            return obj;
         }
     }
 }

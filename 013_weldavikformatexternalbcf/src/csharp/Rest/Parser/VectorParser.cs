@@ -35,14 +35,12 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser
             {
                 return null;
             }
-            JObject obj = new JObject
+            return new JObject
             {
                 {"x", vector.X},
                 {"y", vector.Y},
                 {"z", vector.Z}
             };
-
-            return obj;
         }
     }
 }

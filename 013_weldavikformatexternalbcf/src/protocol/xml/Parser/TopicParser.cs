@@ -88,7 +88,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
             DateTime? dueDate = (schemaTopic.DueDate == default(System.DateTime))
                               ? (DateTime?)null
                               : schemaTopic.DueDate;
-            var topicDTO = new TopicDTO
+            return new TopicDTO
             {
                   Id = schemaTopic.Guid.ToLower(),
                   Title = schemaTopic.Title,
@@ -106,8 +106,6 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                   ModifiedAuthor = schemaTopic.ModifiedAuthor,
                   DueDate = dueDate,
             };
-
-            return topicDTO;
         }
 
         private bool NeedToSetModifiedProperties(TopicDTO topicDTO)

@@ -63,7 +63,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
         private ViewPointDTO ParseSchemaViewPoint(string viewPointFile, byte[] snapshot, string topicDirectory, string bcfVersion)
         {
             var visInfo = m_schemaWrapperFactory.CreateVisualizationInfos(viewPointFile);
-            var viewPoint = new ViewPointDTO()
+            return new ViewPointDTO()
             {
                 Id = visInfo.Guid ?? string.Empty,
                 ViewPointFileName = Path.GetFileName(viewPointFile),
@@ -72,7 +72,6 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                 SelectedComponents = ParseSelectedComponents(visInfo.Components),
                 Snapshot = snapshot,
             };
-            return viewPoint;
         }
 
         public IList<IViewPointWrapper> ParseManyViewPointDTOs(IList<ViewPointDTO> viewPointDTOs)
@@ -123,7 +122,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                 return null;
             }
 
-            var orthogonalCameraDTO = new OrthogonalCameraDTO()
+            return new OrthogonalCameraDTO()
             {
                 CameraViewPoint = orthogonalCamera.ViewPoint,
                 CameraDirection = orthogonalCamera.Direction,
@@ -131,7 +130,6 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                 ViewToWorldScale = orthogonalCamera.ViewToWorldScale,
                 AspectRatio = orthogonalCamera.AspectRatio
             };
-            return orthogonalCameraDTO;
         }
 
         private PerspectiveCameraDTO ParsePerspectiveCamera(IPerspectiveCameraWrapper perspectiveCamera)
@@ -141,7 +139,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                 return null;
             }
 
-            var perspectiveCameraDTO = new PerspectiveCameraDTO()
+            return new PerspectiveCameraDTO()
             {
                 CameraViewPoint = perspectiveCamera.ViewPoint,
                 CameraDirection = perspectiveCamera.Direction,
@@ -149,7 +147,6 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
                 FieldOfView = perspectiveCamera.FieldOfView,
                 AspectRatio = perspectiveCamera.AspectRatio
             };
-            return perspectiveCameraDTO;
         }
 
         private IList<ComponentDTO> ParseSelectedComponents(List<IComponentWrapper> components)
@@ -165,13 +162,12 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser
 
         private ComponentDTO ParseComponent(IComponentWrapper component)
         {
-            var selectedComponentDTO = new ComponentDTO()
+            return new ComponentDTO()
             {
                 AuthoringToolId = component.AuthoringToolId,
                 IfcGuid = component.IfcGuid,
                 OriginatingSystem = component.OriginatingSystem,
             };
-            return selectedComponentDTO;
         }
     }
 }

@@ -198,9 +198,8 @@ namespace weldavik.format.external.bcf.protocol.xml.Handler
                     return resultDTO;
                 }
 
-                resultDTO = m_bcfZipHandler.AddBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(), projectDTO,
+                return m_bcfZipHandler.AddBcfZip(projectWrapper, markupWrappersAndVisInfoWrapper.Result, projectDTO.Documents?.Select(doc => doc.FQFileName).ToList(), projectDTO,
                     bcfExtensionsPath, workflowHandler);
-                return resultDTO;
             }
             catch (Exception e)
             {

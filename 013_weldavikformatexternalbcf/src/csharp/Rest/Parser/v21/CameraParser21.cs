@@ -63,14 +63,13 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v21
             {
                 return null;
             }
-            var json = new JObject
+            return new JObject
             {
                 {"camera_view_point", m_pointParser.DTOToJson(orthogonalCamera.CameraViewPoint)},
                 {"camera_direction", m_vectorParser.DTOToJson(orthogonalCamera.CameraDirection)},
                 {"camera_up_vector", m_vectorParser.DTOToJson(orthogonalCamera.CameraUpVector)},
                 {"view_to_world_scale", orthogonalCamera.ViewToWorldScale }
             };
-            return json;
         }
 
         public JToken PerspectiveCameraDTOToJson(PerspectiveCameraDTO perspectiveCamera, string bcfVersion)
@@ -80,14 +79,13 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v21
                 return null;
             }
 
-            var json = new JObject
+            return new JObject
             {
                 {"camera_view_point", m_pointParser.DTOToJson(perspectiveCamera.CameraViewPoint)},
                 {"camera_direction", m_vectorParser.DTOToJson(perspectiveCamera.CameraDirection)},
                 {"camera_up_vector", m_vectorParser.DTOToJson(perspectiveCamera.CameraUpVector)},
                 {"field_of_view", perspectiveCamera.FieldOfView}
             };
-            return json;
         } 
     }
 }

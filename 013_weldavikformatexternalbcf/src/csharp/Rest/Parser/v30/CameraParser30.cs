@@ -66,7 +66,7 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v30
             {
                 return null;
             }
-            var json = new JObject
+            return new JObject
             {
                 {"camera_view_point", m_pointParser.DTOToJson(orthogonalCamera.CameraViewPoint)},
                 {"camera_direction", m_vectorParser.DTOToJson(orthogonalCamera.CameraDirection)},
@@ -74,7 +74,6 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v30
                 {"view_to_world_scale", orthogonalCamera.ViewToWorldScale },
                 {"aspect_ratio", orthogonalCamera.AspectRatio }
             };
-            return json;
         }
 
         /// <summary>
@@ -87,7 +86,7 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v30
                 return null;
             }
 
-            var json = new JObject
+            return new JObject
             {
                 {"camera_view_point", m_pointParser.DTOToJson(perspectiveCamera.CameraViewPoint)},
                 {"camera_direction", m_vectorParser.DTOToJson(perspectiveCamera.CameraDirection)},
@@ -95,7 +94,6 @@ namespace weldavik.format.external.bcf.csharp.Rest.Parser.v30
                 {"field_of_view", perspectiveCamera.FieldOfView},
                 {"aspect_ratio", perspectiveCamera.AspectRatio}
             };
-            return json;
         } 
     }
 }
