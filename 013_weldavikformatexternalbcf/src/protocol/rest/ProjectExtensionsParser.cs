@@ -20,8 +20,8 @@ namespace weldavik.format.external.bcf.protocol.rest
             ResultDTO<ProjectExtensionsDTO> result = new ResultDTO<ProjectExtensionsDTO>();
             try
             {
-                JToken ProjectExtensionsJToken = StringToJToken(projectExtensionsAsJson);
-                result.Result = ParseProjectExtensionsFromJToken(ProjectExtensionsJToken, bcfVersion);
+                JToken projectExtensionsJToken = StringToJToken(projectExtensionsAsJson);
+                result.Result = ParseProjectExtensionsFromJToken(projectExtensionsJToken, bcfVersion);
             }
             catch (Exception ex)
             {

@@ -114,7 +114,7 @@ namespace weldavik.format.external.bcf.protocol.rest{
 			string priority = topicJObject.Value<string>("priority");
 			DateTime? modifiedDate = topicJObject.GetDateTimeOrNull("modified_date");
 			string modifiedAuthor = topicJObject.Value<string>("modified_author");
-			DateTime? duedate = topicJObject.GetDateTimeOrNull("due_date");
+			DateTime? dueDate = topicJObject.GetDateTimeOrNull("due_date");
 			IList<TopicActionDTO> topicActions = TopicActionParser.ParseMany(topicJObject.Value<JToken>("authorization"));
 			string serverAssignedId = topicJObject.Value<string>("server_assigned_id");
 			return new TopicDTO (bcfVersion)
@@ -134,7 +134,7 @@ namespace weldavik.format.external.bcf.protocol.rest{
 				Priority = priority,
 				ModifiedDate = modifiedDate,
 				ModifiedAuthor = modifiedAuthor,
-				DueDate = duedate,
+				DueDate = dueDate,
 				Actions = topicActions,
 				ServerAssignedId = serverAssignedId
 			};
