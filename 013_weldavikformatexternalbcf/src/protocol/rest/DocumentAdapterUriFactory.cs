@@ -39,8 +39,7 @@ namespace weldavik.format.external.bcf.protocol.rest
 
         public Uri CreatePostDocumentUri(string serverUrl, string bcfVersion, string projectId)
         {
-            // The concatenation never yields null, so the "??" fallback has no effect.
-            return new Uri(CreateUriStringForDocumentsOfProject(serverUrl, bcfVersion, projectId) ?? "");
+            return new Uri(CreateUriStringForDocumentsOfProject(serverUrl, bcfVersion, projectId));
         }
 
         private string CreateUriStringForDocumentsOfProject(string serverUrl, string bcfVersion, string projectId)

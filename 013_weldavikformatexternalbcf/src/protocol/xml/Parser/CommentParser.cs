@@ -50,7 +50,7 @@ namespace weldavik.format.external.bcf.protocol.xml.Parser {
                 ModificationDate = comment.ModifiedDate == default(DateTime)? default(DateTime?) : comment.ModifiedDate,
                 ModificationAuthor = comment.ModifiedDateSpecified ? comment.ModifiedAuthor : null,
                 Comment = comment.Comment1,
-                ViewPointId = comment.ViewPointGuid ?? null
+                ViewPointId = comment.ViewPointGuid
             };
         }
 
