@@ -70,8 +70,8 @@ namespace weldavik.format.external.bcf.protocol.rest.Authentication {
         /// </summary>
         private string getEncodedAuthorization(string clientId, string clientSecret)
         {
-            string secret = string.Format("{0}:{1}", clientId, clientSecret);
-            return Convert.ToBase64String(Encoding.Default.GetBytes(secret));
+            string credentials = string.Format("{0}:{1}", clientId, clientSecret);
+            return Convert.ToBase64String(Encoding.Default.GetBytes(credentials));
         }
 
         private void getAndSetAuthenticationInformation(string serverAddress, string bcfVersion)
