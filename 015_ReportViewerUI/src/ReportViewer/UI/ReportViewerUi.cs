@@ -349,13 +349,13 @@ namespace ReportViewer.UI
         {
             // The viewer's own export button is initially at Index 0; it is replaced by an own button using its image,
             // afterwards the print button is at Index 0
-            var printButton = ((ToolStripButton)toolStrip.Items[0]);
-            toolStrip.Items.Remove(printButton);
+            var viewerExportButton = ((ToolStripButton)toolStrip.Items[0]);
+            toolStrip.Items.Remove(viewerExportButton);
             // After the removal, index 0 is the print button, which is kept so it can be enabled
             // or disabled.
             m_printButton = ((ToolStripButton)toolStrip.Items[0]);
 
-            m_exportButton = new ToolStripButton(printButton.Image)
+            m_exportButton = new ToolStripButton(viewerExportButton.Image)
             {
                 ToolTipText = m_resourceManager.GetString("EXPORT")
             };
