@@ -231,9 +231,8 @@ namespace ReportViewer.Controllers
             if (System.IO.File.Exists(reportPath))
             {
                 var fileSelector = new FileSelector(m_directories);
-                var reportDocument = new CrystalReportDocument(reportPath, m_directories, new ReportParameters(new ReportParameterFieldsFactory(), m_resourceManager),
+                return new CrystalReportDocument(reportPath, m_directories, new ReportParameters(new ReportParameterFieldsFactory(), m_resourceManager),
                     m_configService.Config, m_resourceManager, fileSelector, Purpose);
-                return reportDocument;
             }
             else
             {
@@ -249,9 +248,7 @@ namespace ReportViewer.Controllers
             if (IsNodeReportEnabled(selectedTreeNode))
             {
                 ReportConfigInfos reportConfigInfos = (ReportConfigInfos)selectedTreeNode.Tag;
-                var reportName = reportConfigInfos.FileName;
-
-                return reportName;
+                return reportConfigInfos.FileName;
             }
             else
             {

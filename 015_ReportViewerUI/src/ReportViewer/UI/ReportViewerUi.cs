@@ -454,8 +454,7 @@ namespace ReportViewer.UI
 
             // if the item is the same index as the index of the listbox,
             // we need to override the SubReportsId Enabled state as the checkstate will be set after this event type
-            bool itemIsEnabled = e.NewValue == CheckState.Checked;
-            return itemIsEnabled;
+            return e.NewValue == CheckState.Checked;
         }
 
         private bool ButtonsEnabled(ItemCheckEventArgs e)

@@ -349,9 +349,8 @@ namespace ReportViewerUI.Entities
 
 		private void ReplaceExistingSubReportParameterWithNewOne(KeyValuePair<ReportConfigInfos, bool> subReportInfo, KeyValuePair<ReportConfigInfos, bool> currentDicEntry)
 		{
-			var newKeyValuePair = new KeyValuePair<ReportConfigInfos, bool>(subReportInfo.Key, subReportInfo.Value);
 			SubReportsChecked.Remove(currentDicEntry.Key);
-			SubReportsChecked.Add(newKeyValuePair.Key, newKeyValuePair.Value);
+			SubReportsChecked.Add(subReportInfo.Key, subReportInfo.Value);
 		}
 
 		private KeyValuePair<ReportConfigInfos, bool> addNewSubReportParameter(KeyValuePair<ReportConfigInfos, bool> subReportInfo)

@@ -11,22 +11,18 @@ namespace ReportViewerUI.Services
         {
             var di = new DirectoryInfo(directory);
             // Also searches all subfolders.
-            var result = di.GetFiles(pattern, SearchOption.AllDirectories).ToList();
-            return result;
+            return di.GetFiles(pattern, SearchOption.AllDirectories).ToList();
         }
 
         public TextWriter GetStreamWriter(string path)
         {
             // Overwrites any existing file and writes UTF-8 without a byte order mark.
-            var sw = new StreamWriter(path, false, new UTF8Encoding(false));
-            return sw;
+            return new StreamWriter(path, false, new UTF8Encoding(false));
         }
 
         public string[] ReadAllLines(string path)
         {
-            var retVal = System.IO.File.ReadAllLines(path);
-
-            return retVal;
+            return System.IO.File.ReadAllLines(path);
         }
 
         public void CreateDirectory(string path)
