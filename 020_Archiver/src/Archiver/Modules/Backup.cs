@@ -62,7 +62,7 @@ namespace Archiver.Modules {
 		/// Passed unchanged to the revision dialog; it is filled from the constructor's
 		/// projectDirIsOnNetwork argument.
 		/// </summary>
-		private bool m_ProjectDirIsNotNetwork = false;
+		private bool m_ProjectDirIsOnNetwork = false;
 
 		private ISelectRevisionUI m_SelectRevisionUI = null;
 		private bool m_SelectRevisionUIInitialized = false;
@@ -81,7 +81,7 @@ namespace Archiver.Modules {
 							// Needs the plugin's revision handling, which itself needs this
 							// object's ProjectPath and UserPath, so this must not run before
 							// construction has finished.
-							m_SelectRevisionUI = new SelectRevisionUI(m_BackupPlugin.DeprecatedGitRevisionHandlingInstance, m_localization, m_ProjectDirIsNotNetwork);
+							m_SelectRevisionUI = new SelectRevisionUI(m_BackupPlugin.DeprecatedGitRevisionHandlingInstance, m_localization, m_ProjectDirIsOnNetwork);
 							m_SelectRevisionUIInitialized = true;
 						}
 					}
@@ -109,7 +109,7 @@ namespace Archiver.Modules {
 			m_BackupPlugin = backupPlugin;
 			this.ProjectPath = projectPath;
 			this.UserPath = userPath;
-			this.m_ProjectDirIsNotNetwork = projectDirIsOnNetwork;
+			this.m_ProjectDirIsOnNetwork = projectDirIsOnNetwork;
 		}
 
 		/// <summary>
