@@ -526,7 +526,7 @@ namespace Archiver.Modules {
 
 			if (m_OpenFileDialog.ShowDialog() == DialogResult.OK) {
 
-				string str = string.Empty;
+				string message = string.Empty;
 				try {
 					string fileName = m_OpenFileDialog.FileName;
 
@@ -537,7 +537,7 @@ namespace Archiver.Modules {
 						zip.vLoad(fileName);
 						zip.vExtract(m_Backup.ProjectPath);
 
-						str = $"{fileName}{Environment.NewLine}{m_localization.localize("Archiver", "MessageBox_HasBeenUnzippedInto")}{Environment.NewLine}{m_Backup.ProjectPath}";
+						message = $"{fileName}{Environment.NewLine}{m_localization.localize("Archiver", "MessageBox_HasBeenUnzippedInto")}{Environment.NewLine}{m_Backup.ProjectPath}";
 					} else {
 						string dstName = Path.Combine(m_Backup.ProjectPath, Str.sFilenameFromPath(fileName));
 
@@ -548,16 +548,16 @@ namespace Archiver.Modules {
 
 						File.Copy(fileName, dstName);
 
-						str = $"{fileName}{Environment.NewLine}{m_localization.localize("Archiver", "MessageBox_HasBeenCopiedTo")}{Environment.NewLine}{dstName}";
+						message = $"{fileName}{Environment.NewLine}{m_localization.localize("Archiver", "MessageBox_HasBeenCopiedTo")}{Environment.NewLine}{dstName}";
 					}
 
 					return;
 				} catch (Exception) {
-					str = m_localization.localize("Archiver", "MessageBox_FailedToCopyFile");
+					message = m_localization.localize("Archiver", "MessageBox_FailedToCopyFile");
 					return;
 				} finally {
 					// The finally block shows exactly one message for both success and failure.
-					GetMessageBoxSingleton().Show(str);
+					GetMessageBoxSingleton().Show(message);
 				}
 			}
 		}
