@@ -20,11 +20,11 @@ namespace ClrLib
         {
             get
             {
-                return m_sfd.DefaultExt;
+                return m_ofd.DefaultExt;
             }
             set
             {
-                m_sfd.DefaultExt = value;
+                m_ofd.DefaultExt = value;
             }
         }
 
@@ -32,11 +32,11 @@ namespace ClrLib
         {
             get
             {
-                return m_sfd.Filter;
+                return m_ofd.Filter;
             }
             set
             {
-                m_sfd.Filter = value;
+                m_ofd.Filter = value;
             }
         }
 
@@ -44,11 +44,11 @@ namespace ClrLib
         {
             get
             {
-                return m_sfd.FileName;
+                return m_ofd.FileName;
             }
             set
             {
-                m_sfd.FileName = value;
+                m_ofd.FileName = value;
             }
         }
         public virtual IList<string> FileNames 
@@ -57,7 +57,7 @@ namespace ClrLib
             {
                 // Copies into a new list; changes to it do not reach the dialog. It holds several
                 // names only when Multiselect is true.
-                return m_sfd.FileNames.ToList();
+                return m_ofd.FileNames.ToList();
             }
         }
 
@@ -65,49 +65,49 @@ namespace ClrLib
         {
             get
             {
-                return m_sfd.InitialDirectory;
+                return m_ofd.InitialDirectory;
             }
             set
             {
-                m_sfd.InitialDirectory = value;
+                m_ofd.InitialDirectory = value;
             }
         }
 
         public bool Multiselect 
         { 
-            get => m_sfd.Multiselect;
+            get => m_ofd.Multiselect;
             set 
             {
-                m_sfd.Multiselect = value;
+                m_ofd.Multiselect = value;
             }
         }
 
         public bool AddExtension 
         { 
-            get => m_sfd.AddExtension;
+            get => m_ofd.AddExtension;
             set 
             {
-                m_sfd.AddExtension = value;
+                m_ofd.AddExtension = value;
             }
         }
 
         public string Title 
         { 
-            get => m_sfd.Title;
+            get => m_ofd.Title;
             set 
             {
-                m_sfd.Title = value;
+                m_ofd.Title = value;
             }
         }
 
         /// <summary>
         /// Set to null by Dispose; any member used after that throws NullReferenceException.
         /// </summary>
-        private OpenFileDialog m_sfd = new OpenFileDialog();
+        private OpenFileDialog m_ofd = new OpenFileDialog();
 
         public virtual DialogResult ShowDialog()
         {
-            return m_sfd.ShowDialog();
+            return m_ofd.ShowDialog();
         }
 
         public void Dispose()
@@ -119,10 +119,10 @@ namespace ClrLib
 
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing && m_sfd != null)
+            if (disposing && m_ofd != null)
             {
-                m_sfd.Dispose();
-                m_sfd = null;
+                m_ofd.Dispose();
+                m_ofd = null;
             }
         }
     }
