@@ -49,7 +49,7 @@ namespace ClrLib.CSV.Impl
             }
 
             int pos = 0;
-            int rows = 0;
+            int fieldCount = 0;
 
             while (pos < row.LineText.Length)
             {
@@ -92,16 +92,16 @@ namespace ClrLib.CSV.Impl
 
                 // Fields overwrite existing entries, and surplus entries are removed below, so the
                 // row holds exactly the fields of this line.
-                if (rows < row.Count)
+                if (fieldCount < row.Count)
                 {
-                    row[rows] = value;
+                    row[fieldCount] = value;
                 }
                 else
                 {
                     row.Add(value);
                 }
 
-                rows++;
+                fieldCount++;
                 // Skips anything between a closing quote and the next separator.
                 while (pos < row.LineText.Length && row.LineText[pos] != m_splitChar)
                 {
@@ -116,9 +116,9 @@ namespace ClrLib.CSV.Impl
                 }
             }
 
-            while (row.Count > rows)
+            while (row.Count > fieldCount)
             {
-                row.RemoveAt(rows);
+                row.RemoveAt(fieldCount);
             }
 
             return row;
