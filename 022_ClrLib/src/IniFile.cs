@@ -301,25 +301,25 @@ namespace ClrLib
         set => m_sValue = value;
       }
 
-      public bool MergeOverwrite { get => m_sMergeOverwrite;
-        set => m_sMergeOverwrite = value;
+      public bool MergeOverwrite { get => m_boMergeOverwrite;
+        set => m_boMergeOverwrite = value;
       }
 
-      public List<Comment> Comments { get => m_sComments;
-        set => m_sComments = value;
+      public List<Comment> Comments { get => m_comments;
+        set => m_comments = value;
       }
 
       #region Members
-      private List<Comment> m_sComments = new List<Comment>();
+      private List<Comment> m_comments = new List<Comment>();
       private string m_sKey;
       private string m_sValue;
-      private bool m_sMergeOverwrite;
+      private bool m_boMergeOverwrite;
       #endregion
       public Entry(string sKey, string sValue, bool boMergeOverwrite)
       {
         m_sKey = sKey;
         m_sValue = sValue;
-        m_sMergeOverwrite = boMergeOverwrite;
+        m_boMergeOverwrite = boMergeOverwrite;
       }
     }
 
@@ -329,18 +329,18 @@ namespace ClrLib
         set => m_sText = value;
       }
 
-      public bool MergeInclude { get => m_sMergeInclude;
-        set => m_sMergeInclude = value;
+      public bool MergeInclude { get => m_boMergeInclude;
+        set => m_boMergeInclude = value;
       }
 
       #region Members
       private string m_sText;
-      private bool m_sMergeInclude;
+      private bool m_boMergeInclude;
       #endregion
       public Comment(string sText, bool boMergeInclude)
       {
         m_sText = sText;
-        m_sMergeInclude = boMergeInclude;
+        m_boMergeInclude = boMergeInclude;
       }
     }
 
