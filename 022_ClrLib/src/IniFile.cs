@@ -255,9 +255,9 @@ namespace ClrLib
         // over "Key" keeps "Key" in the saved file.
         for (int i = 0; i < m_entries.Keys.Count; i++)
         {
-          if (((string)m_entries.Keys[i]).ToLower() == sKey.ToLower())
+          if (m_entries.Keys[i].ToLower() == sKey.ToLower())
           {
-            sStoredKey = (string)m_entries.Keys[i];
+            sStoredKey = m_entries.Keys[i];
             break;
           }
         }
