@@ -13,8 +13,7 @@ namespace ClrLib.ExtensionMethods
         {
             // Days and times are ignored. From month 11 of year Y to month 1 of Y+1 gives
             // (12(Y+1)+1) - (12Y+11) = 2; an earlier end gives a negative result.
-            int monthDifference = (((end.Year * 12) + end.Month) - ((start.Year * 12) + start.Month));
-            return monthDifference;
+            return (((end.Year * 12) + end.Month) - ((start.Year * 12) + start.Month));
         }
     }
 }
