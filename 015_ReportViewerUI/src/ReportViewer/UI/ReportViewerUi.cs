@@ -90,9 +90,9 @@ namespace ReportViewer.UI
         private void TvReportStructure_AfterSelect(object sender, TreeViewEventArgs e)
         {
             AfterSelect(e.Node);
-            // Runs after the report is assigned; HideToolbar does nothing while ReportSource is
+            // Runs after the report is assigned; HidePageTabs does nothing while ReportSource is
             // still null.
-            HideToolbar();
+            HidePageTabs();
 
             // Collapses the subreport pane when the selected report has no visible subreports.
             SplitContainerTreeViewSubReports.Panel2Collapsed = m_SubReportsListBox.Items.Count == 0;
@@ -279,7 +279,7 @@ namespace ReportViewer.UI
         }
 
 
-        private void HideToolbar()
+        private void HidePageTabs()
         {
             if(CrystalReportViewer.ReportSource == null)
                 return;
