@@ -132,7 +132,7 @@ namespace GalleTraSettingsManagedUI.Presenters {
                     Thread.Sleep(100);
                 }
 
-                ((IDisposable)gpsProvider).Dispose();
+                gpsProvider.Dispose();
             } catch(Exception) {
                 // Any failure opening or polling the port counts as "no GPS", not as an error.
                 return false;
