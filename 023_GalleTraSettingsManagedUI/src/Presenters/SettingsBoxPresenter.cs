@@ -119,7 +119,6 @@ namespace GalleTraSettingsManagedUI.Presenters {
         }
 
         bool TestGps(string comPort, string baudRate, CancellationToken ct) {
-            bool result;
             IGpsProvider gpsProvider = null;
             try {
                 gpsProvider = gpsProviderFactory.GetGpsProvider(comPort, baudRate);
@@ -144,9 +143,7 @@ namespace GalleTraSettingsManagedUI.Presenters {
 
             // IsActive is read after Dispose, so the result depends on the provider still
             // reporting its last state once disposed.
-            result = gpsProvider.IsActive;
-
-            return result;
+            return gpsProvider.IsActive;
         }
 
         void locationView_AutodetectComPort(string[] availablePorts) {
