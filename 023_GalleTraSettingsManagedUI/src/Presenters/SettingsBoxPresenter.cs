@@ -154,8 +154,8 @@ namespace GalleTraSettingsManagedUI.Presenters {
 
             // Every port is preset to false so ports whose test is canceled or faults still appear
             // in the result.
-            foreach(string comPorts in availablePorts) {
-                results[comPorts] = false;
+            foreach(string comPort in availablePorts) {
+                results[comPort] = false;
             }
 
             var tasks = new List<Task>();
