@@ -202,22 +202,22 @@ namespace BriroBex.Impl.SysLog
 
             // The viewer lookups may return null, so they are null-checked before RegistryKeyFound
             // is read.
-            IniFileInRegistry iniViewerInReg = m_registryLocator.LookOutForViewerInBelritro();
-            if (iniViewerInReg != null && iniViewerInReg.RegistryKeyFound)
+            IniFileInRegistry iniBelritroViewerInReg = m_registryLocator.LookOutForViewerInBelritro();
+            if (iniBelritroViewerInReg != null && iniBelritroViewerInReg.RegistryKeyFound)
                 ownAppList.Add(new WeldavikApplicationInfo
                 {
                     ApplicationName = "Viewer",
                     ExeFileName = "WeldavikViewer.exe",
-                    IniFileInRegistry = iniViewerInReg
+                    IniFileInRegistry = iniBelritroViewerInReg
                 });
 
-            IniFileInRegistry eniViewerInReg = m_registryLocator.LookOutForViewerInWeldavik();
-            if (eniViewerInReg != null && eniViewerInReg.RegistryKeyFound)
+            IniFileInRegistry iniWeldavikViewerInReg = m_registryLocator.LookOutForViewerInWeldavik();
+            if (iniWeldavikViewerInReg != null && iniWeldavikViewerInReg.RegistryKeyFound)
                 ownAppList.Add(new WeldavikApplicationInfo
                 {
                     ApplicationName = "WELDAVIK-CAD Viewer",
                     ExeFileName = "WeldavikViewer.exe",
-                    IniFileInRegistry = eniViewerInReg
+                    IniFileInRegistry = iniWeldavikViewerInReg
                 });
 
             return ownAppList;
