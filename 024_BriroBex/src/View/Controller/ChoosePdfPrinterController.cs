@@ -21,19 +21,19 @@ namespace BriroBex.View.Controller
 
         public void initPdfPrinterList()
         {
-            var choosedPdfPrinters = new List<string>();
+            var pdfPrinters = new List<string>();
 
             // The value names under this key are the installed printer names for the current user.
             using (var registryKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\PrinterPorts"))
             {
                 if (registryKey != null)
-                    choosedPdfPrinters.AddRange(registryKey.GetValueNames().Where(print => print.Contains("PDF")));
+                    pdfPrinters.AddRange(registryKey.GetValueNames().Where(print => print.Contains("PDF")));
             }
             // An empty list goes to the warning path instead, since updatePdfPrinters would fail
             // selecting index 0 on it.
-            if (choosedPdfPrinters.Any())
+            if (pdfPrinters.Any())
             {
-                this.View.updatePdfPrinters(choosedPdfPrinters);
+                this.View.updatePdfPrinters(pdfPrinters);
             }
             else
             {
