@@ -18,12 +18,12 @@ namespace BriroBex.Impl
             // treated as an error.
             var mainFile = string.Empty;
                 // Directories are checked in order; the first one containing the file wins.
-                foreach (var iniDict in directories.iniDirectories())
+                foreach (var iniDirectory in directories.iniDirectories())
                 {
-                    var tmp = Path.Combine(iniDict, "WeldavikMain.ini");
-                    if (File.Exists(tmp))
+                    var candidateFile = Path.Combine(iniDirectory, "WeldavikMain.ini");
+                    if (File.Exists(candidateFile))
                     {
-                        mainFile = tmp;
+                        mainFile = candidateFile;
                        break;
                     }
                 }
