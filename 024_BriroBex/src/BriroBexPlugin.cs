@@ -49,8 +49,7 @@ namespace BriroBex
         private Services.Intf.IWeldavikSystemLogService createWeldavikSystemLogService(weldavik.bridge.IDirectories directories)
         {
             var osHelper = new ClrLib.OS.Impl.OSHelper();
-            var service = new Services.Impl.WeldavikSystemLogService(directories, m_localization, m_processStarter, osHelper);
-            return service;
+            return new Services.Impl.WeldavikSystemLogService(directories, m_localization, m_processStarter, osHelper);
         }
     }
 }

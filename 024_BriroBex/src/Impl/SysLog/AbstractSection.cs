@@ -76,8 +76,7 @@ namespace BriroBex.Impl.SysLog
         {
             // With a three-letter extension, the Windows pattern "*.dll" also matches longer
             // extensions that begin with "dll".
-            var allFiles = Directory.EnumerateFiles(path, "*." + fileExtension).ToList();
-            return allFiles;
+            return Directory.EnumerateFiles(path, "*." + fileExtension).ToList();
         }
 
         private void addSingleFile(StreamWriter htmlWriter, FileInfo singleFile)
