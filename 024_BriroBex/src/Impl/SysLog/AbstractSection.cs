@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace BriroBex.Impl.SysLog
 {
@@ -108,7 +107,6 @@ namespace BriroBex.Impl.SysLog
         /// </summary>
         internal void listFileContent(StreamWriter htmlWriter, string pathToFile)
         {
-            StringBuilder outputString = new StringBuilder();
             using (StreamReader readFile = new StreamReader(pathToFile))
             {
                 string line;
@@ -116,7 +114,6 @@ namespace BriroBex.Impl.SysLog
                 while ((line = readFile.ReadLine()) != null)
                 {
                     htmlWriter.WriteLine(line);
-                    outputString.Append(line).Append("<br />");
                 }
             }
         }
