@@ -76,7 +76,7 @@ namespace weldavik.format.external.bimcollab
             string languagesSourceDirectory = input.LanguagesSourceDirectory;
             // GetPrefix throws ArgumentException for an unknown application name;
             // ShowBimCollabPlugin catches it and shows the message instead of opening the panel.
-            string prefix = GetPrefix(input); ;
+            string prefix = GetPrefix(input);
             string token = GetToken(input);
             string productName = Application.ProductName;
 
