@@ -119,8 +119,7 @@ namespace Splashscreen
 					// Draw text in the top right corner
 					using (var font = new Font(GetFontFamily("Proxima Nova Semibold"), 16, GraphicsUnit.Pixel))
 					{
-						SizeF stringSize = new SizeF();
-						stringSize = graphics.MeasureString(args[1], font);
+						SizeF stringSize = graphics.MeasureString(args[1], font);
 						// The right edge of the caption sits 13 pixels in from the right edge of
 						// the image, and its top 13 pixels down.
 						graphics.DrawString(args[1], font, Brushes.Black, this.BackgroundImage.Width - stringSize.Width - 13, 13);
