@@ -246,7 +246,7 @@ namespace Splashscreen
 			switch (m_status)
 			{
 				case TimerOpacityStatus.incrementing:
-					IncreamentOpacity();
+					IncrementOpacity();
 					if (AtFullOpacity())
 					{
 						m_status = TimerOpacityStatus.displaying;
@@ -271,7 +271,7 @@ namespace Splashscreen
 			}
 		}
 
-		private void IncreamentOpacity()
+		private void IncrementOpacity()
 		{
 			Opacity += 0.03;
 		}
