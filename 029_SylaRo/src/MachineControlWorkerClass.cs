@@ -49,8 +49,7 @@ namespace SylaRo
             try
             {
 
-                List<ExportRule> modules = _api.GetExportRules(out responsecode);
-                return modules;
+                return _api.GetExportRules(out responsecode);
             }
             catch (Exception)
             {
@@ -70,8 +69,7 @@ namespace SylaRo
 
                 // On success, responsecode holds whatever the API call assigned, replacing the 503
                 // preset.
-                Systems systems = _api.GetSystemsMC(out responsecode);
-                return systems;
+                return _api.GetSystemsMC(out responsecode);
             }
             catch (Exception)
             {
@@ -87,8 +85,7 @@ namespace SylaRo
             try
             {
 
-                Systems systems = _api.GetSystemsVT(out responsecode);
-                return systems;
+                return _api.GetSystemsVT(out responsecode);
             }
             catch (Exception)
             {
@@ -105,8 +102,7 @@ namespace SylaRo
             try
             {
 
-                List<Connection> connections = _api.GetConnectionsMC(out responsecode);
-                return connections;
+                return _api.GetConnectionsMC(out responsecode);
             }
             catch (Exception)
             {
@@ -121,8 +117,7 @@ namespace SylaRo
             try
             {
 
-                List<Connection> connections = _api.GetConnectionsVT(out responsecode);
-                return connections;
+                return _api.GetConnectionsVT(out responsecode);
             }
             catch (Exception)
             {
@@ -137,8 +132,7 @@ namespace SylaRo
             try
             {
 
-                ApiModels.System connections = _api.GetSystem(systemId,out responsecode);
-                return connections;
+                return _api.GetSystem(systemId,out responsecode);
             }
             catch (Exception)
             {
@@ -154,8 +148,7 @@ namespace SylaRo
             try
             {
 
-                List<UnitTypes> types = _api.GetTypes(out responsecode);
-                return types;
+                return _api.GetTypes(out responsecode);
             }
             catch (Exception)
             {
@@ -172,8 +165,7 @@ namespace SylaRo
 
             try
             {
-                List<Unit> types = _api.GetUnitsForSystem(systemId, out responsecode);
-                return types;
+                return _api.GetUnitsForSystem(systemId, out responsecode);
             }
             catch (Exception)
             {
