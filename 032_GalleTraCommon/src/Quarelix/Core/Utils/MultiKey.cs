@@ -12,7 +12,7 @@ namespace Quarelix.Core.Utils
     /// </summary>
     public class MultiKey
     {
-        private IList<object> keys2;
+        private IList<object> keyValues;
 
         public StringComparer Comparer { get; private set; }
 
@@ -23,28 +23,28 @@ namespace Quarelix.Core.Utils
             if (e is Array)
             {
                 Array list = (Array)e;
-                keys2 = new object[list.Length];
-                for (int i = keys2.Count - 1; i >= 0; i--)
+                keyValues = new object[list.Length];
+                for (int i = keyValues.Count - 1; i >= 0; i--)
                 {
-                    keys2[i] = list.GetValue(i);
+                    keyValues[i] = list.GetValue(i);
                 }
             }
             else if (e is IList)
             {
                 IList list = (IList)e;
-                keys2 = new object[list.Count];
+                keyValues = new object[list.Count];
                 for (int i = list.Count - 1; i >= 0; i--)
                 {
-                    keys2[i] = list[i];
+                    keyValues[i] = list[i];
                 }
             }
             else
             {
-                keys2 = new List<object>();
+                keyValues = new List<object>();
                 IEnumerator e2 = e.GetEnumerator();
                 while (e2.MoveNext())
                 {
-                    keys2.Add(e2.Current);
+                    keyValues.Add(e2.Current);
                 }
             }
         }
@@ -55,12 +55,12 @@ namespace Quarelix.Core.Utils
         /// </summary>
         public MultiKey(object key1, object key2, params object[] keys)
         {
-            keys2 = new object[2 + keys.Length];
-            keys2[0] = key1;
-            keys2[1] = key2;
+            keyValues = new object[2 + keys.Length];
+            keyValues[0] = key1;
+            keyValues[1] = key2;
             for (int i = keys.Length - 1; i >= 0; i--)
             {
-                keys2[i + 2] = keys[i];
+                keyValues[i + 2] = keys[i];
             }
         }
 
@@ -71,10 +71,10 @@ namespace Quarelix.Core.Utils
         public MultiKey(StringComparer comparer, params object[] keys)
         {
             this.Comparer = comparer;
-            keys2 = new object[keys.Length];
+            keyValues = new object[keys.Length];
             for (int i = keys.Length - 1; i >= 0; i--)
             {
-                keys2[i] = keys[i];
+                keyValues[i] = keys[i];
             }
         }
 
@@ -83,7 +83,7 @@ namespace Quarelix.Core.Utils
             get
             {
                 // A copy is returned, so callers cannot change the stored values.
-                return keys2.ToArray<object>();
+                return keyValues.ToArray<object>();
             }
         }
 
@@ -92,17 +92,17 @@ namespace Quarelix.Core.Utils
             if (!(obj is MultiKey)) return false;
 
             MultiKey other = (MultiKey)obj;
-            if (other.keys2.Count != this.keys2.Count) return false;
+            if (other.keyValues.Count != this.keyValues.Count) return false;
 
             // Only pairs where both values are strings use the comparer. Other pairs fall back to
             // Equals.
             StringComparer comparer = Comparer;
             if (comparer != null)
             {
-                for (int i = 0; i < other.keys2.Count; i++)
+                for (int i = 0; i < other.keyValues.Count; i++)
                 {
-                    object e1 = other.keys2[i];
-                    object e2 = this.keys2[i];
+                    object e1 = other.keyValues[i];
+                    object e2 = this.keyValues[i];
                     if (e1 == null) {
                         if (e2 != null) return false;
                     }
@@ -118,10 +118,10 @@ namespace Quarelix.Core.Utils
             }
             else
             {
-                for (int i = 0; i < other.keys2.Count; i++)
+                for (int i = 0; i < other.keyValues.Count; i++)
                 {
-                    object e1 = other.keys2[i];
-                    object e2 = this.keys2[i];
+                    object e1 = other.keyValues[i];
+                    object e2 = this.keyValues[i];
                     if (e1 == null)
                     {
                         if (e2 != null) return false;
@@ -145,7 +145,7 @@ namespace Quarelix.Core.Utils
             StringComparer comparer = Comparer;
             if (comparer != null)
             {
-                foreach (object e in keys2)
+                foreach (object e in keyValues)
                 {
                     if (e != null)
                     {
@@ -163,7 +163,7 @@ namespace Quarelix.Core.Utils
             }
             else
             {
-                foreach (object e in keys2)
+                foreach (object e in keyValues)
                 {
                     if (e != null) h = (h * 29) + e.GetHashCode();
                 }
@@ -175,7 +175,7 @@ namespace Quarelix.Core.Utils
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (object e in keys2)
+            foreach (object e in keyValues)
             {
                 if (sb.Length > 0) sb.Append(", ");
                 // Dates are written without their time part, so two different times on one day
