@@ -339,8 +339,7 @@ namespace GalleTraCommon.TerObjects
             // Keeps the project's order and includes each post at most once, however often its
             // number appears. FirstOrDefault != null works as Contains, because post numbers that
             // were added are never null or empty.
-            var terObjContractPosts = memStorage.ContractPosts.Where(cp => postNumbers.FirstOrDefault(pn => cp.PostNumber == pn) != null).ToList();
-            return terObjContractPosts;
+            return memStorage.ContractPosts.Where(cp => postNumbers.FirstOrDefault(pn => cp.PostNumber == pn) != null).ToList();
         }
 
         /// <summary>
