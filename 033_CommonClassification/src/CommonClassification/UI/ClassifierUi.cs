@@ -385,8 +385,8 @@ namespace CommonClassification.UI
                         // m_sClassificationMappingName must still hold the old name at this point.
                         mapping.SourceRoot = m_classificationAdmin.sSourceRoot(m_sClassificationMappingName);
                         mapping.ClassificationRoot = m_classificationAdmin.sClassifiedRoot(m_sClassificationMappingName);
-                        mapping.MultipleSource = Convert.ToBoolean(true);
-                        mapping.MultipleClassification = Convert.ToBoolean(true);
+                        mapping.MultipleSource = true;
+                        mapping.MultipleClassification = true;
                         XmlHelper helper = new XmlHelper();
                         helper.Serialize(sPath, mapping);
                     }
