@@ -365,11 +365,11 @@ namespace CommonClassification.UI
         /// </summary>
         private void m_tvSource_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            string[] s = e.Data.GetData(DataFormats.FileDrop) as string[];
+            string[] droppedFiles = e.Data.GetData(DataFormats.FileDrop) as string[];
 
-            if (s != null && s.Length == 1)
+            if (droppedFiles != null && droppedFiles.Length == 1)
             {
-                string file = s[0];
+                string file = droppedFiles[0];
 
                 if (Path.GetExtension(file) == ".exp")
                 {
