@@ -661,11 +661,11 @@ namespace CommonClassification.UI
 
                 string sFilterFinal = "";
                 string sFilterMappingFinal = "";
-                foreach (string lstFilter in lstFilters)
+                foreach (string sFilter in lstFilters)
                 {
                     if (sFilterFinal != "")
                         sFilterFinal += "|";
-                    sFilterFinal += lstFilter;
+                    sFilterFinal += sFilter;
                 }
 
                 foreach (string sMapping in lstFiltersMapping)
