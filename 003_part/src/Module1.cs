@@ -75,8 +75,8 @@ internal partial class Module1
         // back into native code. The language simply stays as it was.
         try
         {
-            string text = dxv(language);
-            TerProAdmModule.ProAdmIntegration.SetCurrentAppLanguage(text);
+            string managedLanguage = dxv(language);
+            TerProAdmModule.ProAdmIntegration.SetCurrentAppLanguage(managedLanguage);
         }
         catch (Exception)
         {
@@ -105,11 +105,11 @@ internal partial class Module1
         {
             // Both ids are converted before the call, so a failed conversion ends up in the catch
             // as well.
-            string text = dxv(contractId);
-            string text2 = dxv(projectId);
+            string managedContractId = dxv(contractId);
+            string managedProjectId = dxv(projectId);
             // The managed call takes the project id first and the contract id second, which is the
             // reverse of the order they are converted in.
-            return TerProAdmModule.ProAdmIntegration.ShowManageContractPostsDialog(text2, text);
+            return TerProAdmModule.ProAdmIntegration.ShowManageContractPostsDialog(managedProjectId, managedContractId);
         }
         catch (Exception)
         {
@@ -123,9 +123,9 @@ internal partial class Module1
     {
         try
         {
-            string text = dxv(postId);
-            string text2 = dxv(projectId);
-            TerProAdmModule.ProAdmIntegration.ShowContractPostInfo(text2, text);
+            string managedPostId = dxv(postId);
+            string managedProjectId = dxv(projectId);
+            TerProAdmModule.ProAdmIntegration.ShowContractPostInfo(managedProjectId, managedPostId);
         }
         catch (Exception)
         {
@@ -136,8 +136,8 @@ internal partial class Module1
     {
         try
         {
-            string text = dxv(tenantUniqueId);
-            TerProAdmModule.ProAdmIntegration.SetTenantUniqueId(text);
+            string managedTenantUniqueId = dxv(tenantUniqueId);
+            TerProAdmModule.ProAdmIntegration.SetTenantUniqueId(managedTenantUniqueId);
         }
         catch (Exception)
         {
@@ -179,10 +179,10 @@ internal partial class Module1
     {
         try
         {
-            string text = dxv(projectId);
+            string managedProjectId = dxv(projectId);
             // The result of the managed SetProject is passed through unchanged. Only an exception
             // is mapped to false.
-            return TerProAdmModule.ProAdmIntegration.SetProject(text);
+            return TerProAdmModule.ProAdmIntegration.SetProject(managedProjectId);
         }
         catch (Exception)
         {
