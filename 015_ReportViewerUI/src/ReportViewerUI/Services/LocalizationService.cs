@@ -1,88 +1,122 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
+using System.ComponentModel;
 using System.Linq;
-using System.Xml.Serialization;
+using System.Windows.Forms;
 
 namespace ReportViewerUI.Services
 {
-    public class Entry
+  public class LocalizationService : ILocalizationService
+  {
+    private readonly ILocalizationWrapper m_localization;
+    private readonly IList<IComponent> m_updateItems;
+
+    public LocalizationService( ILocalizationWrapper localization )
     {
-        [XmlAttribute]
-        public string Id { get; set; }
-        [XmlText]
-        public string Value { get; set; }
+      m_localization = localization;
+      m_updateItems = new List<IComponent>();
     }
 
-    public class Localization
+    public string GetString( string stringName )
     {
-        /// <summary>
-        /// Filled by XmlSerializer; the XML root element takes the type name "Localization".
-        /// </summary>
-        public List<Entry> Entries { get; set; }
+      return m_localization.Localize( stringName );
     }
 
-    public class LocalizationWrapper : ILocalizationWrapper
+    public void PopulateControlTexts( Control control )
     {
-        private readonly Localization m_localization;
-        private readonly string m_prefix;
+      // Resets the record of handled context menus so each call translates every menu again, but a
+      // menu shared by several controls only once.
+      m_updateItems.Clear();
 
-        public LocalizationWrapper(string resourcesFilePath)
-        {
-            if (!System.IO.File.Exists(resourcesFilePath))
-            {
-                throw new FileNotFoundException("ResourceFile not found.", resourcesFilePath);
-            }
-
-            // The prefix is the file name without its last extension, e.g. "Strings.de.xml" gives
-            // "Strings.de".
-            m_prefix = System.IO.Path.GetFileNameWithoutExtension(resourcesFilePath);
-            m_localization = Deserialize<Localization>(resourcesFilePath) ?? new Localization { Entries = new List<Entry>() };
-        }
-
-        public string Localize(string stringId)
-        {
-            if (string.IsNullOrEmpty(stringId))
-            {
-                return string.Empty;
-            }
-
-            // Ids are compared case-sensitively. SingleOrDefault throws if two entries share an
-            // Id.
-            var entry = m_localization.Entries.SingleOrDefault(en => en.Id.Equals(stringId));
-
-            if (entry == null)
-            {
-                // An unknown id yields "prefix - id" instead of throwing, so missing texts are
-                // still visible.
-                return m_prefix + " - " + stringId;
-            }
-
-            return entry.Value;
-        }
-
-        private T Deserialize<T>(string pathToXml)
-        {
-            T t = default(T);
-            Stream stream = null;
-            try
-            {
-                stream = new FileStream(pathToXml, FileMode.Open, FileAccess.Read);
-                // Any read or parse error is written to the console, and default(T) is returned.
-                t = (T)XmlSerializer.FromTypes(new[] { typeof(T) })[0].Deserialize(stream);
-            }
-            catch (Exception e)
-            {
-                Console.Out.WriteLine(e.ToString());
-            }
-            finally
-            {
-                if (stream != null)
-                {
-                    stream.Close();
-                }
-            }
-            return t;
-        }
+      control.Text = m_localization.Localize( control.Text );
+      PopulateTexts( control.Controls );
     }
+
+    private void PopulateTexts( Control.ControlCollection controlCollection )
+    {
+      foreach( Control control in controlCollection )
+      {
+        PopulateTexts( control );
+      }
+    }
+
+    private void PopulateTexts( Control ctrl )
+    {
+      if( ctrl.ContextMenuStrip != null )
+      {
+        PopulateContextMenuStrip( ctrl.ContextMenuStrip );
+      }
+
+      // Exact type checks, so subclasses of DataGridView or ListView do not get their column
+      // headers translated.
+      if( ctrl.GetType() == typeof( DataGridView ) )
+      {
+        TranslateDataGridView( ctrl as DataGridView );
+      }
+      if( ctrl.GetType() == typeof( ListView ) )
+      {
+        TranslateListView( ctrl as ListView );
+      }
+
+      ctrl.Text = m_localization.Localize( ctrl.Text );
+
+      if( ctrl.Controls.Count > 0 )
+      {
+        PopulateTexts( ctrl.Controls );
+      }
+    }
+
+    private void PopulateContextMenuStrip( ContextMenuStrip cms )
+    {
+      // A context menu shared between controls is translated only once per call; translating again
+      // would pass already localized text back through Localize.
+      if( m_updateItems.Contains( cms ) )
+      {
+        return;
+      }
+      m_updateItems.Add( cms );
+
+      // Only ToolStripMenuItem entries are translated; separators and other item types in the
+      // menu are skipped.
+      foreach( ToolStripMenuItem tsmi in cms.Items.OfType<ToolStripMenuItem>() )
+      {
+        TranslateToolStripMenuItem( tsmi );
+      }
+    }
+
+    private void TranslateToolStripMenuItem( ToolStripMenuItem tsmi )
+    {
+      if( tsmi.Text == null )
+      {
+        return;
+      }
+
+      tsmi.Text = m_localization.Localize( tsmi.Text );
+    }
+
+    private void TranslateDataGridView( DataGridView dGV )
+    {
+      foreach( DataGridViewColumn dGVcolumn in dGV.Columns )
+      {
+        TranslateDataGridViewColumn( dGVcolumn );
+      }
+    }
+
+    private void TranslateDataGridViewColumn( DataGridViewColumn column )
+    {
+      column.HeaderText = m_localization.Localize( column.HeaderText );
+    }
+
+    private void TranslateListView( ListView listView )
+    {
+      foreach( ColumnHeader column in listView.Columns )
+      {
+        this.TranslateColumnHeader( column );
+      }
+    }
+
+    private void TranslateColumnHeader(ColumnHeader column)
+    {
+      column.Text = m_localization.Localize( column.Text );
+    }
+  }
 }
