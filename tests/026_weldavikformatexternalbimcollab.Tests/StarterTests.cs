@@ -59,7 +59,7 @@ public class StarterTests
         public string PrepareToTakeScreenshot()
         {
             Panel.Invoke(new Action(Panel.Close));
-            for (int i = 0; i < 100 && Starter.IsAvailable(); i++)
+            for (int i = 0; i < 100 && Panel.IsHandleCreated; i++)
                 Thread.Sleep(50);
             return "";
         }
