@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -70,27 +69,23 @@ public class GpsProviderTests
     [Fact]
     public void AReceiverPluggedInAfterAFailedConfigureIsUsedOnTheNextConfigure()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "late-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        string port = Path.Combine(folder, "gps");
+        string port = Path.Combine(Path.GetTempPath(), "late-" + Guid.NewGuid().ToString("N"), "gps");
         var provider = new GalleTraExternalGpsProvider.GalleTraExternalGpsProvider();
         string configure = Request("configureGps", ",'comPort':'" + port + "','baudRate':'4800'");
         Assert.Equal("", provider.Invoke(configure));
-        File.WriteAllText(Path.Combine(folder, "nmea.txt"),
-            "$GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W*6A\r\n$GPGGA,123519,4807.038,N,01131.000,E,4,08,1.5,545.4,M,46.9,M,,*4F\r\n");
-        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={port} \"SYSTEM:while cat {folder}/nmea.txt; do sleep 0.3; done\"") { UseShellExecute = false });
-        try
+        using (new NmeaPty(port, new[] {
+            "$GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W*6A",
+            "$GPGGA,123519,4807.038,N,01131.000,E,4,08,1.5,545.4,M,46.9,M,,*4F" }))
         {
-            Ui.WaitFor(() => File.Exists(port), 5000);
-            Assert.Equal("", provider.Invoke(configure));
-            Assert.True(Ui.WaitFor(() => provider.Invoke(Request("getLocation")) != "", 5000));
-        }
-        finally
-        {
-            provider.Invoke(Request("closeGps"));
-            socat.Kill();
-            socat.WaitForExit(2000);
-            Directory.Delete(folder, true);
+            try
+            {
+                Assert.Equal("", provider.Invoke(configure));
+                Assert.True(Ui.WaitFor(() => provider.Invoke(Request("getLocation")) != "", 5000));
+            }
+            finally
+            {
+                provider.Invoke(Request("closeGps"));
+            }
         }
     }
 }

@@ -38,12 +38,13 @@ public class WindowTests
 
     private class Mapper : IContentMapperCtrl
     {
+        public List<IContent> Steel = new List<IContent> { new Content("1", "i", "Steel pipe") };
         public List<string> GetFilter() => new List<string> { @"Pipes\Steel", @"Pipes\Copper", "Valves" };
         public bool boLastFilterNodeIsTag => false;
         public bool boHideExtraData => true;
         public bool boSupportImport() => false;
         public void vSetContentOnTreeNodes(TreeNodeCollection nodes, TreeNode parentNode) =>
-            nodes.Find(@"Pipes\Steel", true)[0].Tag = new List<IContent> { new Content("1", "i", "Steel pipe") };
+            nodes.Find(@"Pipes\Steel", true)[0].Tag = Steel;
         public void vSaveTreeNodes(TreeNodeCollection nodes) => Saved = nodes.Find(@"Pipes\Steel", true)[0].Tag as List<IContent>;
         public List<IContent> ImportContents(string sFile) => new List<IContent>();
         public string sGetPreviewPath(IContent content) => "";
@@ -89,20 +90,6 @@ public class WindowTests
             Assert.NotEmpty(showAndClose(folder.ShowDialog));
     }
 
-    private class TwoItemMapper : IContentMapperCtrl
-    {
-        public List<IContent> Steel = new List<IContent> { new Content("1", "i", "Steel pipe"), new Content("2", "j", "Steel valve") };
-        public List<string> GetFilter() => new List<string> { @"Pipes\Steel", "Valves" };
-        public bool boLastFilterNodeIsTag => false;
-        public bool boHideExtraData => true;
-        public bool boSupportImport() => false;
-        public void vSetContentOnTreeNodes(TreeNodeCollection nodes, TreeNode parentNode) => nodes.Find(@"Pipes\Steel", true)[0].Tag = Steel;
-        public void vSaveTreeNodes(TreeNodeCollection nodes) { }
-        public List<IContent> ImportContents(string sFile) => new List<IContent>();
-        public string sGetPreviewPath(IContent content) => "";
-        public void vAccept(IContent content) { }
-    }
-
     private static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     private static void Call(object o, string name) =>
@@ -116,7 +103,7 @@ public class WindowTests
             string localize = Path.Combine(dir.Path, "Resources", "Localization");
             Directory.CreateDirectory(localize);
             File.WriteAllText(Path.Combine(localize, "ClrLib.localize"), "<Localization><Entries></Entries></Localization>");
-            var mapper = new TwoItemMapper();
+            var mapper = new Mapper { Steel = { new Content("2", "j", "Steel valve") } };
             using (var ui = new ContentMapperUI(dir.Path, new WeldavikUIStore(dir.Path), "Producer") { ContentMapperCtrl = mapper })
             {
                 ui.Show();

@@ -44,13 +44,19 @@ static class Ui
 class NmeaPty : IDisposable
 {
     private readonly Process socat;
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "nmea-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder;
 
-    public NmeaPty(params string[] sentences)
+    public NmeaPty(params string[] sentences) : this(Path.Combine(Path.GetTempPath(), "nmea-" + Guid.NewGuid().ToString("N"), "gps"), sentences)
     {
+    }
+
+    /// <summary>Makes the pseudo-terminal at the given path, in a folder of its own that Dispose removes.</summary>
+    public NmeaPty(string port, string[] sentences)
+    {
+        folder = Path.GetDirectoryName(port);
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "nmea.txt"), string.Join("\r\n", sentences) + "\r\n");
-        Port = Path.Combine(folder, "gps");
+        Port = port;
         socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={Port} \"SYSTEM:while cat {folder}/nmea.txt; do sleep 0.3; done\"") { UseShellExecute = false });
         Ui.WaitFor(() => File.Exists(Port), 5000);
     }
