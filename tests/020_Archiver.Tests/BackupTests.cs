@@ -83,6 +83,21 @@ public class BackupTests
     }
 
     [Fact]
+    public void StartWithoutDirectoriesReturnsAndABrokenSettingsFileLeavesTheDefaults()
+    {
+        using (var plugin = new BackupPlugin(new GitLocation()))
+            plugin.vStartAutomaticBackups(null, new Localization(), new GitLocation());
+
+        using (TempDir root = new TempDir())
+        {
+            var dirs = new Directories(root.Path);
+            File.WriteAllText(Path.Combine(dirs.localUserDirectory(), "Archiver.json"), "{\"RunAutomaticBackup\":");
+            Session(dirs, a => { });
+            Assert.Equal("Autobackup", Git(dirs, "log --format=%s").Trim());
+        }
+    }
+
+    [Fact]
     public void AutoBackupCommitsWhenTheHeadIsOverAnHourOldOrWhenForced()
     {
         using (TempDir root = new TempDir())

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Threading;
 using System.Windows.Forms;
@@ -331,7 +332,7 @@ namespace Archiver.Modules {
 						this.m_Backup.boRunAutoRevision = settings.RunAutomaticBackup;
 						m_boTrackUser = settings.TrackUser;
 					}
-				} catch (IOException) { /* don't care. */ }
+				} catch (IOException) { /* don't care. */ } catch (SerializationException) { /* defaults stay. */ }
 
 				#region Init GitRevisionHandling and backup
 				try {
@@ -360,7 +361,9 @@ namespace Archiver.Modules {
 
 				#endregion
 			} catch (Exception ex) {
-				this.LogHelper.log("vStartAutomaticBackups", $"Error during startup of archiver: {ex.ToString()}");
+				// Like the end entry below, skipped when startup failed before the log path was known.
+				if (!String.IsNullOrWhiteSpace(m_LogPath))
+					this.LogHelper.log("vStartAutomaticBackups", $"Error during startup of archiver: {ex.ToString()}");
 				return;
 			} finally {
 				// Skips the end entry when startup failed before the log path was known, because
@@ -663,6 +666,8 @@ namespace Archiver.Modules {
 					using (FileStream fs = File.Open(fileName, FileMode.Open, FileAccess.ReadWrite)) {
 						//Just try to open
 					}
+				} catch (UnauthorizedAccessException) {
+					// A read-only file is not in use; the restore clears its attribute.
 				} catch (IOException exception) {
 					if (boFileLocked(exception)) {
 						// The separator is stored inside each entry, so the list is joined with an
