@@ -490,7 +490,9 @@ namespace ClrLib
           else if (trimmedLine.StartsWith("["))
           {
             int index = trimmedLine.IndexOf("]");
-            // Text after "]" is ignored.
+            // Text after "]" is ignored; a header without "]" runs to the end of the line.
+            if (index < 0)
+              index = trimmedLine.Length;
             sSectionName = trimmedLine.Substring(1, index - 1);
             // Comments above a header create the section. A header with no comments before it adds
             // nothing until its first entry, so an empty section is not kept.

@@ -38,6 +38,9 @@ public class FileJobsTests : IDisposable
         Assert.False(reread.bEntryExists("Main", "Gone"));
         Assert.Throws<IniFile.IniFileSectionDoesNotExistException>(() => reread.sGetValue("None", "k"));
         Assert.Equal("d", reread.sGetValue("Main", "None", "d"));
+
+        File.WriteAllLines(path("b.ini"), new[] { "[Open", "y=2" });
+        Assert.Equal("2", new IniFile(new FileSystem(), path("b.ini")).sGetValue("Open", "y"));
     }
 
     [Fact]
