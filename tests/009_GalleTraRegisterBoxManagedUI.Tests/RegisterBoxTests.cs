@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GalleTraCommon;
 using Xunit;
@@ -33,6 +35,20 @@ public class RegisterBoxTests
         Ui.Click(window, "storeButton");
         Assert.Equal("{\"typeOfRegistration\":\"Well\",\"contractPostId\":\"\",\"comment\":\"\",\"attachments\":[],\"component\":\"RegisterBox\",\"messageType\":\"RegisterGeometry\"}", host.Last);
         Assert.True(window.IsDisposed);
+    }
+
+    [Fact]
+    public void ATypedCharacterFiltersTheContractPostsAtOnce()
+    {
+        var (ui, host, window) = Open();
+        Ui.Click(window, "makePointButton");
+        ui.UpdateUI(Info("Point"));
+        Ui.Click(window, "okButton");
+        var posts = Ui.Find<ComboBox>(window, "contractPostComboBox");
+        posts.Text = "4";
+        typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(posts, new object[] { new KeyPressEventArgs('8') });
+        Assert.Equal(new[] { "" }, posts.Items.Cast<object>().Select(i => i.ToString()));
+        Ui.Click(window, "storeButton");
     }
 
     [Fact]

@@ -166,7 +166,9 @@ namespace GalleTraRegisterBoxManagedUI.Views
                 this.contractPostComboBox.Items.CopyTo(comboBoxItems, 0);
                 this.contractPostComboBox.Tag = comboBoxItems;
             }
-            string searchText = this.contractPostComboBox.Text.ToLower();
+            // A key press comes before the text changes, so the typed character is added to the
+            // search; control keys such as backspace are not.
+            string searchText = (this.contractPostComboBox.Text + (newChar.HasValue && !char.IsControl(newChar.Value) ? newChar.ToString() : string.Empty)).ToLower();
             var filteredItems = comboBoxItems.AsEnumerable();
             if (searchText.Length > 0)
             {
