@@ -35,8 +35,8 @@ public class ClassifierTests
         return module;
     }
 
-    /// <summary>Runs act on the T window once it shows; any other window (an error message) is closed.</summary>
-    static Timer OnShown<T>(Action<T> act) where T : Form
+    /// <summary>Runs act on the T window once it shows; any other window (an error message) is closed, and kept in closed.</summary>
+    static Timer OnShown<T>(Action<T> act, List<Form> closed = null) where T : Form
     {
         var timer = new Timer { Interval = 200 };
         timer.Tick += (s, e) =>
@@ -44,7 +44,10 @@ public class ClassifierTests
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
             {
                 if (!(form is T shown))
+                {
+                    closed?.Add(form);
                     form.Close();
+                }
                 else if (act != null)
                 {
                     timer.Stop();
@@ -210,7 +213,7 @@ public class ClassifierTests
     }
 
     [Fact]
-    public void RadioLayoutShowsOnlyTheMappingsOfTheChosenRadioAndOkSavesANewDefinition()
+    public void RadioLayoutShowsOnlyTheMappingsOfTheChosenRadioAndOkReportsANewDefinitionItCannotSave()
     {
         using (var root = new TempDir())
         {
@@ -223,9 +226,13 @@ public class ClassifierTests
             All(ui).OfType<RadioButton>().ElementAt(1).Checked = true;
             Assert.Equal(new[] { "G2.3" }, Checked(classification));
 
-            // A new classification definition has no path yet.
+            // A new classification definition has no path yet, and the radio layout has no source
+            // definition to lend one, so OK shows that the definition was not saved.
             classification.m_definition.m_sDefinitionPath = null;
-            Find<Button>(ui, "m_bnOk").PerformClick();
+            var errors = new List<Form>();
+            using (OnShown<ClassifierUi>(null, errors))
+                Find<Button>(ui, "m_bnOk").PerformClick();
+            Assert.Single(errors);
             ui.Close();
         }
     }

@@ -406,13 +406,13 @@ namespace CommonClassification.UI
                     m_tvClassification.m_definition.m_sDefinitionPath = m_tvSource.m_definition.m_sDefinitionPath;
                 }
 
-                // Save failures are ignored here, so the dispatcher save and the callback below
-                // still run.
+                // A save failure is shown to the user, and the dispatcher save and the callback
+                // below still run.
                 try
                 {
                     m_tvClassification.m_definition.vSave();
                 }
-                catch (Exception) { }
+                catch (Exception ex) { MessageBox.Show(this, ex.Message); }
 
                 if (m_sClassificationMappingName != null)
                 {
